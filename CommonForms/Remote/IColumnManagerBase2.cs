@@ -1,0 +1,9 @@
+namespace Talrelor.ACQUITY.Remote
+{
+    /// <summary>
+    /// Marks a remote object as a column manager; its members are those of IRemoteCM.
+    /// </summary>
+    public interface IColumnManagerBase2
+    {
+    }
+}
