@@ -39,6 +39,11 @@ namespace Talrelor.ACQUITY.Remote
         /// </summary>
         string ConfigurationXml { get; }
 
+        /// <summary>
+        /// The module's role in the system.
+        /// </summary>
+        SystemRole Role { get; }
+
         void RequestExclusive(out sbyte granted);
 
         void ReleaseExclusive();
