@@ -6,9 +6,10 @@ using System.Xml;
 namespace Talrelor.ACQUITY
 {
     /// <summary>
-    /// Where the console keeps its settings, and the persistent settings section.
+    /// The console's settings (010's I145_AcquitySettings under the name its callers use): where
+    /// they are kept, and the persistent settings section.
     /// </summary>
-    public partial class AcquitySettings
+    public class AcquitySettings : I145_AcquitySettings
     {
         /// <summary>
         /// Console styles of a system.

@@ -7,7 +7,7 @@ using Talrelor.Console.Utilities;
 
 namespace Talrelor.ACQUITY
 {
-	public partial class AcquitySettings
+	public class I145_AcquitySettings
 	{
 
 		/// <summary>
@@ -272,11 +272,11 @@ namespace Talrelor.ACQUITY
         }
     }
 
-	public class AcquitySettingsLock : IDisposable
+	public class I145_AcquitySettingsLock : IDisposable
 	{
 		private static System.Threading.Mutex m = null;
 
-		public AcquitySettingsLock()
+		public I145_AcquitySettingsLock()
 		{
 			// The mutex is named, so the lock spans processes; a lock object holds it from
 			// construction until Dispose.
