@@ -9,7 +9,7 @@ namespace Talrelor.ACQUITY
     /// The console's settings (010's I145_AcquitySettings under the name its callers use): where
     /// they are kept, and the persistent settings section.
     /// </summary>
-    public class AcquitySettings : I145_AcquitySettings
+    public partial class AcquitySettings : I145_AcquitySettings
     {
         /// <summary>
         /// Console styles of a system.
