@@ -12,7 +12,6 @@ using System.Text;
 using Talrelor.Console.Utilities ;
 using Talrelor.ACQUITY;
 using Talrelor.ACQUITY.Remote;
-using Talrelor.ACQUITY.StatusCollator;
 
 namespace Talrelor.ACQUITY
 {

@@ -12,6 +12,14 @@ namespace Talrelor.ACQUITY.Remote
             CMS = 2,
             CH30AM = 3,
             CM30A = 4,
+            /// <summary>
+            /// The module types as the configuration's ColumnManagerType_N numbers them.
+            /// </summary>
+            NOT_PRESENT = 0,
+            ACM = 1,
+            CHC_A = 2,
+            HFD_A = 3,
+            BSM_A = 4,
         }
 
         public enum ECordNumber : int
@@ -30,6 +38,20 @@ namespace Talrelor.ACQUITY.Remote
             ECORD7 = 6,
             ECORD8 = 7,
             NUM_ECORDS = 8,
+            /// <summary>
+            /// No eCord selected.
+            /// </summary>
+            UseNoEcord = INVALID_ECORD,
+        }
+
+        /// <summary>
+        /// The kinds of data a smart column's eCord holds.
+        /// </summary>
+        public enum SmartColumnDataTypes : int
+        {
+            EMfgInfo = 0,
+            ESumInfo = 1,
+            EUserCommentInfo = 2,
         }
 
         public enum ValveEnum : int
