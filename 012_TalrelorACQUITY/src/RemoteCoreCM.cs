@@ -852,10 +852,9 @@ namespace Talrelor.ACQUITY
                     XmlDocument configDoc = new XmlDocument();
                     configDoc.LoadXml( ConfigurationXml );
                     XmlNode root = configDoc.DocumentElement;
-                    // A missing ColumnManagerType element throws here, so this path and the
-                    // HasCM-A fallback only run when the element exists. An unrecognised type
-                    // string leaves the previous columnManagerType unchanged.
-                    if (!string.IsNullOrEmpty( root ["ColumnManagerType"].InnerText))
+                    // A missing or empty ColumnManagerType element falls back to HasCM-A. An
+                    // unrecognised type string leaves the previous columnManagerType unchanged.
+                    if (root ["ColumnManagerType"] != null && !string.IsNullOrEmpty( root ["ColumnManagerType"].InnerText))
                     {
                         if ( root ["ColumnManagerType"].InnerText == "ColumnManagerType_1")
                             columnManagerType = ServerLibEnum.ColumnManagerTypes.ACM ;

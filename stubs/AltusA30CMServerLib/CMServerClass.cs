@@ -27,7 +27,7 @@ namespace AltusA30CMServerLib
         private const int Slots = 8;
         private const int BothValves = 3;
         private static readonly TimeSpan ValveMoveTime = TimeSpan.FromSeconds(1);
-        private static readonly TimeSpan InitializeTime = TimeSpan.FromSeconds(1);
+        private static readonly TimeSpan InitializeTime = TimeSpan.FromSeconds(2);
 
         private string id = "";
         private string serialNumber = "";

@@ -1,0 +1,364 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using System.Xml;
+using AltusA30CMServerLib;
+using INSTRUMENTIFCLib;
+using Talrelor.ACQUITY.Remote;
+using Xunit;
+
+namespace Talrelor.ACQUITY.Tests
+{
+    /// <summary>
+    /// The column manager server (012's RemoteA30CM) as the start creates it, over its simulated module.
+    /// </summary>
+    public class CMServerTests
+    {
+        private static int modules = 0;
+
+        /// <summary>
+        /// A column manager of a new system made by the start, and its simulated module.
+        /// </summary>
+        private static RemoteA30CM Create(out CMServerClass module)
+        {
+            string id = "CM#CMT" + Interlocked.Increment(ref modules);
+            InstrumentSystem system = Program.CreateSystem(new List<string> { id });
+            module = (CMServerClass)Instruments.Find(id);
+            return (RemoteA30CM)system.GetRemoteInterface(id);
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < 10000)
+                Thread.Sleep(100);
+            Assert.True(condition());
+        }
+
+        private static string Status(IRemoteCM cm, string xpath)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(cm.StatusXml);
+            return doc.DocumentElement.SelectSingleNode(xpath).InnerText;
+        }
+
+        [Fact]
+        public void TheStartCreatesAndPublishesTheColumnManager()
+        {
+            InstrumentSystem system = Program.CreateSystem(new List<string> { "CM#CMSTART" });
+            IInstrumentBase cm = system.GetControlPanelRemoteInterface("CM");
+            Assert.IsType<RemoteA30CM>(cm);
+            Assert.Same(cm, system.GetRemoteInterface("CM#CMSTART"));
+            Assert.Equal("CM", cm.InstrumentType);
+            Assert.Equal(SystemRole.COLUMN_MANAGER, cm.Role);
+            Assert.Equal("CMSTART", cm.SerialNumber);
+        }
+
+        [Fact]
+        public void StatusFollowsTheModuleIdleExclusiveAndRunning()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            WaitFor(() => cm.IcsStatus == "InstrStatus_IDLE" && Status(cm, "State") == "Idle");
+            Assert.True(cm.IsOnLine);
+            Assert.True(cm.IsIdle);
+            Assert.True(cm.IsAvailable);
+
+            sbyte granted;
+            cm.RequestExclusive(out granted);
+            Assert.Equal(1, granted);
+            WaitFor(() => cm.IsExclusive && !cm.IsAvailable);
+            cm.ReleaseExclusive();
+            WaitFor(() => !cm.IsExclusive && cm.IsAvailable);
+
+            module.StartRun(60);
+            WaitFor(() => cm.IsInjectionRunning && !cm.IsIdle);
+            cm.AbortColumnManager();
+            WaitFor(() => !cm.IsInjectionRunning && cm.IsIdle);
+        }
+
+        [Fact]
+        public void TheConfigurationGivesTheModulesLayoutTypeAndLimits()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            Assert.Equal("2.01.10", cm.SoftwareVersion);
+            Assert.Equal(ServerLibEnum.ColumnManagerTypes.ACM, cm.ColumnManagerType);
+            Assert.False(cm.IsOriginalCM);
+            Assert.Equal(2, cm.MainModuleNumColumns);
+            Assert.True(cm.HasTopAux && cm.TopAuxEnabled);
+            Assert.False(cm.HasBottomAux || cm.BottomAuxEnabled);
+            Assert.Equal(4, cm.NumColumns);
+            Assert.Equal(4, cm.NumTempZones);
+            Assert.Equal(4, cm.NumEcords);
+            Assert.True(cm.HasValves);
+            Assert.True(cm.HasPreheater);
+            Assert.True(cm.IsAdvancedModeSupported);
+            Assert.False(cm.IsAdvancedModeEnabled);
+            Assert.True(cm.IsLinkedColumnsSupported);
+            Assert.False(cm.IsNoneSupported);
+            Assert.Equal(20.0f, cm.MinColumnManagerTemp);
+            Assert.Equal(90.0f, cm.MaxColumnManagerTemp);
+            Assert.True(cm.IsPrimary);
+
+            cm.SetAdvancedMode(true);
+            Assert.Contains("<IsAdvancedModeEnabled>true<", cm.ColumnManagerConfig);
+            Assert.True(cm.IsAdvancedModeEnabled);
+        }
+
+        [Fact]
+        public void TheColumnTemperatureIsSetAsANumberOrTheHeaterOffText()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            cm.SetTemperature("35");
+            WaitFor(() => cm.IsWaitingForTemperature);
+            WaitFor(() => !cm.IsWaitingForTemperature && cm.IsIdle);
+            Assert.Equal("35.0", Status(cm, "ColumnTemperature"));
+            Assert.Equal("35.0", Status(cm, "TemperatureZones/Zone[4]/ZoneTemperatureSetPoint"));
+
+            Assert.True(cm.DoCommand("<ColumnTemperatureSetPoint>Off</ColumnTemperatureSetPoint>"));
+            WaitFor(() => Status(cm, "ColumnTemperatureState") == "Off");
+            Assert.False(cm.DoCommand("<Other/>"));
+
+            cm.SetTempZone(2, 40);
+            cm.SetTempInactiveZone(3, 30);
+            cm.SetMethodTempToAllColumns(true);
+            WaitFor(() => Status(cm, "TemperatureZones/Zone[2]/ZoneTemperatureSetPoint") == "40.0");
+            Assert.Equal("30.0", Status(cm, "TemperatureZones/Zone[3]/ZoneHoldingTempSetPoint"));
+            Assert.Equal("true", Status(cm, "MethodTempToAllColumns"));
+            cm.SetColumnTemp(true, 45);
+            WaitFor(() => Status(cm, "TemperatureZones/Zone[1]/ZoneTemperatureSetPoint") == "45.0");
+        }
+
+        [Fact]
+        public void TheValveMovesBeforeSetValvePositionReturnsAndValveTypesAreSet()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            WaitFor(() => cm.IcsStatus != null);
+            cm.SetValvePosition((int)ServerLibEnum.ValveEnum.RMT_LEFT_VALVE, 2);
+            Assert.Equal("Position 2", Status(cm, "ValveCurrentPosition"));
+            Assert.Equal("1", Status(cm, "ValveCyclesCounter"));
+
+            cm.SetValveType3(ServerLibEnum.ValveEnum.RMT_EXTERNAL_VALVE1, 6, 7);
+            WaitFor(() => cm.StatusXml.Contains("External 1"));
+            Assert.Equal("6", Status(cm, "Valves2/Valve[ID='External 1']/NumPositions"));
+        }
+
+        [Fact]
+        public void BypassWasteAndLinkedModesAreSentAndReadBack()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            module.ModuleType = 2;
+            Assert.Equal(ServerLibEnum.ColumnManagerTypes.CHC_A, cm.ColumnManagerType);
+            Assert.True(cm.IsBypassSupported && cm.IsWasteSupported && cm.IsNoneSupported);
+
+            cm.IsBypassEnabled = true;
+            cm.IsWasteEnabled = true;
+            cm.IsLinkedModeEnabled = true;
+            WaitFor(() => cm.IsBypassEnabled && cm.IsWasteEnabled && cm.IsLinkedModeEnabled);
+            cm.IsBypassEnabled = false;
+            WaitFor(() => Status(cm, "UseBypass") == "false");
+            Assert.False(cm.IsBypassEnabled);
+        }
+
+        [Fact]
+        public void TheModuleLayoutColumnMapAndPreheatersAreSet()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            cm.SetCM_ANumColumns(4);
+            cm.SetUpperModuleEnabled(false);
+            cm.SetColumnsMap(new int[] { 0, 0, 4, 3, 2, 1, 0, 0 });
+            cm.SetPreheaterConfig(2, 1);
+            cm.RedrawModule = true;
+            Assert.Contains("<CM-ANumColumns>4<", cm.ColumnManagerConfig);
+            Assert.False(cm.RedrawModule);
+            Assert.Equal(4, cm.MainModuleNumColumns);
+            Assert.False(cm.TopAuxEnabled);
+            Assert.Equal(new int[] { 0, 0, 4, 3, 2, 1, 0, 0 }, cm.ColumnsMap);
+            Assert.Equal(4, cm.GetMapValue(2));
+            WaitFor(() => cm.NumColumns == 4 && cm.NumTempZones == 2);
+            Assert.Equal(new int[] { 3, 2, 1, 0 }, cm.LogicalToPhysicalMap);
+            Assert.Equal("2", Status(cm, "PreHeaters/PH[2]/PreHeaterConfig"));
+        }
+
+        [Fact]
+        public void SmartColumnDataCommentThresholdAndFileAreOfTheSelectedColumn()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            cm.SelectedColumn = 1;
+            Assert.Equal(1, cm.SelectedColumn);
+            cm.SetSmartColumnUserComment("Gradient A");
+            string comment;
+            cm.GetSmartColumnUserComment(out comment);
+            Assert.Equal("Gradient A", comment);
+            Assert.Contains("Gradient A", cm.SmartColumnSampleSetAndCommentData);
+            cm.SetSmartColumnInjectionCountThreshold(1, 500);
+            Assert.Contains("<InjectCountThreshold>500<", cm.SmartColumnSummaryData);
+            Assert.Contains("Column 3", cm.SmartColumnManufacturingData(2));
+            byte[] file = cm.ReadSmartColumnManufacturingDataFile();
+            Assert.True(file.Length > 4 && file[0] == 'P' && file[1] == 'K');
+
+            cm.SelectedColumn = 0;
+            module.StartRun(0.1);
+            Assert.Contains("<TotalInjections>1<", cm.SmartColumnSummaryData);
+        }
+
+        [Fact]
+        public void ResetNVRamSerialNumberAndDiagnosticDataReachTheModule()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            Assert.True(cm.SetSerialNumber("NEW01"));
+            Assert.Equal("NEW01", cm.SerialNumber);
+            string results;
+            Assert.True(cm.GetDiagnosticData(out results));
+            Assert.Contains("<SerialNumber>NEW01<", results);
+            cm.VisualID(5);
+            cm.SetValveCyclesCnt(7);
+            cm.SetValveCyclesThreshold(100);
+            cm.SetECordPreferences(true);
+            WaitFor(() => Status(cm, "ValveCyclesThreshold") == "100");
+            Assert.Equal("7", Status(cm, "ValveCyclesCounter"));
+            Assert.Equal("true", Status(cm, "VisualID"));
+            Assert.Contains("<eCordRequired>true<", cm.ColumnManagerConfig);
+
+            cm.CheckValveVisibility = false;
+            cm.ResetNVRam();
+            WaitFor(() => !cm.IsAvailable);
+            WaitFor(() => cm.IsAvailable && cm.IsIdle);
+            Assert.Equal("20000", Status(cm, "ValveCyclesThreshold"));
+            cm.ResetColumnManager();
+            Assert.True(cm.CheckValveVisibility);
+            WaitFor(() => !cm.IsAvailable);
+            WaitFor(() => cm.IsAvailable);
+        }
+
+        [Fact]
+        public void TheLeakDetectorStateAndConfigFollowTheModule()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            Assert.Equal(LeakDetectorState.NO_LEAK, cm.State(0));
+            Assert.Equal(LeakDetectorConfig.LD_ENABLED, cm.Config(0));
+            module.Leak = true;
+            WaitFor(() => cm.State(0) == LeakDetectorState.LEAK_DETECTED);
+            cm.EnableConfig(false, 0);
+            WaitFor(() => cm.Config(0) == LeakDetectorConfig.LD_DISABLED);
+        }
+
+        [Fact]
+        public void RolesAndNamesComeFromTheIdAndTheRoleNumber()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            Assert.Equal(cm.Name, cm.ColumnManagerName);
+            Assert.Equal("CM", cm.RoleID);
+            cm.ApplyRole(3);
+            Assert.Equal("CM-3", cm.RoleID);
+            Assert.Equal(2, cm.RoleIndex);
+            cm.ApplyRole(1);
+            Assert.Equal("CM", cm.RoleID);
+            cm.RoleName = null;
+            Assert.Equal("", cm.RoleName);
+            cm.ProductName = "Column manager";
+            Assert.Equal("Column manager [" + cm.SerialNumber + "]", cm.DefaultRoleName);
+            // Behind the licence check: no valid licence, no editor names.
+            Assert.Equal("", cm.ProgID);
+            Assert.Equal("", cm.RootXmlElement);
+            Assert.Equal("", cm.ShortName);
+        }
+
+        [Fact]
+        public void ConsolePlotChannelsFollowTheModeAndTheZones()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            Assert.True(cm.ShowConsolePlot("ColumnTemp"));
+            Assert.True(cm.ShowConsolePlot("ValvePosition"));
+            Assert.False(cm.ShowConsolePlot("ColumnTempZone1"));
+            Assert.True(cm.ShowConsolePlot("PreHeaterTemp"));
+            Assert.False(cm.ShowConsolePlot("AmbientTemp"));
+            Assert.True(cm.ShowConsolePlot("SystemPressure"));
+
+            cm.SetAdvancedMode(true);
+            Assert.NotEqual("", cm.ColumnManagerConfig);
+            Assert.False(cm.ShowConsolePlot("ColumnTemp"));
+            Assert.False(cm.ShowConsolePlot("ValvePosition"));
+            Assert.True(cm.ShowConsolePlot("ColumnTempZone4"));
+            Assert.False(cm.ShowConsolePlot("ColumnTempZone5"));
+        }
+
+        [Fact]
+        public void AModuleNotFoundIsOfflineAndItsDriverCallsFail()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            module.Connected = false;
+            WaitFor(() => !cm.IsOnLine && !cm.IsAvailable);
+            string results;
+            Assert.False(cm.GetDiagnosticData(out results));
+            Assert.Null(results);
+            Assert.Equal("", cm.GetContext());
+            Assert.Equal("", cm.SmartColumnSummaryData);
+            cm.SetTemperature("40");
+
+            module.Connected = true;
+            WaitFor(() => cm.IsOnLine && cm.StatusXml != "");
+            Assert.Equal("0.0", Status(cm, "ColumnTemperatureSetPoint"));
+        }
+
+        [Fact]
+        public void FailedDriverCallsAreLoggedAndChangeNothing()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            cm.SetTemperature("200");
+            cm.SetValvePosition((int)ServerLibEnum.ValveEnum.RMT_LEFT_VALVE, 9);
+            cm.SetLowerModuleEnabled(true);
+            cm.SelectedColumn = 8;
+            Assert.Equal((int)ServerLibEnum.ECordNumber.UseNoEcord, cm.SelectedColumn);
+            Assert.Equal("", cm.SmartColumnSummaryData);
+            Assert.Empty(cm.ReadSmartColumnManufacturingDataFile());
+            Assert.Equal("0.0", Status(cm, "ColumnTemperatureSetPoint"));
+            Assert.Equal("Position 1", Status(cm, "ValveCurrentPosition"));
+            Assert.Contains("<EnabledCHC-A2>false<", cm.ColumnManagerConfig);
+        }
+
+        [Fact]
+        public void WithoutValvesTheValveMoveIsNotSent()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            module.HasValves = false;
+            Assert.False(cm.HasValves);
+            Stopwatch watch = Stopwatch.StartNew();
+            cm.SetValvePosition((int)ServerLibEnum.ValveEnum.RMT_LEFT_VALVE, 2);
+            Assert.True(watch.ElapsedMilliseconds < 2000);
+            Assert.False(cm.ShowConsolePlot("ValvePosition"));
+        }
+
+        [Fact]
+        public void AConfigurationWithoutTheTypeElementFallsBackToHasCMA()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            module.ModuleType = 0;
+            Assert.DoesNotContain("ColumnManagerType", cm.ColumnManagerConfig);
+            Assert.Equal(ServerLibEnum.ColumnManagerTypes.NOT_PRESENT, cm.ColumnManagerType);
+            Assert.True(cm.IsOriginalCM);
+            Assert.Equal(0, cm.MainModuleNumColumns);
+            Assert.Equal(4, cm.NumColumns);
+            Assert.Equal(1, cm.NumTempZones);
+            Assert.Equal(4, cm.NumEcords);
+            WaitFor(() => cm.State(0) == LeakDetectorState.HARDWARE_NOT_SUPPORTED);
+            Assert.False(cm.IsAdvancedModeSupported);
+            Assert.True(cm.ShowConsolePlot("ColumnTemp"));
+        }
+    }
+}
