@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Resources;
+using System.Threading;
 using System.Xml;
 
 namespace Talrelor.ACQUITY
@@ -87,6 +88,15 @@ namespace Talrelor.ACQUITY
         public static IFormatProvider NumericFormat
         {
             get { return NumberFormatInfo.CurrentInfo; }
+        }
+
+        /// <summary>
+        /// Sets the calling thread's UI culture to its culture, so that the strings follow the
+        /// user's settings.
+        /// </summary>
+        public static void SetCulture()
+        {
+            Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture;
         }
     }
 }

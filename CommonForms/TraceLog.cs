@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 
 namespace Talrelor.ACQUITY
 {
@@ -21,6 +22,24 @@ namespace Talrelor.ACQUITY
         public static void WriteException(Exception ex)
         {
             WriteException(ex, ex.Source);
+        }
+
+        private static string logFile;
+
+        /// <summary>
+        /// Adds a log file of this name in the user's temporary folder to the trace listeners
+        /// (once for each file); append false starts the file anew.
+        /// </summary>
+        public static void Initialize(string fileName, bool append)
+        {
+            string path = Path.Combine(Path.GetTempPath(), fileName);
+            lock (typeof(TraceLog))
+            {
+                if (path == logFile)
+                    return;
+                logFile = path;
+                Trace.Listeners.Add(new TextWriterTraceListener(new StreamWriter(path, append) { AutoFlush = true }));
+            }
         }
     }
 }

@@ -1,0 +1,40 @@
+namespace Talrelor.ACQUITY
+{
+    /// <summary>
+    /// What the console's brand offers.
+    /// </summary>
+    public static class CompanyBrand
+    {
+        /// <summary>
+        /// True: column managers with auxiliary heater units are supported.
+        /// </summary>
+        public static bool HasCMAuxSupport
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// True: column managers offer the advanced valve mode.
+        /// </summary>
+        public static bool HasCMAdvancedMode
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// The process name of the console program.
+        /// </summary>
+        public static string ClientProcessName
+        {
+            get { return "Console"; }
+        }
+
+        /// <summary>
+        /// The prefix of the console's assembly names.
+        /// </summary>
+        public static string AssemblyPrefix
+        {
+            get { return "Talrelor.ACQUITY"; }
+        }
+    }
+}

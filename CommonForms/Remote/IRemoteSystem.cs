@@ -1,0 +1,29 @@
+namespace Talrelor.ACQUITY.Remote
+{
+    /// <summary>
+    /// The system as a whole: its configuration and its modules by kind.
+    /// </summary>
+    public interface IRemoteSystem
+    {
+        /// <summary>
+        /// The system's configuration: &lt;SystemConfiguration name=".." type=".."&gt; with an
+        /// &lt;Instrument&gt; (Name, InstrumentType, SerialNumber) for each module.
+        /// </summary>
+        string SystemConfigXml { get; }
+
+        /// <summary>
+        /// The system's modules, as SystemConfigXml lists them.
+        /// </summary>
+        string InstrumentList { get; }
+
+        /// <summary>
+        /// The n-th pump of the system (from 0); null when there are fewer.
+        /// </summary>
+        IInstrumentBase Pump(int index);
+
+        /// <summary>
+        /// The context the system's log entries are written under.
+        /// </summary>
+        string GetContext();
+    }
+}
