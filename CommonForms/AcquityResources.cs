@@ -41,6 +41,14 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
+        /// A string of a table that is already loaded.
+        /// </summary>
+        public static string GetString(string resourceName, ResourceManager rm)
+        {
+            return rm.GetString(resourceName);
+        }
+
+        /// <summary>
         /// Loads the ICS enumeration table of an instrument.
         /// </summary>
         public static void AddICSResources(string instrumentType, string filenameRoot, string coreResources, string resources)

@@ -20,5 +20,16 @@ namespace Talrelor.ACQUITY
             get { return s_IRemote; }
             set { s_IRemote = value; }
         }
+
+        /// <summary>
+        /// A scan of the system's hardware that overrides what the modules report of their
+        /// options; null when there is none.
+        /// </summary>
+        public static string DebugScanXml = null;
+
+        /// <summary>
+        /// True when the system is driven by another maker's data system.
+        /// </summary>
+        public static bool IsNonTalrelorDataSystem = false;
     }
 }

@@ -46,6 +46,15 @@ namespace Talrelor.ACQUITY
             return element == null ? null : element.InnerText;
         }
 
+        /// <summary>
+        /// The root element of the instrument's documents of this kind (e.g. "Method"): the
+        /// identity string "&lt;kind&gt;RootElement".
+        /// </summary>
+        public string RootElement(string kind)
+        {
+            return GetIdentityString(kind + "RootElement");
+        }
+
         public string InstrumentType
         {
             get { return GetIdentityString("InstrumentType"); }

@@ -6,7 +6,7 @@ namespace Talrelor.ACQUITY
     /// <summary>
     /// The remote system that the start publishes: the remote objects of the system file's modules.
     /// </summary>
-    public class InstrumentSystem : IRemote
+    public class InstrumentSystem : IRemote, IRemoteSystem
     {
         private List<IInstrumentBase> remotes = new List<IInstrumentBase>();
 
@@ -28,6 +28,24 @@ namespace Talrelor.ACQUITY
         public IInstrumentBase GetControlPanelRemoteInterface(string configID)
         {
             return remotes.Find(remote => remote.Name == configID || remote.InstrumentType == configID);
+        }
+
+        public IRemoteSystem RemoteSystem
+        {
+            get { return this; }
+        }
+
+        public IInstrumentBase[] SimilarModules(SystemRole role)
+        {
+            return remotes.FindAll(remote => remote.Role == role).ToArray();
+        }
+
+        /// <summary>
+        /// The system's name.
+        /// </summary>
+        public string GetContext()
+        {
+            return AcquitySettings.SystemName ?? "";
         }
     }
 }

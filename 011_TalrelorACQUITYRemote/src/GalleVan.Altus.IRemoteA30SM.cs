@@ -17,6 +17,12 @@ namespace Talrelor.ACQUITY.Remote
         /// XReference Location
         /// </summary>
         XReference,
+        /// <summary>
+        /// The needle, sample and wash locations
+        /// </summary>
+        Needle,
+        Sample,
+        Wash,
     }
     /// <summary>
     /// Define the key location
@@ -34,6 +40,12 @@ namespace Talrelor.ACQUITY.Remote
         /// <summary>
         /// Define the Z'plate location
         /// </summary>
-        ZPTopOfPlate
+        ZPTopOfPlate,
+        /// <summary>
+        /// The bottom, top and wash locations
+        /// </summary>
+        Bottom,
+        Top,
+        Wash,
     }
 }

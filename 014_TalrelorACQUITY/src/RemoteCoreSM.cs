@@ -8,8 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Microsoft.Win32;
 
-using Talrelor.Acquity.CoreServices;
-using Talrelor.Acquity.Console;
+using ICSClient;
 using Talrelor.ACQUITY;
 using Talrelor.ACQUITY.Remote;
 
@@ -3458,11 +3457,11 @@ namespace Talrelor.ACQUITY
             string cpsSetupPath = string.Empty;
 			using (XmlSettings settings = new XmlSettings(AcquitySettings.SettingsFilePath))
 			{
-				cpsSetupPath = settings.GetSetting("/Settings/Plates/CurrentPlateSetup", AcquitySettings.InstrumentsDirectory + "\\Plates\\Current Plate Setup.xml");
+				cpsSetupPath = settings.GetSetting("/Settings/Plates/CurrentPlateSetup", Path.Combine(AcquitySettings.InstrumentsDirectory, "Plates", "Current Plate Setup.xml"));
 			}
 
             string smPlateSetupPath = AcquitySettings.InstrumentsDirectory +
-                string.Format("\\Plates\\{0} Plate Setup.xml", smID);
+                string.Format("{1}Plates{1}{0} Plate Setup.xml", smID, Path.DirectorySeparatorChar);
 
             // Without the CPS setup file nothing is read and BedLayout keeps its previous value.
             if ( !File.Exists(cpsSetupPath) )
@@ -3515,8 +3514,8 @@ namespace Talrelor.ACQUITY
 					// Two Plate entries with the same Position make Add throw, which aborts the
 					// whole read before any bed layout is written.
 					plateCage.Add(Convert.ToInt32(plate.Attributes["Position"].InnerText), 
-						string.Format("{0}\\Plates\\{1}.Plate", AcquitySettings.InstrumentsDirectory, 
-                        plate.Attributes["Name"].InnerText));
+						string.Format("{0}{2}Plates{2}{1}.Plate", AcquitySettings.InstrumentsDirectory, 
+                        plate.Attributes["Name"].InnerText, Path.DirectorySeparatorChar));
 				}
 			}
 
@@ -3570,7 +3569,7 @@ namespace Talrelor.ACQUITY
             string[] plateNames = new string[0];
             try
 			{
-				string plateFilePath = AcquitySettings.InstrumentsDirectory + "\\Plates";
+				string plateFilePath = Path.Combine(AcquitySettings.InstrumentsDirectory, "Plates");
                 if (Directory.Exists(plateFilePath))
                 {
                     string[] files = Directory.GetFiles(plateFilePath, "*.plate");
@@ -3581,7 +3580,7 @@ namespace Talrelor.ACQUITY
                     plateNames[0] = String.Empty;
                     for (int i = 0, j = 1; i < files.Length; i++, j++)
                     {
-                        int pos = files[i].LastIndexOf("\\") + 1;
+                        int pos = files[i].LastIndexOf(Path.DirectorySeparatorChar) + 1;
                         int length = files[i].LastIndexOf(".") - pos;
                         plateNames[j] = files[i].Substring(pos, length);
                     }
@@ -3599,7 +3598,7 @@ namespace Talrelor.ACQUITY
             try
             {
                 string path = AcquitySettings.InstrumentsDirectory +
-                    string.Format("\\Plates\\{0} Plate Setup.xml", smID);
+                    string.Format("{1}Plates{1}{0} Plate Setup.xml", smID, Path.DirectorySeparatorChar);
 
                 XmlDocument doc = new XmlDocument() { XmlResolver = null };
                 doc.Load(path);
@@ -3642,11 +3641,11 @@ namespace Talrelor.ACQUITY
 				string cpsSetupPath = string.Empty;
 				using (XmlSettings settings = new XmlSettings(AcquitySettings.SettingsFilePath))
 				{
-					cpsSetupPath = settings.GetSetting("/Settings/Plates/CurrentPlateSetup", AcquitySettings.InstrumentsDirectory + "\\Plates\\Current Plate Setup.xml");
+					cpsSetupPath = settings.GetSetting("/Settings/Plates/CurrentPlateSetup", Path.Combine(AcquitySettings.InstrumentsDirectory, "Plates", "Current Plate Setup.xml"));
 				}
 
                 string smPlateSetupPath = AcquitySettings.InstrumentsDirectory +
-                    string.Format("\\Plates\\{0} Plate Setup.xml", smID);
+                    string.Format("{1}Plates{1}{0} Plate Setup.xml", smID, Path.DirectorySeparatorChar);
 
                 // Copy the CPS plate setup file to the SM plate setup file if there is no SM plate setup file
                 if (!File.Exists(smPlateSetupPath))
@@ -3684,7 +3683,7 @@ namespace Talrelor.ACQUITY
                 XmlDocument doc = new XmlDocument() { XmlResolver = null };
 
                 string path = AcquitySettings.InstrumentsDirectory +
-                    string.Format("\\Plates\\{0} Plate Setup.xml", smID);
+                    string.Format("{1}Plates{1}{0} Plate Setup.xml", smID, Path.DirectorySeparatorChar);
                 doc.Load(path);
 
                 XmlNode plateSetup = doc.DocumentElement;
@@ -3914,10 +3913,10 @@ namespace Talrelor.ACQUITY
 
 	    public bool AdvanceStartup()
 	    {
-		    // Startup advances only when the last step ended in Error or None. The path is Priming
-		    // to Characterizing (marked Executing), then Characterizing to Null; any other stage
-		    // returns false.
-		    if ((this.StartupState == StState.Error) ||
+		    // Startup advances at its prompt, or when the last step ended in Error or None. The path
+		    // is Priming to Characterizing (marked Executing), then Characterizing to Null; any other
+		    // stage returns false.
+		    if ((this.StartupState == StState.Error) || (this.StartupState == StState.Startup_Priming) ||
 			    (this.StartupState == StState.None))
 		    {
 			    switch (startupStage)
@@ -3960,7 +3959,8 @@ namespace Talrelor.ACQUITY
 			if (stepNode != null)
 			{
 				XmlNode sysStartUpNode = stepNode["Startup"];
-				this.AppendStartupInfo(sysStartUpNode, stringList);
+				if (sysStartUpNode != null)
+					this.AppendStartupInfo(sysStartUpNode, stringList);
 			}
 	    }
 
@@ -4066,6 +4066,7 @@ namespace Talrelor.ACQUITY
 			Null = 0,
 			Priming = 1,
 			Characterizing = 2,
+			Off = Null,
 		}
 	}
 }

@@ -80,7 +80,7 @@ namespace Talrelor.ACQUITY
             // the startup command is sent.
             string old_format_command = ((SysStartupSettings2)stdata).Restore();
 
-            StartupStage = Stage.StartCommunication;
+            StartupStage = (int)Stage.Priming;
             this.SetState(StState.Startup);
 
             try
@@ -135,9 +135,7 @@ namespace Talrelor.ACQUITY
                         this.InterruptStartup();
                 }
 
-                // This polls once a second until another thread moves startupStage to Priming, or
-                // until it reaches Off. The loop has no timeout, so if the stage never changes,
-                // this thread waits indefinitely.
+                // The stage is still Priming unless the startup was interrupted (Off).
                 while (startupStage != Stage.Priming && startupStage != Stage.Off)
                 {
                     Thread.Sleep(1000);
@@ -200,15 +198,15 @@ namespace Talrelor.ACQUITY
             }
             // The stage is reset to Off on every exit path, including after an exception, so the
             // next startup begins from a known stage.
-            StartupStage = Stage.Off;
+            StartupStage = (int)Stage.Off;
         }
 
         protected override void AppendStartupInfo(XmlNode startupNode, ArrayList stringList)
         {
             Assembly assembly = Assembly.GetExecutingAssembly();
             AssemblyName name = new AssemblyName(assembly.FullName);
-            // Strings are read from the resource set named after this assembly.
-            System.Resources.ResourceManager resourceMan = new System.Resources.ResourceManager(name.Name, assembly);
+            // Strings are read from this assembly's string table.
+            System.Resources.ResourceManager resourceMan = AcquityResources.Initialize("RemoteCoreSM", assembly);
 
             // Read and format WashSolvent element if present.
             XmlElement child = startupNode["WashSolvent"];

@@ -1,6 +1,6 @@
 namespace Talrelor.ACQUITY 
 {
-  [CompilerTools.Autogen.InitializeResourcesAttribute]
+  [InitializeResourcesAttribute]
 	internal class Resources : AcquityResources
 	{
     private const string name = "RemoteCoreSM";

@@ -20,5 +20,10 @@ namespace Talrelor.ACQUITY.Remote
         /// instrument type) drives; null when there is none.
         /// </summary>
         IInstrumentBase GetControlPanelRemoteInterface(string configID);
+
+        /// <summary>
+        /// The system as a whole.
+        /// </summary>
+        IRemoteSystem RemoteSystem { get; }
     }
 }

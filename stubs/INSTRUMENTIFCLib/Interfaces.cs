@@ -67,5 +67,11 @@ namespace INSTRUMENTIFCLib
 
     public interface IAutoSampler
     {
+        /// <summary>
+        /// The plates that the sample manager holds, as a BedLayout document.
+        /// </summary>
+        void GetBedLayout(out string bedLayout);
+
+        void SetBedLayout(string bedLayout);
     }
 }

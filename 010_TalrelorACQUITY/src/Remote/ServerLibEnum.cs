@@ -65,5 +65,115 @@ namespace Talrelor.ACQUITY.Remote
             TEN_PORT_TWO_POS = 2,
             SIX_PORT_TWO_POS = 3,
         }
+
+        // Sample manager enumerations, numbered as the sample manager's driver numbers them.
+
+        public enum MotorLocations : int
+        {
+            CCW = 0,
+            CW = 1,
+        }
+
+        public enum XAxisLocations : int
+        {
+            Needle = 0,
+            Sample = 1,
+            Wash = 2,
+        }
+
+        public enum ZPrimeAxisLocations : int
+        {
+            Bottom = 0,
+            Top = 1,
+            Wash = 2,
+        }
+
+        public enum InjectValvePosition : int
+        {
+            Load = 0,
+            Inject = 1,
+            Lock = 2,
+            Tune = 3,
+            IV_Load = Load,
+            IV_Inject = Inject,
+        }
+
+        public enum NeedlePosition : int
+        {
+        }
+
+        public enum DiagCommand : int
+        {
+            SetValve = 1,
+        }
+
+        public enum DiagValve : int
+        {
+            PressAssist = 1,
+            StrongWash = 2,
+            WeakWash = 3,
+            WashSelect = 4,
+        }
+
+        public enum NeedleType : int
+        {
+            StandardBore = 0,
+            LargeBore = 1,
+            MicroBore = 2,
+        }
+
+        /// <summary>
+        /// Sample syringe to needle (Sample), to wash solvent (Wash), to the loop (Load), to the
+        /// reagent (Reagent); wash solvent straight to the needle (SSV_Bypass).
+        /// </summary>
+        public enum SampleSyringeValvePosition : int
+        {
+            SSV_Undefined = -1,
+            Sample = 0,
+            Wash = 1,
+            Load = 2,
+            Reagent = 3,
+            SSV_Bypass = 4,
+            SSV_Needle = Sample,
+            SSV_Fill = Wash,
+        }
+
+        /// <summary>
+        /// The sizes are the syringe volumes in microlitres.
+        /// </summary>
+        public enum SampleSyringeSizes : int
+        {
+            uL_25 = 25,
+            uL_50 = 50,
+            uL_100 = 100,
+            uL_250 = 250,
+            uL_300 = 300,
+            uL_500 = 500,
+            uL_750 = 750,
+            uL_1000 = 1000,
+            uL_1500 = 1500,
+            uL_2000 = 2000,
+            uL_2500 = 2500,
+        }
+
+        public enum PreheaterSet : int
+        {
+        }
+
+        public enum SMSwitches : int
+        {
+        }
+
+        public enum ProductId : int
+        {
+            SMXYPID = 2,
+            SMXYNano = 3,
+            CPSMFL = 4,
+            CPSMDI = 5,
+            CPSMBioFL = 6,
+            CPSMBioDI = 7,
+            CPSMNanoFL = 8,
+            SMHDX = 9,
+        }
     }
 }

@@ -1,0 +1,13 @@
+namespace Talrelor.ACQUITY.Remote
+{
+    /// <summary>
+    /// Position of a sample manager's inject valve.
+    /// </summary>
+    public enum InjectValvePosition
+    {
+        Load,
+        Inject,
+        Lock,
+        Tune,
+    }
+}

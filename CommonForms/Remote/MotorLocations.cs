@@ -1,0 +1,11 @@
+namespace Talrelor.ACQUITY.Remote
+{
+    /// <summary>
+    /// Direction of a diagnostic motor move.
+    /// </summary>
+    public enum MotorLocations
+    {
+        CCW,
+        CW,
+    }
+}
