@@ -3572,7 +3572,7 @@ namespace Talrelor.ACQUITY
 				string plateFilePath = Path.Combine(AcquitySettings.InstrumentsDirectory, "Plates");
                 if (Directory.Exists(plateFilePath))
                 {
-                    string[] files = Directory.GetFiles(plateFilePath, "*.plate");
+                    string[] files = Directory.GetFiles(plateFilePath, "*.Plate");
                     // Slot 0 is always an empty entry, followed by one name per file. For example,
                     // "...\Plates\96 Well.plate" yields "96 Well". If the directory is missing or
                     // an error occurs, the result is an empty array.

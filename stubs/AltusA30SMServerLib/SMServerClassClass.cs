@@ -527,7 +527,7 @@ namespace AltusA30SMServerLib
 
         public void CalibrateAirSensorVol()
         {
-            Run("CalibrateAirSensorVol", () => Document("CalibrateAirSensorVolResults", "SyringeSize", syringeSize, "AirSensorVolume", syringeSize * 0.02f));
+            Run("CalibrateAirSensorVol", () => Document("CalibrateAirSensorVolResults", "SyringeSize", syringeSize, "AirSensorVolume", syringeSize / 50.0f));
         }
 
         public void GetCalibrateAirSensorVolResults(out string resultsXml)
