@@ -51,9 +51,10 @@ namespace Talrelor.ACQUITY.Tests
         private static void WaitFor(Func<bool> condition, int milliseconds = 5000)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
+            bool met;
+            while (!(met = condition()) && watch.ElapsedMilliseconds < milliseconds)
                 Thread.Sleep(50);
-            Assert.True(condition(), "timed out");
+            Assert.True(met, "timed out");
         }
 
         private static XmlElement Xml(string xml)
@@ -167,8 +168,9 @@ namespace Talrelor.ACQUITY.Tests
             sm.SetBOSPump(true);
             sm.SetSwitchState((ServerLibEnum.SMSwitches)3, true);
             sm.VisualID(30);
-            WaitForStatus("ChamberLight", "true");
+            WaitForStatus("VisualID", "true");
             XmlElement status = Xml(sm.StatusXml);
+            Assert.Equal("true", status["ChamberLight"].InnerText);
             Assert.Equal("true", status["SpotLight"].InnerText);
             Assert.Equal("true", status["BOSPump"].InnerText);
             Assert.Equal("true", status["VisualID"].InnerText);
@@ -185,7 +187,7 @@ namespace Talrelor.ACQUITY.Tests
             sm.SetPressureAssistValve(true);
             sm.SetWeakWashValve(true);
             sm.SetTrappingValvePosition(3);
-            WaitForStatus("InjectValvePosition", "1");
+            WaitForStatus("TrappingValvePosition", "3");
             XmlElement status = Xml(sm.StatusXml);
             Assert.Equal("1", status["SampleSyringeValvePosition"].InnerText);
             Assert.Equal("true", status["PressureAssistValve"].InnerText);
@@ -207,12 +209,12 @@ namespace Talrelor.ACQUITY.Tests
             sm.YMoveDiag(MotorLocations.CW);
             sm.SampSyrMotorMoveDiag(MotorLocations.CCW);
             sm.SetTrayPosition(370);
-            WaitForStatus("XLocation", "2");
+            WaitForStatus("TrayPosition", "10");
             XmlElement status = Xml(sm.StatusXml);
+            Assert.Equal("2", status["XLocation"].InnerText);
             Assert.Equal("1", status["ZPrimeLocation"].InnerText);
             Assert.Equal("2", status.SelectSingleNode("Motor[@Name='YMotor']").InnerText);
             Assert.Equal("-1", status.SelectSingleNode("Motor[@Name='SampleSyringeMotor']").InnerText);
-            Assert.Equal("10", status["TrayPosition"].InnerText);
             sm.DisableMotors();
             WaitForStatus("MotorsEnabled", "false");
         }
@@ -358,11 +360,11 @@ namespace Talrelor.ACQUITY.Tests
             sm.SetLoopSize(50);
             sm.SetSampSyrSize(SampleSyringeSizes.uL_100);
             sm.SetInjCntThreshold(500);
-            WaitForStatus("NeedleType", "2");
+            WaitForStatus("SampleSyringeSize", "100");
             XmlElement status = Xml(sm.StatusXml);
+            Assert.Equal("2", status["NeedleType"].InnerText);
             Assert.Equal("30", status["NeedleSize"].InnerText);
             Assert.Equal("50", status["LoopSize"].InnerText);
-            Assert.Equal("100", status["SampleSyringeSize"].InnerText);
             Assert.Equal("500", Diagnostic("InjectionCountThreshold"));
             sm.SetInjCnt(300);
             Assert.Equal("300", Diagnostic("NeedleInjections"));
@@ -382,9 +384,9 @@ namespace Talrelor.ACQUITY.Tests
             Assert.True(sm.SetClockTime(1234));
             sm.WarnOnMissingVial(true);
             sm.RequireEcord(true);
-            WaitForStatus("ClockTime", "1234");
+            WaitForStatus("RequireEcord", "true");
+            Assert.Equal("1234", Xml(sm.StatusXml)["ClockTime"].InnerText);
             Assert.Equal("true", Xml(sm.StatusXml)["WarnOnMissingVial"].InnerText);
-            Assert.Equal("true", Xml(sm.StatusXml)["RequireEcord"].InnerText);
             sm.SetInjCnt(50);
             sm.ResetNVRam();
             Assert.Equal("0", Diagnostic("InjectionCount"));
@@ -419,9 +421,9 @@ namespace Talrelor.ACQUITY.Tests
             sm.MoveSampleOrganizerAxis((SampleOrganizerAxis)1, (SampleOrganizerSensor)2);
             sm.MoveSampleOrganizerZAxis((SampleOrganizerSensor)0, 12.5f);
             sm.SOSetPlateLatch(true);
-            WaitForStatus("SampleOrganizerZ", "12.5");
+            WaitForStatus("PlateLatch", "true");
             Assert.Equal("2", Xml(sm.StatusXml).SelectSingleNode("SampleOrganizerAxis[@Number='1']").InnerText);
-            Assert.Equal("true", Xml(sm.StatusXml)["PlateLatch"].InnerText);
+            Assert.Equal("12.5", Xml(sm.StatusXml)["SampleOrganizerZ"].InnerText);
             sm.SOPlateTransfer(4);
             WaitIdle();
             sm.ScanSampleOrganizer(true);
@@ -543,8 +545,7 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal((int)RemoteCoreSM.Stage.Off, sm.StartupStage);
             Assert.Equal("", sm.GetContext());
             // The interrupted startup's thread ends, so a new startup can run.
-            Thread.Sleep(3500);
-            Assert.True(sm.RunStartup(false, false));
+            WaitFor(() => sm.RunStartup(false, false), 10000);
         }
 
         [Fact]
