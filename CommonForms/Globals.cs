@@ -177,5 +177,15 @@ namespace Talrelor.ACQUITY
         {
             return AcquityMessageBox.Show(warning, "Reset", MessageBoxButtons.YesNo, AcquityMessageBox.MessageType.Question) == DialogResult.Yes;
         }
+        /// <summary>
+        /// A scan of the system's hardware that overrides what the modules report of their
+        /// options; null when there is none.
+        /// </summary>
+        public static string DebugScanXml = null;
+
+        /// <summary>
+        /// True when the system is driven by another maker's data system.
+        /// </summary>
+        public static bool IsNonTalrelorDataSystem = false;
     }
 }

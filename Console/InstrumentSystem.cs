@@ -32,7 +32,6 @@ namespace Talrelor.ACQUITY
             return remotes.Find(remote => remote.Name == configID || remote.InstrumentType == configID);
         }
 
-
         public IRemoteSystem RemoteSystem
         {
             get { return this; }
@@ -68,6 +67,11 @@ namespace Talrelor.ACQUITY
             List<IInstrumentBase> pumps = remotes.FindAll(remote => remote.InstrumentType != null &&
                 remote.InstrumentType.IndexOf("Pump", StringComparison.OrdinalIgnoreCase) >= 0);
             return index >= 0 && index < pumps.Count ? pumps[index] : null;
+        }
+
+        public IInstrumentBase[] SimilarModules(SystemRole role)
+        {
+            return remotes.FindAll(remote => remote.Role == role).ToArray();
         }
 
         public string GetContext()

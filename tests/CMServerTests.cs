@@ -183,7 +183,7 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal(4, cm.GetMapValue(2));
             WaitFor(() => cm.NumColumns == 4 && cm.NumTempZones == 2);
             Assert.Equal(new int[] { 3, 2, 1, 0 }, cm.LogicalToPhysicalMap);
-            Assert.Equal("2", Status(cm, "PreHeaters/PH[2]/PreHeaterConfig"));
+            WaitFor(() => Status(cm, "PreHeaters/PH[2]/PreHeaterConfig") == "2");
         }
 
         [Fact]

@@ -1,7 +1,7 @@
 namespace Talrelor.ACQUITY.Remote
 {
     /// <summary>
-    /// The system as a whole: its configuration and its modules by kind.
+    /// The system as a whole: its configuration and its modules by kind and role.
     /// </summary>
     public interface IRemoteSystem
     {
@@ -20,6 +20,11 @@ namespace Talrelor.ACQUITY.Remote
         /// The n-th pump of the system (from 0); null when there are fewer.
         /// </summary>
         IInstrumentBase Pump(int index);
+
+        /// <summary>
+        /// The remote objects of the system's modules that have this role.
+        /// </summary>
+        IInstrumentBase[] SimilarModules(SystemRole role);
 
         /// <summary>
         /// The context the system's log entries are written under.
