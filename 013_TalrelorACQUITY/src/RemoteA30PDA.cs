@@ -1,4 +1,3 @@
-using Talrelor.Error;
 using Talrelor.ACQUITY;
 using Talrelor.ACQUITY.Remote;
 

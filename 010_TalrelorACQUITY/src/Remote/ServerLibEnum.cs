@@ -5,6 +5,41 @@ namespace Talrelor.ACQUITY.Remote
     /// </summary>
     public class ServerLibEnum
     {
+        /// <summary>
+        /// PDA detector types. The calibration utilities name each type in one of two ways; both
+        /// names lead to the same value.
+        /// </summary>
+        public enum PDADetType : int
+        {
+            PDA_2048_IL_8_LINES = 0,
+            PDA_1024_XL_3_LINES = 1,
+            PDA_2048_XL_5_LINES = 2,
+            PDADetType_HPLC800NM = PDA_2048_IL_8_LINES,
+            PDADetType_UPLC500NM = PDA_1024_XL_3_LINES,
+            PDADetType_UPLC800NM = PDA_2048_XL_5_LINES,
+        }
+
+        /// <summary>
+        /// PDA shutter wheel positions. The mercury calibration reads its dark at
+        /// PDAShutterPosition_HG, the blocked position, and its lines at PDAShutterPosition_WRU.
+        /// </summary>
+        public enum PDAShutterPosition : int
+        {
+            Blocked = 0,
+            D2_Open = 1,
+            Erbium_Open = 2,
+            PDAShutterPosition_WRU = 3,
+            PDAShutterPosition_HG = Blocked,
+        }
+
+        /// <summary>
+        /// How the PDA keeps its wavelength calibration constants.
+        /// </summary>
+        public enum PDACalType : int
+        {
+            Permanent = 0,
+        }
+
         public enum ColumnManagerTypes : int
         {
             CM = 0,

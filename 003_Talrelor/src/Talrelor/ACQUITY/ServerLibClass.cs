@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 
-using GalleVan.Altus.IRemoteA10PDA;
-using AltusA10PDAServerLib;
-using GalleVan.Altus.ConsoleA10PDA;
+using AltusA30PDAServerLib;
 using INSTRUMENTIFCLib;
 
 namespace Talrelor.ACQUITY

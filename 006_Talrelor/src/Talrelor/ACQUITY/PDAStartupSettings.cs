@@ -63,7 +63,7 @@ namespace Talrelor.ACQUITY
                 if (l != null)
                     l.Dispose();
             }
-            return parameters.ToString();
+            return ToString();
         }
 
         public override String Store()
@@ -83,7 +83,7 @@ namespace Talrelor.ACQUITY
                 if (l != null)
                     l.Dispose();
             }
-            return parameters.ToString();
+            return ToString();
         }
 
         public override string ConfigName

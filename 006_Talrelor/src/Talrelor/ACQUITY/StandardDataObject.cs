@@ -181,7 +181,7 @@ namespace Talrelor.ACQUITY
                 }
             }
 
-            bool sucess = true;
+            bool sucess = !parseError;
             
             while (sucess)
             {
@@ -213,7 +213,9 @@ namespace Talrelor.ACQUITY
             sbyte b = 0;
 
             // headerLength is measured from the buffer start, since leftLength below subtracts the
-            // absolute position.
+            // absolute position. A header not yet whole is left for the next buffer.
+            if ((currentData.Length - position < 2) || (currentData.Length - position < System.BitConverter.ToUInt16(currentData, position)))
+                return false;
             headerLength = System.BitConverter.ToUInt16(currentData, position);
             position += System.Runtime.InteropServices.Marshal.SizeOf(us);
 
@@ -381,9 +383,8 @@ namespace Talrelor.ACQUITY
             // Set even when parseError is true, so the header is never read a second time.
             headerParsed = true;
 
-            // Returns parseError, so ContinueParse goes on to read spectra only when the header
-            // set an error.
-            return parseError;
+            // An unsupported header yields false; ContinueParse then reads no spectra.
+            return !parseError;
         }
 
         /// <summary>
@@ -503,7 +504,7 @@ namespace Talrelor.ACQUITY
                 sucess = false;
             }
 
-            return true;
+            return sucess;
         }
 
         /// <summary>

@@ -527,7 +527,7 @@ namespace Talrelor.ACQUITY
 					} while (!EnergyTresholdReached(0, NUM_DIODES, energyTmp, 200000f) && (max_time < 1000));
 				}
 
-				if(max_time == 1000)
+				if(max_time >= 1000)
 					return -1;
 			}
 

@@ -556,7 +556,7 @@ namespace Talrelor.ACQUITY
                         while (!EnergyTresholdReached(0, NUM_DIODES, spectrum, 200000) && expTime < 1000.0f);
                     }
 
-                    if (expTime == 1000.0f)
+                    if (expTime >= 1000.0f)
                         expTime = -1.0f;
                 }
                 // Rapid and short exposure always receive the same optimised value.
@@ -624,7 +624,7 @@ namespace Talrelor.ACQUITY
                         while (!EnergyTresholdReached(startPT, NUM_DIODES, spectrum, 60000f) && expTime < 1000.0f);
                     }
 
-                    if (expTime == 1000.0f)
+                    if (expTime >= 1000.0f)
                         expTime = -1.0f;
                 }
 
