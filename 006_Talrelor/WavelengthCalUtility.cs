@@ -57,25 +57,27 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// The width of the peak at location, in indices, at half its height: from the left to
-        /// the right crossing of half height, each interpolated between its neighbours. 0 where no
+        /// The width of the peak at location, in indices, at half its height: that of the gaussian
+        /// through the three diodes around it (a parabola through their logarithms). 0 where no
         /// peak stands.
         /// </summary>
         protected static double PeakSizer(float location, ref float[] spectrum)
         {
             int top = (int)Math.Round(location);
-            if (top < 0 || top >= spectrum.Length || spectrum[top] <= 0)
+            if (top < 1 || top > spectrum.Length - 2)
                 return 0.0;
-            float half = spectrum[top] / 2.0f;
-            int left = top;
-            while (left > 0 && spectrum[left] > half)
-                left--;
-            int right = top;
-            while (right < spectrum.Length - 1 && spectrum[right] > half)
-                right++;
-            float leftCrossing = new LinearInterpolation(left, spectrum[left], left + 1, spectrum[left + 1]).XValue(half);
-            float rightCrossing = new LinearInterpolation(right - 1, spectrum[right - 1], right, spectrum[right]).XValue(half);
-            return rightCrossing - leftCrossing;
+            double[] x = { -1.0, 0.0, 1.0 };
+            double[] y = new double[3];
+            for (int j = -1; j <= 1; j++)
+            {
+                if (spectrum[top + j] <= 0)
+                    return 0.0;
+                y[j + 1] = Math.Log(spectrum[top + j]);
+            }
+            double[] c = LeastSquares(x, y, 3);
+            if (c[3] >= 0)
+                return 0.0;
+            return Math.Sqrt(-4.0 * Math.Log(2.0) / c[3]);
         }
 
         /// <summary>
