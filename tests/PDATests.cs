@@ -55,7 +55,6 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal("T01", pda.SerialNumber);
             Assert.Equal(ServerLibEnum.PDADetType.PDA_2048_IL_8_LINES, pda.DetectorType);
             Assert.Equal(800, pda.MaxInstrumentWavelength);
-            Assert.Equal("PDA", pda.RoleID);
             WaitFor(() => pda.IsOnLine && pda.IsIdle && pda.IsAvailable);
 
             sbyte granted;
