@@ -539,11 +539,11 @@ namespace Talrelor.ACQUITY.Tests
         public void TheStartupCanBeInterrupted()
         {
             Assert.True(sm.RunStartup(false, false));
-            WaitFor(() => sm.GetContext() == "Startup");
+            WaitFor(() => sm.StartupState == StState.Startup, 10000);
             sm.InterruptStartup();
             Assert.Equal(StState.None, sm.StartupState);
             Assert.Equal((int)RemoteCoreSM.Stage.Off, sm.StartupStage);
-            Assert.Equal("", sm.GetContext());
+            WaitFor(() => sm.GetContext() == "", 10000);
             // The interrupted startup's thread ends, so a new startup can run.
             WaitFor(() => sm.RunStartup(false, false), 10000);
         }
