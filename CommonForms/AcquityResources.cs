@@ -17,6 +17,15 @@ namespace Talrelor.ACQUITY
         private static Dictionary<string, XmlDocument> icsTables = new Dictionary<string, XmlDocument>();
 
         /// <summary>
+        /// Makes the calling thread's culture the culture its resources are looked up in, so that
+        /// strings and numbers follow one culture.
+        /// </summary>
+        public static void SetCulture()
+        {
+            System.Threading.Thread.CurrentThread.CurrentUICulture = CultureInfo.CurrentCulture;
+        }
+
+        /// <summary>
         /// The string table of an assembly: its embedded "&lt;name&gt;.resources".
         /// </summary>
         public static ResourceManager Initialize(string name, Assembly assembly)

@@ -11,5 +11,9 @@ namespace Talrelor.ACQUITY.Remote
         /// The module that heats the columns: the column manager.
         /// </summary>
         ColumnHeater = COLUMN_MANAGER,
+        /// <summary>
+        /// The TUV (tunable UV) detector.
+        /// </summary>
+        TUV,
     }
 }

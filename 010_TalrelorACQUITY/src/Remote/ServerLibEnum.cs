@@ -65,5 +65,48 @@ namespace Talrelor.ACQUITY.Remote
             TEN_PORT_TWO_POS = 2,
             SIX_PORT_TWO_POS = 3,
         }
+
+        /// <summary>
+        /// TUV detector channel.
+        /// </summary>
+        public enum TUVChannel : int
+        {
+            ChannelA = 0,
+            ChannelB = 1,
+        }
+
+        /// <summary>
+        /// TUV detector wavelength mode.
+        /// </summary>
+        public enum TUVWavelengthMode : int
+        {
+            Single = 0,
+            Dual = 1,
+        }
+
+        /// <summary>
+        /// TUV detector filter wheel position.
+        /// </summary>
+        public enum TUVFilterPosition : int
+        {
+            Open = 0,
+            Shutter = 3,
+        }
+
+        /// <summary>
+        /// TUV detector flow cell type.
+        /// </summary>
+        public enum TUVFlowCellType : int
+        {
+            Analytical = 0,
+            HighSensitivity = 1,
+        }
+
+        /// <summary>
+        /// TUV detector rear-panel switches.
+        /// </summary>
+        public enum TUVSwitches : int
+        {
+        }
     }
 }
