@@ -1074,7 +1074,7 @@ namespace Talrelor.ACQUITY
           // The setting is sent only on OK.
           if( pf.ShowDialog() == DialogResult.OK )
           {
-            TUVGlobals.Compat( iRemoteTUV.Name ).SetWavelength( Talrelor.ACQUITY.Remote.ServerLibEnum.TUVChannel.A, pf.SettingValue );
+            TUVGlobals.Compat( iRemoteTUV.Name ).SetWavelength( Talrelor.ACQUITY.Remote.ServerLibEnum.TUVChannel.ChannelA, pf.SettingValue );
           }
           // Returns true even if the dialog is cancelled. False means there was no remote or an
           // exception was thrown.
@@ -1119,7 +1119,7 @@ namespace Talrelor.ACQUITY
 
           if( pf.ShowDialog() == DialogResult.OK )
           {
-            TUVGlobals.Compat( iRemoteTUV.Name ).SetWavelength( Talrelor.ACQUITY.Remote.ServerLibEnum.TUVChannel.B, pf.SettingValue );
+            TUVGlobals.Compat( iRemoteTUV.Name ).SetWavelength( Talrelor.ACQUITY.Remote.ServerLibEnum.TUVChannel.ChannelB, pf.SettingValue );
           }
           ret = true;
         }

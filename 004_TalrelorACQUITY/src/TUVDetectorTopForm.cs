@@ -1068,7 +1068,7 @@ namespace Talrelor.ACQUITY
 			configParams.SetRange(190, 700);
 
 			if(configParams.ShowDialog() == DialogResult.OK)
-				TUVGlobals.Compat(iRemoteTUV.Name).SetWavelength(ServerLibEnum.TUVChannel.CHANNEL_A, configParams.SettingValue);
+				TUVGlobals.Compat(iRemoteTUV.Name).SetWavelength(ServerLibEnum.TUVChannel.ChannelA, configParams.SettingValue);
 		}
 
 		/// <summary>
@@ -1086,7 +1086,7 @@ namespace Talrelor.ACQUITY
 			configParams.SetRange(190, 700);
 
 			if(configParams.ShowDialog() == DialogResult.OK)
-				TUVGlobals.Compat(iRemoteTUV.Name).SetWavelength(ServerLibEnum.TUVChannel.CHANNEL_B, configParams.SettingValue);
+				TUVGlobals.Compat(iRemoteTUV.Name).SetWavelength(ServerLibEnum.TUVChannel.ChannelB, configParams.SettingValue);
 		}
 		            
 		private void statusLed_Click(object sender, System.EventArgs e)

@@ -300,7 +300,7 @@ namespace Talrelor.ACQUITY
             if (form.ShowDialog() == DialogResult.OK)
             {
                 if (iRemoteTUV != null)
-                    TUVGlobals.Compat(iRemoteTUV.Name).SetWavelength(Talrelor.ACQUITY.Remote.ServerLibEnum.TUVChannel.TUVChannel_A, Convert.ToSingle(form.Setting, NumberFormatInfo.InvariantInfo));
+                    TUVGlobals.Compat(iRemoteTUV.Name).SetWavelength(Talrelor.ACQUITY.Remote.ServerLibEnum.TUVChannel.ChannelA, Convert.ToSingle(form.Setting, NumberFormatInfo.InvariantInfo));
                 
             }
         }
@@ -328,7 +328,7 @@ namespace Talrelor.ACQUITY
             if (form.ShowDialog() == DialogResult.OK)
             {
                 if (iRemoteTUV != null)
-                    TUVGlobals.Compat(iRemoteTUV.Name).SetWavelength(Talrelor.ACQUITY.Remote.ServerLibEnum.TUVChannel.TUVChannel_B, Convert.ToSingle(form.Setting, NumberFormatInfo.InvariantInfo));
+                    TUVGlobals.Compat(iRemoteTUV.Name).SetWavelength(Talrelor.ACQUITY.Remote.ServerLibEnum.TUVChannel.ChannelB, Convert.ToSingle(form.Setting, NumberFormatInfo.InvariantInfo));
                 
             }
         }
