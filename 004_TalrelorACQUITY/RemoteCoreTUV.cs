@@ -461,32 +461,36 @@ namespace Talrelor.ACQUITY
 		{
 			tuvIcsStatus = currentState;
 			// Any state other than the not-found status counts as online.
-			isOnLine = (tuvIcsStatus != "InstrStatus_NOTFOUND");
+			bool online = (tuvIcsStatus != "InstrStatus_NOTFOUND");
+			bool idle = false, initializing = false, exclusive = false;
+			if (online)
+			{
+				try
+				{
+					// The status values are compared with the ICS enumeration texts of the module.
+					XmlDocument doc = new XmlDocument();
+					doc.LoadXml(statusDetail);
+					XmlNode stateNode = doc.DocumentElement;
+
+					string rootElementName = identityInfo.FilenameRoot;
+					idle = (stateNode["State"].InnerText == AcquityResources.GetICSEnumeration(rootElementName, "tSystemState", "SystemStateIdle_1"));
+					// A calibrate function also counts as initializing.
+					initializing = ((stateNode["State"].InnerText == AcquityResources.GetICSEnumeration(rootElementName, "tSystemState", "SystemStateInitializing_0")) ||
+									(stateNode["Function"].InnerText == AcquityResources.GetICSEnumeration(rootElementName, "tFunction", "Fid_Calibrate_1004")));
+					exclusive = (stateNode["IsExclusive"].InnerText == AcquityResources.GetICSEnumeration(rootElementName, "gBoolean", "BooleanTrue_1C"));
+				}
+				catch (System.Exception ex)
+				{
+					TraceLog.Write(TraceLevel.Error, "Exception :" + ex.Message, "RemoteTUV.TUVServer_OnStatusDetail");
+				}
+			}
+			// The state flags are set before the status they come from, and idle last of them, so
+			// that a reader of the new status, or of idle, finds the others set.
+			isInitializing = initializing;
+			isExclusive = exclusive;
+			isIdle = idle;
+			isOnLine = online;
 			tuvStatusXml = statusDetail;
-
-			if (!isOnLine)
-			{
-				isIdle = isInitializing = isExclusive = false;
-				return;
-			}
-			try
-			{
-				// The status values are compared with the ICS enumeration texts of the module.
-				XmlDocument doc = new XmlDocument();
-				doc.LoadXml(statusDetail);
-				XmlNode stateNode = doc.DocumentElement;
-
-				string rootElementName = identityInfo.FilenameRoot;
-				isIdle = (stateNode["State"].InnerText == AcquityResources.GetICSEnumeration(rootElementName, "tSystemState", "SystemStateIdle_1"));
-				// A calibrate function also counts as initializing.
-				isInitializing = ((stateNode["State"].InnerText == AcquityResources.GetICSEnumeration(rootElementName, "tSystemState", "SystemStateInitializing_0")) ||
-								(stateNode["Function"].InnerText == AcquityResources.GetICSEnumeration(rootElementName, "tFunction", "Fid_Calibrate_1004")));
-				isExclusive = (stateNode["IsExclusive"].InnerText == AcquityResources.GetICSEnumeration(rootElementName, "gBoolean", "BooleanTrue_1C"));
-			}
-			catch (System.Exception ex)
-			{
-				TraceLog.Write(TraceLevel.Error, "Exception :" + ex.Message, "RemoteTUV.TUVServer_OnStatusDetail");
-			}
 		}
 
 		#endregion
