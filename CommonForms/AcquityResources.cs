@@ -18,6 +18,15 @@ namespace Talrelor.ACQUITY
         private static Dictionary<string, XmlDocument> icsTables = new Dictionary<string, XmlDocument>();
 
         /// <summary>
+        /// Makes the calling thread's culture the culture its resources are looked up in, so that
+        /// strings and numbers follow one culture.
+        /// </summary>
+        public static void SetCulture()
+        {
+            System.Threading.Thread.CurrentThread.CurrentUICulture = CultureInfo.CurrentCulture;
+        }
+
+        /// <summary>
         /// The string table of an assembly: its embedded "&lt;name&gt;.resources".
         /// </summary>
         public static ResourceManager Initialize(string name, Assembly assembly)
@@ -96,15 +105,6 @@ namespace Talrelor.ACQUITY
         public static IFormatProvider NumericFormat
         {
             get { return NumberFormatInfo.CurrentInfo; }
-        }
-
-        /// <summary>
-        /// Sets the calling thread's UI culture to its culture, so that the strings follow the
-        /// user's settings.
-        /// </summary>
-        public static void SetCulture()
-        {
-            Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture;
         }
     }
 }

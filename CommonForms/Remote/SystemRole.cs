@@ -12,5 +12,9 @@ namespace Talrelor.ACQUITY.Remote
         /// </summary>
         ColumnHeater = COLUMN_MANAGER,
         PDA_DETECTOR,
+        /// <summary>
+        /// The TUV (tunable UV) detector.
+        /// </summary>
+        TUV,
     }
 }
