@@ -41,10 +41,11 @@ namespace Talrelor.ACQUITY
         private bool offline;
         private Color onlineColor;
         private int decimalPlaces = -1;
+        private string units = "";
 
         /// <summary>
         /// Text: a number (invariant culture) is shown with DecimalPlaces decimals in the
-        /// console's number format; other text as it is.
+        /// console's number format, followed by Units; other text as it is.
         /// </summary>
         public override string Text
         {
@@ -102,6 +103,15 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
+        /// The units shown after a number set as Text afterwards (e.g. " mV").
+        /// </summary>
+        public string Units
+        {
+            get { return units; }
+            set { units = value ?? ""; }
+        }
+
+        /// <summary>
         /// How a number is shown.
         /// </summary>
         public NumericFormatEnum NumericFormat { get; set; }
@@ -148,12 +158,13 @@ namespace Talrelor.ACQUITY
         private string FormatNumber(string text)
         {
             double number;
-            if (decimalPlaces < 0 || text == null ||
-                !double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+            if (text == null || !double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
                 return text;
+            if (decimalPlaces < 0)
+                return text + units;
             string format = NumericFormat == NumericFormatEnum.CommaInteger ? "N" :
                 NumericFormat == NumericFormatEnum.Currency ? "C" : "F";
-            return number.ToString(format + decimalPlaces, AcquityResources.NumericFormat);
+            return number.ToString(format + decimalPlaces, AcquityResources.NumericFormat) + units;
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -61,7 +61,7 @@ namespace Talrelor.Console.Utilities
         /// <summary>
         /// A vertical tool bar of this size with these buttons, in order.
         /// </summary>
-        public ConsoleToolBar(Size size, ToolButton[] buttons)
+        public ConsoleToolBar(Size size, params ToolButton[] buttons)
         {
             LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
             GripStyle = ToolStripGripStyle.Hidden;
@@ -113,6 +113,15 @@ namespace Talrelor.Console.Utilities
         }
 
         /// <summary>
+        /// Enables or disables a button that acts on the module with this id (null: the page's
+        /// module); a page's tool bar serves one module.
+        /// </summary>
+        public void EnableButton(ToolButton button, bool enable, string instId)
+        {
+            EnableButton(button, enable);
+        }
+
+        /// <summary>
         /// Sets a button's text.
         /// </summary>
         public void SetButtonText(ToolButton button, string text)
@@ -120,6 +129,18 @@ namespace Talrelor.Console.Utilities
             ToolStripItem item = Item(button);
             if (item != null)
                 item.Text = text;
+        }
+
+        /// <summary>
+        /// Sets the text of the buttons whose tag (SetButtonTag) is this one.
+        /// </summary>
+        public void SetButtonText(string tag, string text)
+        {
+            foreach (ToolStripItem item in items.Values)
+            {
+                if (tag.Equals(item.Tag))
+                    item.Text = text;
+            }
         }
 
         /// <summary>

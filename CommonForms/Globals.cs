@@ -40,6 +40,14 @@ namespace Talrelor.ACQUITY
         public static bool isServiceMode = false;
 
         /// <summary>
+        /// True while a system is connected, whose flow the Stop Flow button stops.
+        /// </summary>
+        public static bool HasSystemFlow
+        {
+            get { return s_IRemote != null; }
+        }
+
+        /// <summary>
         /// The units pressures are shown in.
         /// </summary>
         public static string PressureUnits = "psi";

@@ -47,6 +47,15 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
+        /// The named identity string as a boolean ("true"/"false"); throws when the identity data
+        /// has none or it is not a boolean.
+        /// </summary>
+        public bool GetIdentityBool(string name)
+        {
+            return bool.Parse(GetIdentityString(name));
+        }
+
+        /// <summary>
         /// The root element of the instrument's documents of this kind (e.g. "Method"): the
         /// identity string "&lt;kind&gt;RootElement".
         /// </summary>

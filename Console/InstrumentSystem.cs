@@ -11,6 +11,7 @@ namespace Talrelor.ACQUITY
     public class InstrumentSystem : IRemote, IRemoteSystem
     {
         private List<IInstrumentBase> remotes = new List<IInstrumentBase>();
+        private bool interactive;
 
         public void Add(IInstrumentBase remote)
         {
@@ -77,6 +78,33 @@ namespace Talrelor.ACQUITY
         public string GetContext()
         {
             return AcquitySettings.SystemName ?? "System";
+        }
+
+        public bool IsInteractive
+        {
+            get { return interactive; }
+        }
+
+        public bool IsExclusive
+        {
+            get { return interactive; }
+        }
+
+        public void RequestInteractive()
+        {
+            foreach (IInstrumentBase remote in remotes)
+            {
+                sbyte granted;
+                remote.RequestExclusive(out granted);
+            }
+            interactive = true;
+        }
+
+        public void ReleaseInteractive()
+        {
+            foreach (IInstrumentBase remote in remotes)
+                remote.ReleaseExclusive();
+            interactive = false;
         }
     }
 }

@@ -12,7 +12,6 @@ using Crownwood.DotNetMagic.Menus;
 using Talrelor.Console.PlotControl; 
 using Talrelor.Console.CounterControl; 
 using Talrelor.Console.Utilities; 
-using GalleVan.Altus.IRemoteA30RI;
 using Talrelor.ACQUITY.Remote;
 using INSTRUMENTIFCLib;
 
@@ -163,8 +162,9 @@ namespace Talrelor.ACQUITY
 				realtimeThread.DisplayStatusDataEvent += new RealtimeThread.DisplayStatusDataHandler(DisplayStatusData);
 				
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				TraceLog.WriteException(e);
 			}
 
 		}
@@ -1031,6 +1031,8 @@ namespace Talrelor.ACQUITY
 			
 			if (rparameter.ShowDialog() == DialogResult.OK)
 				iRemoteRI.SetPurgeValve(rparameter.Setting == 1);
+
+            F1HelpFilter.SetPreviousHelpID(help, keyword);
 		}
 
 		/// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using Talrelor.ACQUITY.Remote;
 using Talrelor.Console.CommonForms;
+using Talrelor.Console.Utilities;
 
 namespace Talrelor.ACQUITY
 {
@@ -203,18 +204,11 @@ namespace Talrelor.ACQUITY
                         // so the heater is turned off; any other value turns it on.
                         bool flowCellTempOn = (scanSettingsForm.SettingValue == 0.0f) ? 0 != 0 : 
                             0 != 1;
-                        // The form's Setting is replaced with the Off enumeration text so the form
-                        // shows Off rather than 0 after a zero entry.
-                        if (scanSettingsForm.SettingValue == 0.0f)
-                        {
-                            scanSettingsForm.Setting = Resources.GetICSEnumeration("gBoolean",
-                                "BooleanOff_0B");
-                        }
                         // When the heater is off the temperature argument is -1 and
                         // SettingInvariant is not read; when on, the invariant-culture text is
                         // converted so a comma decimal separator in the UI culture cannot change
                         // the value sent.
-                        iRemoteRI.SetFlowCellTemp(flowCellTempOn, flowCellTempOn ? Convert.ToSingle(scanSettingsForm.SettingInvariant) : -1);
+                        iRemoteRI.SetFlowCellTemp(flowCellTempOn, flowCellTempOn ? Convert.ToSingle(scanSettingsForm.SettingInvariant, System.Globalization.CultureInfo.InvariantCulture) : -1);
                     }
                     // True means the dialog was shown, whether the user pressed OK or Cancel;
                     // false means the instrument was offline or an exception was logged.

@@ -30,5 +30,25 @@ namespace Talrelor.ACQUITY.Remote
         /// The context the system's log entries are written under.
         /// </summary>
         string GetContext();
+
+        /// <summary>
+        /// True while the console holds the system's modules under interactive control.
+        /// </summary>
+        bool IsInteractive { get; }
+
+        /// <summary>
+        /// True while the console holds exclusive control of the system's modules.
+        /// </summary>
+        bool IsExclusive { get; }
+
+        /// <summary>
+        /// Takes interactive control: exclusive control of each module.
+        /// </summary>
+        void RequestInteractive();
+
+        /// <summary>
+        /// Gives interactive control back: releases each module.
+        /// </summary>
+        void ReleaseInteractive();
     }
 }

@@ -11,5 +11,6 @@ namespace Talrelor.ACQUITY.Remote
         /// The module that heats the columns: the column manager.
         /// </summary>
         ColumnHeater = COLUMN_MANAGER,
+        RI_DETECTOR,
     }
 }
