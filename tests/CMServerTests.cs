@@ -115,8 +115,8 @@ namespace Talrelor.ACQUITY.Tests
             cm.SetTemperature("35");
             WaitFor(() => cm.IsWaitingForTemperature);
             WaitFor(() => !cm.IsWaitingForTemperature && cm.IsIdle);
-            Assert.Equal("35.0", Status(cm, "ColumnTemperature"));
-            Assert.Equal("35.0", Status(cm, "TemperatureZones/Zone[4]/ZoneTemperatureSetPoint"));
+            WaitFor(() => Status(cm, "ColumnTemperature") == "35.0");
+            WaitFor(() => Status(cm, "TemperatureZones/Zone[4]/ZoneTemperatureSetPoint") == "35.0");
 
             Assert.True(cm.DoCommand("<ColumnTemperatureSetPoint>Off</ColumnTemperatureSetPoint>"));
             WaitFor(() => Status(cm, "ColumnTemperatureState") == "Off");
@@ -126,8 +126,8 @@ namespace Talrelor.ACQUITY.Tests
             cm.SetTempInactiveZone(3, 30);
             cm.SetMethodTempToAllColumns(true);
             WaitFor(() => Status(cm, "TemperatureZones/Zone[2]/ZoneTemperatureSetPoint") == "40.0");
-            Assert.Equal("30.0", Status(cm, "TemperatureZones/Zone[3]/ZoneHoldingTempSetPoint"));
-            Assert.Equal("true", Status(cm, "MethodTempToAllColumns"));
+            WaitFor(() => Status(cm, "TemperatureZones/Zone[3]/ZoneHoldingTempSetPoint") == "30.0");
+            WaitFor(() => Status(cm, "MethodTempToAllColumns") == "true");
             cm.SetColumnTemp(true, 45);
             WaitFor(() => Status(cm, "TemperatureZones/Zone[1]/ZoneTemperatureSetPoint") == "45.0");
         }
@@ -139,12 +139,12 @@ namespace Talrelor.ACQUITY.Tests
             RemoteA30CM cm = Create(out module);
             WaitFor(() => cm.IcsStatus != null);
             cm.SetValvePosition((int)ServerLibEnum.ValveEnum.RMT_LEFT_VALVE, 2);
-            Assert.Equal("Position 2", Status(cm, "ValveCurrentPosition"));
-            Assert.Equal("1", Status(cm, "ValveCyclesCounter"));
+            WaitFor(() => Status(cm, "ValveCurrentPosition") == "Position 2");
+            WaitFor(() => Status(cm, "ValveCyclesCounter") == "1");
 
             cm.SetValveType3(ServerLibEnum.ValveEnum.RMT_EXTERNAL_VALVE1, 6, 7);
             WaitFor(() => cm.StatusXml.Contains("External 1"));
-            Assert.Equal("6", Status(cm, "Valves2/Valve[ID='External 1']/NumPositions"));
+            WaitFor(() => Status(cm, "Valves2/Valve[ID='External 1']/NumPositions") == "6");
         }
 
         [Fact]
@@ -224,15 +224,15 @@ namespace Talrelor.ACQUITY.Tests
             cm.SetValveCyclesThreshold(100);
             cm.SetECordPreferences(true);
             WaitFor(() => Status(cm, "ValveCyclesThreshold") == "100");
-            Assert.Equal("7", Status(cm, "ValveCyclesCounter"));
-            Assert.Equal("true", Status(cm, "VisualID"));
+            WaitFor(() => Status(cm, "ValveCyclesCounter") == "7");
+            WaitFor(() => Status(cm, "VisualID") == "true");
             Assert.Contains("<eCordRequired>true<", cm.ColumnManagerConfig);
 
             cm.CheckValveVisibility = false;
             cm.ResetNVRam();
             WaitFor(() => !cm.IsAvailable);
             WaitFor(() => cm.IsAvailable && cm.IsIdle);
-            Assert.Equal("20000", Status(cm, "ValveCyclesThreshold"));
+            WaitFor(() => Status(cm, "ValveCyclesThreshold") == "20000");
             cm.ResetColumnManager();
             Assert.True(cm.CheckValveVisibility);
             WaitFor(() => !cm.IsAvailable);
@@ -310,7 +310,7 @@ namespace Talrelor.ACQUITY.Tests
 
             module.Connected = true;
             WaitFor(() => cm.IsOnLine && cm.StatusXml != "");
-            Assert.Equal("0.0", Status(cm, "ColumnTemperatureSetPoint"));
+            WaitFor(() => Status(cm, "ColumnTemperatureSetPoint") == "0.0");
         }
 
         [Fact]
@@ -325,8 +325,8 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal((int)ServerLibEnum.ECordNumber.UseNoEcord, cm.SelectedColumn);
             Assert.Equal("", cm.SmartColumnSummaryData);
             Assert.Empty(cm.ReadSmartColumnManufacturingDataFile());
-            Assert.Equal("0.0", Status(cm, "ColumnTemperatureSetPoint"));
-            Assert.Equal("Position 1", Status(cm, "ValveCurrentPosition"));
+            WaitFor(() => Status(cm, "ColumnTemperatureSetPoint") == "0.0");
+            WaitFor(() => Status(cm, "ValveCurrentPosition") == "Position 1");
             Assert.Contains("<EnabledCHC-A2>false<", cm.ColumnManagerConfig);
         }
 

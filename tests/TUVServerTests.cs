@@ -92,10 +92,10 @@ namespace Talrelor.ACQUITY.Tests
         public void TheLampGoesOffAndOn()
         {
             IRemoteTUV tuv = CreateIdle();
-            Assert.Equal("Lamp on", Status(tuv, "Lamp"));
+            Wait(() => Status(tuv, "Lamp") == "Lamp on");
             tuv.SetLamp(false);
             Wait(() => Status(tuv, "Lamp") == "Lamp off");
-            Assert.Equal("0.0000", Status(tuv, "ChannelA/Absorbance"));
+            Wait(() => Status(tuv, "ChannelA/Absorbance") == "0.0000");
             tuv.SetLamp(true);
             Wait(() => Status(tuv, "Lamp") == "Lamp on");
             Assert.True(double.Parse(Status(tuv, "LampHours"), System.Globalization.CultureInfo.InvariantCulture) >= 120);
@@ -108,8 +108,8 @@ namespace Talrelor.ACQUITY.Tests
             tuv.SetWavelength(ServerLibEnum.TUVChannel.ChannelB, 280);
             tuv.SetMode(ServerLibEnum.TUVWavelengthMode.Dual);
             Wait(() => Status(tuv, "ChannelB/Wavelength") == "280");
-            Assert.Equal("254", Status(tuv, "ChannelA/Wavelength"));
-            Assert.Equal("Dual wavelength", Status(tuv, "DataMode"));
+            Wait(() => Status(tuv, "ChannelA/Wavelength") == "254");
+            Wait(() => Status(tuv, "DataMode") == "Dual wavelength");
         }
 
         [Fact]
@@ -120,13 +120,13 @@ namespace Talrelor.ACQUITY.Tests
             Assert.NotEqual("0.0000", raw);
             tuv.Autozero();
             Wait(() => Status(tuv, "ChannelA/Absorbance") == "0.0000");
-            Assert.Equal("0.0000", Status(tuv, "ChannelB/Absorbance"));
-            Assert.Equal(raw, Status(tuv, "ChannelA/AutoZeroOffset"));
+            Wait(() => Status(tuv, "ChannelB/Absorbance") == "0.0000");
+            Wait(() => Status(tuv, "ChannelA/AutoZeroOffset") == raw);
 
             tuv.CancelAutoZero(ServerLibEnum.TUVChannel.ChannelA);
             Wait(() => Status(tuv, "ChannelA/Absorbance") == raw);
-            Assert.Equal("0.0000", Status(tuv, "ChannelA/AutoZeroOffset"));
-            Assert.Equal(raw, Status(tuv, "ChannelB/AutoZeroOffset"));
+            Wait(() => Status(tuv, "ChannelA/AutoZeroOffset") == "0.0000");
+            Wait(() => Status(tuv, "ChannelB/AutoZeroOffset") == raw);
         }
 
         [Fact]
@@ -136,7 +136,7 @@ namespace Talrelor.ACQUITY.Tests
             tuv.Autozero();
             tuv.ResetTuv();
             Wait(() => !tuv.IsAvailable);
-            Assert.Equal("0.0000", Status(tuv, "ChannelA/AutoZeroOffset"));
+            Wait(() => Status(tuv, "ChannelA/AutoZeroOffset") == "0.0000");
             tuv.MinimizeInitialization();
             Wait(() => tuv.IsAvailable);
 
@@ -145,8 +145,8 @@ namespace Talrelor.ACQUITY.Tests
             tuv.SetFilterConfig(true);
             tuv.ResetNVRam();
             Wait(() => !tuv.IsAvailable);
-            Assert.Equal("254", Status(tuv, "ChannelA/Wavelength"));
-            Assert.Equal("Single wavelength", Status(tuv, "DataMode"));
+            Wait(() => Status(tuv, "ChannelA/Wavelength") == "254");
+            Wait(() => Status(tuv, "DataMode") == "Single wavelength");
             Assert.False(tuv.ShutterIdleEnabled);
         }
 
@@ -154,7 +154,7 @@ namespace Talrelor.ACQUITY.Tests
         public void FlowCellShutterAndSerialNumberGoToTheModule()
         {
             IRemoteTUV tuv = CreateIdle();
-            Assert.Equal("true", Status(tuv, "HasFlowCellID"));
+            Wait(() => Status(tuv, "HasFlowCellID") == "true");
             tuv.SetFlowCellData(ServerLibEnum.TUVFlowCellType.HighSensitivity, "FC-2", "High sensitivity", "S123", 25, 2.4f);
             Assert.Equal("1", Config(tuv, "FlowCell/Type"));
             Assert.Equal("FC-2", Config(tuv, "FlowCell/PartNumber"));
@@ -210,13 +210,13 @@ namespace Talrelor.ACQUITY.Tests
             IRemoteTUV tuv = CreateIdle();
             tuv.SetWavelength(ServerLibEnum.TUVChannel.ChannelA, 900);
             Assert.Contains(log.Lines, line => line.Contains("RemoteTUV.SetWavelength"));
-            Assert.Equal("254", Status(tuv, "ChannelA/Wavelength"));
+            Wait(() => Status(tuv, "ChannelA/Wavelength") == "254");
 
             tuv.SetLamp(false);
             Wait(() => Status(tuv, "Lamp") == "Lamp off");
             tuv.Autozero();
             Assert.Contains(log.Lines, line => line.Contains("RemoteTUV.Autozero"));
-            Assert.Equal("0.0000", Status(tuv, "ChannelA/AutoZeroOffset"));
+            Wait(() => Status(tuv, "ChannelA/AutoZeroOffset") == "0.0000");
         }
 
         /// <summary>

@@ -16,5 +16,6 @@ namespace Talrelor.ACQUITY.Remote
         /// The TUV (tunable UV) detector.
         /// </summary>
         TUV,
+        RI_DETECTOR,
     }
 }
