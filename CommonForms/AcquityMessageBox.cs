@@ -19,6 +19,7 @@ namespace Talrelor.ACQUITY
             Question,
             Confirm,
             YesNo,
+            OK,
         }
 
         /// <summary>
@@ -74,13 +75,22 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
+        /// Shows a message of a kind whose default button is the one of this number (1 to 3); the
+        /// button chosen.
+        /// </summary>
+        public static DialogResult Show(int defaultButton, string text, string caption, MessageBoxButtons buttons, MessageType type)
+        {
+            return Show(type, text, caption, buttons, defaultButton == 3 ? Defbutton.Button3 : defaultButton == 2 ? Defbutton.Button2 : Defbutton.Button1);
+        }
+
+        /// <summary>
         /// Shows a message of a kind with this default button; the button chosen.
         /// </summary>
         public static DialogResult Show(MessageType type, string text, string caption, MessageBoxButtons buttons, Defbutton defaultButton)
         {
             MessageBoxIcon icon = type == MessageType.Error ? MessageBoxIcon.Error :
                 type == MessageType.Warning ? MessageBoxIcon.Warning :
-                type == MessageType.Information ? MessageBoxIcon.Information : MessageBoxIcon.Question;
+                type == MessageType.Information || type == MessageType.OK ? MessageBoxIcon.Information : MessageBoxIcon.Question;
             MessageBoxDefaultButton button = defaultButton == Defbutton.Button3 ? MessageBoxDefaultButton.Button3 :
                 defaultButton == Defbutton.Button2 ? MessageBoxDefaultButton.Button2 : MessageBoxDefaultButton.Button1;
             return MessageBox.Show(text, caption, buttons, icon, button);

@@ -36,5 +36,37 @@ namespace Talrelor.ACQUITY
         {
             get { return "Talrelor.ACQUITY"; }
         }
+
+        /// <summary>
+        /// The instrument type of the column manager.
+        /// </summary>
+        public static string ColMgr
+        {
+            get { return "CM"; }
+        }
+
+        /// <summary>
+        /// The instrument type of the quaternary solvent manager.
+        /// </summary>
+        public static string Pump
+        {
+            get { return "ACQ-QSM"; }
+        }
+
+        /// <summary>
+        /// The name of the sample organizer's form.
+        /// </summary>
+        public static string SampleOrganizer
+        {
+            get { return "SampleOrganizer"; }
+        }
+
+        /// <summary>
+        /// The name of the column heater's form.
+        /// </summary>
+        public static string ColHeater
+        {
+            get { return "ColumnHeater"; }
+        }
     }
 }

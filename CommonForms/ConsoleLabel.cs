@@ -107,6 +107,11 @@ namespace Talrelor.ACQUITY
         public NumericFormatEnum NumericFormat { get; set; }
 
         /// <summary>
+        /// The units shown after the text; "" for none.
+        /// </summary>
+        public string Units { get; set; } = "";
+
+        /// <summary>
         /// True breaks a long text into lines; false keeps it on one line.
         /// </summary>
         public bool WordWrap { get; set; }
@@ -175,7 +180,7 @@ namespace Talrelor.ACQUITY
                 flags |= TextFormatFlags.Bottom;
             else if (column >= 0x10)
                 flags |= TextFormatFlags.VerticalCenter;
-            TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, flags);
+            TextRenderer.DrawText(e.Graphics, !string.IsNullOrEmpty(Units) && Text.Length > 0 ? Text + " " + Units : Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, flags);
         }
     }
 }

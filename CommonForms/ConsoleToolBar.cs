@@ -61,7 +61,7 @@ namespace Talrelor.Console.Utilities
         /// <summary>
         /// A vertical tool bar of this size with these buttons, in order.
         /// </summary>
-        public ConsoleToolBar(Size size, ToolButton[] buttons)
+        public ConsoleToolBar(Size size, params ToolButton[] buttons)
         {
             LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
             GripStyle = ToolStripGripStyle.Hidden;

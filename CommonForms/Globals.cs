@@ -50,6 +50,29 @@ namespace Talrelor.ACQUITY
         public static double PressureConversionFactor = 1.0;
 
         /// <summary>
+        /// The navigator node, and the page under it, that the page shown last asks the console to
+        /// show next (the form manager's showPage handler goes there); null for none.
+        /// </summary>
+        public static string showPageParentNode = null;
+
+        /// <summary>
+        /// The page under showPageParentNode to show next.
+        /// </summary>
+        public static string showPageForm = null;
+
+        /// <summary>
+        /// A pressure (psi, invariant text) in PressureUnits, as text of the current culture; a
+        /// text that is not a number is given back as it is.
+        /// </summary>
+        public static string LocalizePressure(string psi)
+        {
+            double value;
+            if (!double.TryParse(psi, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+                return psi;
+            return (value * PressureConversionFactor).ToString("0.##", System.Globalization.CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
         /// Registers the form manager of the module with this id, for GetFormManager.
         /// </summary>
         public static void AddFormManager(string id, IFormManager formManager)

@@ -38,6 +38,14 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
+        /// The identity data itself.
+        /// </summary>
+        public XmlDocument IdentityXML
+        {
+            get { return identity; }
+        }
+
+        /// <summary>
         /// The named identity string; null when the identity data has none.
         /// </summary>
         public string GetIdentityString(string name)

@@ -40,7 +40,7 @@ namespace Talrelor.ACQUITY
         protected Point[] ledLocations = new Point[0];
 
         private ToolTip toolTip = new ToolTip();
-        private string toolTipText = "";
+        protected string toolTipText = "";
         private LED.Mode[] ledModes = new LED.Mode[0];
 
         /// <summary>
@@ -61,6 +61,25 @@ namespace Talrelor.ACQUITY
         /// <summary>
         /// The module shown.
         /// </summary>
+        /// <summary>
+        /// The picture of a module standing at this position of a stack of the system view.
+        /// </summary>
+        public InstrumentImage(string moduleName, StackLocation stackLocation, int stackPosition) : this(moduleName)
+        {
+            StackLocation = stackLocation;
+            StackPosition = stackPosition;
+        }
+
+        /// <summary>
+        /// The stack the picture stands in.
+        /// </summary>
+        public StackLocation StackLocation { get; private set; }
+
+        /// <summary>
+        /// The picture's position in its stack.
+        /// </summary>
+        public int StackPosition { get; private set; }
+
         public string ModuleName { get; private set; }
 
         /// <summary>

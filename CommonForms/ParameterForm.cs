@@ -23,6 +23,13 @@ namespace Talrelor.ACQUITY
         private float settingValue;
 
         /// <summary>
+        /// A dialog without a help topic.
+        /// </summary>
+        public ParameterForm() : this(null, null)
+        {
+        }
+
+        /// <summary>
         /// A dialog whose help is the topic helpId of the instrument's help.
         /// </summary>
         public ParameterForm(IdentityInfo identity, string helpId)

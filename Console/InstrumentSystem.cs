@@ -74,6 +74,35 @@ namespace Talrelor.ACQUITY
             return remotes.FindAll(remote => remote.Role == role).ToArray();
         }
 
+        public bool HasInstrument(string instrumentType)
+        {
+            return !string.IsNullOrEmpty(instrumentType) && remotes.Exists(remote => remote.InstrumentType == instrumentType);
+        }
+
+        public bool IsInteractive { get; private set; }
+
+        public bool IsExclusive
+        {
+            get { return remotes.Exists(remote => remote.IsExclusive); }
+        }
+
+        public void RequestInteractive()
+        {
+            foreach (IInstrumentBase remote in remotes)
+            {
+                sbyte granted;
+                remote.RequestExclusive(out granted);
+            }
+            IsInteractive = true;
+        }
+
+        public void ReleaseInteractive()
+        {
+            foreach (IInstrumentBase remote in remotes)
+                remote.ReleaseExclusive();
+            IsInteractive = false;
+        }
+
         public string GetContext()
         {
             return AcquitySettings.SystemName ?? "System";

@@ -90,11 +90,17 @@ namespace Talrelor.ACQUITY.Tests
             return Xml(xml);
         }
 
-        private string Diagnostic(string element)
+        /// <summary>
+        /// A value of the module's diagnostic text, a "key: value" line.
+        /// </summary>
+        private string Diagnostic(string key)
         {
-            string xml;
-            Assert.True(sm.GetDiagnosticData(out xml));
-            return Xml(xml)[element].InnerText;
+            string text;
+            Assert.True(sm.GetDiagnosticData(out text));
+            foreach (string line in text.Split(new string[] { "\r\n" }, StringSplitOptions.None))
+                if (line.StartsWith(key + ":"))
+                    return line.Substring(key.Length + 1).Trim();
+            return null;
         }
 
         [Fact]
@@ -232,9 +238,9 @@ namespace Talrelor.ACQUITY.Tests
             sm.WashNeedle(500, 1000);
             WaitIdle();
             Assert.Equal("5", Diagnostic("Primes"));
-            Assert.Equal("5", Diagnostic("WashTime"));
-            Assert.Equal("5", Diagnostic("SampleSyringeStrokes"));
-            Assert.Equal("2", Diagnostic("WashSyringeStrokes"));
+            Assert.Equal("5", Diagnostic("Wash time"));
+            Assert.Equal("5", Diagnostic("Sample syringe strokes"));
+            Assert.Equal("2", Diagnostic("Wash syringe strokes"));
         }
 
         [Fact]
@@ -327,7 +333,7 @@ namespace Talrelor.ACQUITY.Tests
             Assert.True(sm.GetDiagnosticData(out data));
             Assert.True(sm.GetDiagnosticXmlData(out legacy));
             Assert.Equal(data, legacy);
-            Assert.Equal("12", Xml(data)["InjectionCount"].InnerText);
+            Assert.Equal("12", Diagnostic("Injections"));
         }
 
         [Fact]
@@ -365,15 +371,15 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal("2", status["NeedleType"].InnerText);
             Assert.Equal("30", status["NeedleSize"].InnerText);
             Assert.Equal("50", status["LoopSize"].InnerText);
-            Assert.Equal("500", Diagnostic("InjectionCountThreshold"));
+            Assert.Equal("500", Diagnostic("Run cnt. threshold"));
             sm.SetInjCnt(300);
-            Assert.Equal("300", Diagnostic("NeedleInjections"));
+            Assert.Equal("300", Diagnostic("Needle injections"));
             sm.ChangeNeedle();
-            Assert.Equal("0", Diagnostic("NeedleInjections"));
+            Assert.Equal("0", Diagnostic("Needle injections"));
             sm.PrimeAutosampler(1, false);
             WaitIdle();
             sm.ChangeWashSyringes();
-            Assert.Equal("0", Diagnostic("WashSyringeStrokes"));
+            Assert.Equal("0", Diagnostic("Wash syringe strokes"));
         }
 
         [Fact]
@@ -389,7 +395,7 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal("true", Xml(sm.StatusXml)["WarnOnMissingVial"].InnerText);
             sm.SetInjCnt(50);
             sm.ResetNVRam();
-            Assert.Equal("0", Diagnostic("InjectionCount"));
+            Assert.Equal("0", Diagnostic("Injections"));
             sm.CalibrateSeal();
             sm.ResetInstrument();
             Assert.Equal("", sm.GetContext());

@@ -8,13 +8,10 @@ using System.Xml;
 using System.Reflection;
 using System.Globalization;
 using System.Runtime.InteropServices;
-using SelmetixAltus.AcquityConsole.Events;
-using GalleVan.Altus.ConsoleDAS;
 using Talrelor.ACQUITY;
 using Talrelor.ACQUITY.Remote;
 using Crownwood.DotNetMagic.Menus;
 using Microsoft.Samples;
-using Microsoft.Samples.XmlInfoset;
 
 namespace Talrelor.ACQUITY
 {

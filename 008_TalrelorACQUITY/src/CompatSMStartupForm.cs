@@ -80,9 +80,7 @@ namespace Talrelor.ACQUITY
             System.Xml.XmlElement xe = doc.DocumentElement;
             parameters.SetBoolean(washName, (xe[washName].InnerText == "true"));
             parameters.SetBoolean(purgeName, (xe[purgeName].InnerText == "true"));
-            // WashTime goes through Convert.ToInt32, so a fractional value such as "15.5" that
-            // ToString can write throws here rather than being rounded.
-            parameters.SetFloat(washTimeName, Convert.ToInt32(xe[washTimeName].InnerText));
+            parameters.SetFloat(washTimeName, Convert.ToSingle(xe[washTimeName].InnerText));
             parameters.SetInt(purgeCyclesName, Convert.ToInt32(xe[purgeCyclesName].InnerText));
             double d;
             string str = xe[sampleTemperatureName].InnerText;

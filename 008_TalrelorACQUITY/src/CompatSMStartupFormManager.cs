@@ -11,7 +11,7 @@ namespace Talrelor.ACQUITY
     /// Startup sequence and startup forms for a sample manager, moved through the stages Priming,
     /// Characterizing and Null by a worker thread and by user Advance calls.
     /// </summary>
-    public class CoreSMFormManagerCompatibility : IStartupFormManager, IStartup, IFormManager2, IFormManager
+    public class CoreSMFormManagerCompatibility : IStartupFormManager, IStartup, IFormManager2
     {
         // Robust quick-exit GUIs
         // Startups that can even be interrupted during priming
@@ -157,11 +157,12 @@ namespace Talrelor.ACQUITY
 
 
         /// <summary>
-        /// The parameter name is ignored, so every call sets the lamp flag.
+        /// Only the "Lamp" parameter is supported; any other name is ignored.
         /// </summary>
         public void Set(string parameter, string value)
         {
-            smStartupSettings.parameters.SetBoolean(CompatSMStartupSettings.lampOnName, value == "true");
+            if (parameter == "Lamp")
+                smStartupSettings.parameters.SetBoolean(CompatSMStartupSettings.lampOnName, value == "true");
         }
 
         public void UpdateData(bool readFromForms)
@@ -290,7 +291,6 @@ namespace Talrelor.ACQUITY
             {
                 if (startupThread.IsAlive)
                 {
-                    this.StartupStage = (int)Stage.Null;
                     return false;
                 }
             }

@@ -3,10 +3,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Resources;
 using Talrelor.ACQUITY.Remote;
-using Talrelor.ACQUITY.Remote.ServerLibEnum;
-using Talrelor.ACQUITY.Remote.Schema;
 using Talrelor.Console.CommonForms;
-using Talrelor.ACQUITY.LogWriter;
 
 
 namespace Talrelor.ACQUITY

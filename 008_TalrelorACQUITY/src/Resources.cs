@@ -1,6 +1,5 @@
 using System;
 using Talrelor.ACQUITY;
-using Talrelor.ACQUITY.UsageMonitoring;
 
 namespace Talrelor.ACQUITY
 {
@@ -20,7 +19,7 @@ namespace Talrelor.ACQUITY
 		/// Read once when the type is first used, before Initialize, so the text table name can
 		/// come from the instrument's identity settings.
 		/// </summary>
-		private static Talrelor.ACQUITY.UsageMonitoring.IdentityInfo identityInfo = Talrelor.ACQUITY.UsageMonitoring.Identity.Info();
+		private static IdentityInfo identityInfo = Identity.Info();
 		private static string name = String.Empty;
 		
 		public static new void Initialize(System.Reflection.Assembly a)
@@ -49,6 +48,7 @@ namespace Talrelor.ACQUITY
 
 		public static new string GetString(String resourceName)
 		{
+			Initialize(System.Reflection.Assembly.GetExecutingAssembly());
 			// The manager is passed by ref, so the base lookup may replace it.
 			return AcquityResources.GetString(resourceName, name, assy, ref rm);
 		}

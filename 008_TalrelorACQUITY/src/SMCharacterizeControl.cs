@@ -1,7 +1,6 @@
 using System.Xml.XPath;
 using System.Windows.Forms; 
 using Talrelor.ACQUITY.Remote;
-using Talrelor.ACQUITY.LogWriter;
 
 namespace Talrelor.ACQUITY
 {

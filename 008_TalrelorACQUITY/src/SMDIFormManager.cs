@@ -2,10 +2,8 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
-using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Common;
 using Talrelor.ACQUITY.Remote;
-using Talrelor.ACQUITY.Remote.AltusA30SMServerLib; 
 
 
 namespace Talrelor.ACQUITY
@@ -115,9 +113,9 @@ namespace Talrelor.ACQUITY
             get
             {
                 A30SMControlPanel ctrlPanel = new A30SMControlPanel(instrumentId);
+                ctrlPanel.ConnectToServer(ConsoleArguments);
                 ctrlPanel.UseLongName = useLongName;
                 ctrlPanel.RoundedCorners = true;
-                ctrlPanel.ConnectToServer(ConsoleArguments);
                 return ctrlPanel;
             }
         }

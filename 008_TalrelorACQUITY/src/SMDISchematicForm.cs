@@ -8,11 +8,8 @@ using Crownwood.DotNetMagic.Menus;
 using Talrelor.Console.Utilities;
 using Talrelor.Console.CommonForms;
 using System.Drawing.Imaging;
-using Talrelor.ACQUITY.Diagnostics;
-using Talrelor.ACQUITY.Remote.Diagnostics;
 using Talrelor.ACQUITY.Remote;
 using System.Xml;
-using GalleVan.Altus.ConsoleA30SM;
 
 namespace Talrelor.ACQUITY
 {
@@ -193,7 +190,7 @@ namespace Talrelor.ACQUITY
                     Globals.s_IRemote.RemoteSystem.HasInstrument(CompanyBrand.Pump));
 
                 if (Globals.s_IRemote.RemoteSystem.HasInstrument(CompanyBrand.Pump))
-                    bsmLabel.Text = Talrelor.Resources.GetString("SM_QuaternarySolventManager");
+                    bsmLabel.Text = Resources.GetString("SM_QuaternarySolventManager");
 
                 realtimeThread = new RealtimeThread(this);
                 realtimeThread.DisplayStatusDataEvent += new RealtimeThread.DisplayStatusDataHandler(realtimeThread_DisplayStatusDataEvent);
@@ -1468,12 +1465,6 @@ namespace Talrelor.ACQUITY
 
                     sampleSyringeHomeLED.Mode = (autosamplerRoot["SampleSyrHomeSensor"].InnerText == "true") ? LED.Mode.On : LED.Mode.Off;
                     
-                    // This mode is set first and is then always overwritten by the switch below,
-                    // which reads the same element as an integer eCord state. Convert.ToInt32
-                    // throws on a non-numeric value such as "true", and that ends the update at
-                    // this point.
-                    eCordPresentLED.Mode = (autosamplerRoot["HasSmartColumn"].InnerText == "true") ? LED.Mode.On : LED.Mode.Off;
-
                     // eCord LED status
                     switch((Talrelor.ACQUITY.Remote.ServerLibEnum.ECordStates)(Convert.ToInt32(autosamplerRoot["HasSmartColumn"].InnerText)))
                     {
@@ -1494,6 +1485,7 @@ namespace Talrelor.ACQUITY
                             break;
                     }
 
+                    chamberLight.Image = ( autosamplerRoot["ChamberLight"].InnerText == "true" ) ? lightOnBm : lightOffBm;
                     airFlowState.Image = ( autosamplerRoot["AirFlowDetectState"].InnerText == "true" ) ? airFlowOnBm : airFlowOffBm;
                     sampleOverTempState.Image = ( autosamplerRoot["SampleOverTempSensor"].InnerText == "true" ) ? overTempErrorBm : overTempOkBm;
                     doorOpenState.Image = ( autosamplerRoot["IsDoorOpen"].InnerText == "true" ) ? doorOpenBm : doorClosedBm;
@@ -1880,6 +1872,7 @@ namespace Talrelor.ACQUITY
 
         private void samplePressureDetail_Click(object sender, System.EventArgs e)
         {
+            if (autosamplerRoot == null) return;
             bool show = true;
             int size = 0;
             string detail = Resources.GetString("SM_SchematicForm_RawVoltage") + autosamplerRoot["SamplePressureV"].InnerText +
@@ -1935,7 +1928,7 @@ namespace Talrelor.ACQUITY
             f.Controls.Add(newToolbar);
 
             newToolbar.SetButtonDelegate(ConsoleToolBar.ToolButton.ReleaseControl, new ConsoleToolBar.ToolButtonDelegate(stopFlow_Click));
-            newToolbar.SetButtonDelegate(ConsoleToolBar.ToolButton.Reset, new ConsoleToolBar.ToolButtonDelegate(Globals.ReturnHome_Click));
+            newToolbar.SetButtonDelegate(ConsoleToolBar.ToolButton.Home, new ConsoleToolBar.ToolButtonDelegate(Globals.ReturnHome_Click));
             newToolbar.SetButtonDelegate(ConsoleToolBar.ToolButton.Exclusive, new ConsoleToolBar.ToolButtonDelegate(ActivateSchematic_ButtonClick));
 
             return newToolbar;
@@ -1947,6 +1940,7 @@ namespace Talrelor.ACQUITY
 
         private void powerSupplyDetail_Click(object sender, EventArgs e)
         {
+            if (autosamplerRoot == null) return;
             ShowDetail(true, 0, Resources.GetString("SM_SchematicForm_Plus24Volts") + autosamplerRoot["PowerSupply24Volts"].InnerText);
         }
 

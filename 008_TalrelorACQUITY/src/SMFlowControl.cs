@@ -4,7 +4,6 @@ using System.Xml;
 
 using Talrelor.ACQUITY;
 using Talrelor.ACQUITY.Remote;
-using Talrelor.ACQUITY.LogWriter;
 
 namespace Talrelor.ACQUITY
 {

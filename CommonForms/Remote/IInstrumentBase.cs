@@ -3,7 +3,7 @@ namespace Talrelor.ACQUITY.Remote
     /// <summary>
     /// What every module's remote object answers: identity, state and commands.
     /// </summary>
-    public interface IInstrumentBase
+    public interface IInstrumentBase : IRemoteControlPanelSite
     {
         /// <summary>
         /// Instrument id, "&lt;InstrumentType&gt;#&lt;serial&gt;".

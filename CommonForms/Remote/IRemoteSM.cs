@@ -3,7 +3,7 @@ namespace Talrelor.ACQUITY.Remote
     /// <summary>
     /// A sample manager's remote object, as the console's sample manager pages drive it.
     /// </summary>
-    public interface IRemoteSM : IInstrumentBase
+    public interface IRemoteSM : IInstrumentBase2
     {
         /// <summary>
         /// Instrument id of the sample manager.
@@ -60,5 +60,26 @@ namespace Talrelor.ACQUITY.Remote
         bool GetDiagnosticData(out string resultsXml);
 
         void ResetAutosampler();
+
+        /// <summary>
+        /// True when the module has a sample heater/cooler.
+        /// </summary>
+        bool HasSampleHeaterCooler { get; }
+
+        void SetSampSyrSize(SampleSyringeSizes size);
+
+        void SetSampleSyringeValvePosition(ServerLibEnum.SampleSyringeValvePosition position);
+
+        void SetInjectValvePosition(ServerLibEnum.InjectValvePosition position);
+
+        /// <summary>
+        /// Moves the needle by this many millimetres during the needle height calibration.
+        /// </summary>
+        void JogForCalibrateZ(float mmToMove);
+
+        /// <summary>
+        /// Takes the needle's position as its calibrated height.
+        /// </summary>
+        void CalibrateZ();
     }
 }

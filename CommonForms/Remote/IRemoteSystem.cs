@@ -30,5 +30,30 @@ namespace Talrelor.ACQUITY.Remote
         /// The context the system's log entries are written under.
         /// </summary>
         string GetContext();
+
+        /// <summary>
+        /// True when the system has a module of this instrument type.
+        /// </summary>
+        bool HasInstrument(string instrumentType);
+
+        /// <summary>
+        /// True while the console holds the system under interactive control.
+        /// </summary>
+        bool IsInteractive { get; }
+
+        /// <summary>
+        /// True while a module of the system is held exclusively.
+        /// </summary>
+        bool IsExclusive { get; }
+
+        /// <summary>
+        /// Takes interactive control: holds every module exclusively.
+        /// </summary>
+        void RequestInteractive();
+
+        /// <summary>
+        /// Gives up interactive control: releases the modules.
+        /// </summary>
+        void ReleaseInteractive();
     }
 }

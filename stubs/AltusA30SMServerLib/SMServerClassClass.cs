@@ -76,6 +76,8 @@ namespace AltusA30SMServerLib
         private int columnThreshold = 1000;
         private string columnComment = "";
         private string bedLayout = "<BedLayout><Plates /></BedLayout>";
+        private string weakWashName = "Water", strongWashName = "Methanol";
+        private DateTime poweredOn = DateTime.Now;
 
         public SMServerClassClass()
         {
@@ -182,8 +184,10 @@ namespace AltusA30SMServerLib
 
         private string SealCalibration()
         {
+            float distance = (float)Math.Round(2.0f + needleInjections * 0.00001f, 4);
             return Document("CalibrateSealResults", "Injections", needleInjections, "SealVolume", Math.Round(0.5f + needleInjections * 0.00001f, 4),
-                "SyringeSize", syringeSize, "Passed", true);
+                "SyringeSize", syringeSize, "Passed", true, "PassCalSeal", distance < 3.0f, "SealConstant_NperMM", Math.Round(12.5f - needleInjections * 0.0001f, 3),
+                "DistanceToSeal_MM", distance, "FootOffset_MM", Math.Round(distance - 1.9f, 4));
         }
 
         public string GetContext()
@@ -669,11 +673,22 @@ namespace AltusA30SMServerLib
         /// </summary>
         public void GetDiagnosticData(out string resultsXml)
         {
+            // The firmware's diagnostic text: "key: value" lines, a section header standing alone.
             lock (this)
-                resultsXml = Document("DiagnosticData", "InjectionCount", injectionCount, "InjectionCountThreshold", injectionThreshold,
-                    "NeedleInjections", needleInjections, "SampleSyringeStrokes", sampleSyringeStrokes, "WashSyringeStrokes", washSyringeStrokes,
-                    "Primes", primes, "WashTime", washTime, "NeedleSize", needleSize, "NeedleType", needleType, "LoopSize", loopSize,
-                    "SampleSyringeSize", syringeSize, "SerialNumber", serialNumber);
+            {
+                int minutes = (int)(DateTime.Now - poweredOn).TotalMinutes;
+                string[] lines = {
+                    "SM sn: " + serialNumber, "Total on mins.: " + minutes, "Power cycles: 1", "Cur on mins: " + minutes,
+                    "Injections: " + injectionCount, "Run cnt. threshold: " + injectionThreshold, "Wash solvent: " + washSyringeStrokes,
+                    "Inject valve: " + 2 * injectionCount, "Sample valve: " + sampleSyringeStrokes,
+                    "Sample syringe:", "Lost steps checks: " + sampleSyringeStrokes, "Times lost steps: 0",
+                    "Column leak det:", "Leak count: 0", "Is supported: " + (columnLeakEnabled ? "Yes" : "No"),
+                    "Sample leak det:", "Leak count: 0", "Is supported: " + (sampleLeakEnabled ? "Yes" : "No"),
+                    "Needle injections: " + needleInjections, "Sample syringe strokes: " + sampleSyringeStrokes,
+                    "Wash syringe strokes: " + washSyringeStrokes, "Primes: " + primes, "Wash time: " + Text(washTime),
+                    "Needle size: " + Text(needleSize), "Needle type: " + needleType, "Loop size: " + Text(loopSize), "Sample syringe size: " + syringeSize };
+                resultsXml = string.Join("\r\n", lines);
+            }
         }
 
         private void CalibrateLeakDetectors(bool column, bool sample)
@@ -1106,7 +1121,24 @@ namespace AltusA30SMServerLib
                     "ColLeakDetectConfig", columnLeakEnabled ? "Enabled" : "Disabled", "SampleLeakDetectConfig", sampleLeakEnabled ? "Enabled" : "Disabled",
                     "WarnOnMissingVial", warnOnMissingVial, "RequireEcord", requireEcord, "ClockTime", clockTime,
                     "PlateInSampleManager", plateInSampleManager, "PlateSensor", plateSensor, "PlateLatch", plateLatch, "DumpValve", dumpValve,
-                    "PlateTransfers", plateTransfers, "SampleOrganizerZ", organizerZ));
+                    "PlateTransfers", plateTransfers, "SampleOrganizerZ", organizerZ,
+                    "FunctionTextID", this.state == Running ? "In progress" : "", "LedState", this.state == Error ? "Error" : "On",
+                    "RunCounter", injectionCount, "RunCounterThreshold", injectionThreshold,
+                    "ColumnTemperatureDegC", columnOn ? columnSetpoint : Ambient, "ColumnTempSetPointDegC", columnSetpoint,
+                    "SampleTemperatureDegC", sampleOn ? sampleSetpoint : Ambient, "SampleTempSetPointDegC", sampleSetpoint,
+                    "WeakWashName", weakWashName, "StrongWashName", strongWashName, "LoopSizeUl", loopSize,
+                    "IsPreHeaterPresent", true, "ColumnPreheaterTemperatureDegC", preheater != 0 && columnOn ? columnSetpoint : Ambient,
+                    "AmbientTemperatureDegC", Ambient, "SamplePressurePsi", Valve(1) ? 15.0f : 0.0f,
+                    "SmartColumnSerialNumber", "", "HasSmartColumn", 0, "SampleLocation", trayPosition,
+                    "ColumnHeaterPercentPower", columnOn ? (int)Math.Round(100 * (columnSetpoint - Ambient) / (MaxColumnTemp - Ambient)) : 0,
+                    "SampleHeaterPercentPower", sampleOn ? (int)Math.Round(100 * Math.Abs(sampleSetpoint - Ambient) / (Ambient - MinSampleTemp)) : 0,
+                    "SampleSyrPercentFull", 0, "SampleSyrHomeSensor", true,
+                    "SampleSyrValveState", sampleSyringeValve == 0 ? "Needle" : sampleSyringeValve == 1 ? "Fill" : sampleSyringeValve == 4 ? "Bypass" : sampleSyringeValve == 2 ? "Load" : "Reagent",
+                    "InjectionValveState", injectValve == 1 ? "Inject" : "Load", "SolValPressureAssist", Valve(1),
+                    "AirFlowDetectState", true, "SampleOverTempSensor", false, "IsDoorOpen", false, "IsColumnHeaterDoorOpen", false,
+                    "SamplePressureV", Math.Round(0.5f + (Valve(1) ? 15.0f : 0.0f) / 100, 3), "SamplePressureZeroOffsetV", 0.5f, "PowerSupply24Volts", 24.0f,
+                    "TrapValveState", trappingValve != 0 ? "On" : "Off"));
+                xml.Insert(xml.Length - "</SampleManagerStatus>".Length, Document("LedAlarm", "Text", errorText, "TypeValue", this.state == Error ? 1 : 0));
                 foreach (KeyValuePair<string, int> motor in motorSteps)
                     xml.Insert(xml.Length - "</SampleManagerStatus>".Length, string.Format("<Motor Name=\"{0}\">{1}</Motor>", motor.Key, motor.Value));
                 foreach (KeyValuePair<int, bool> sw in switches)

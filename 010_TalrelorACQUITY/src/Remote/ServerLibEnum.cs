@@ -186,6 +186,14 @@ namespace Talrelor.ACQUITY.Remote
         {
         }
 
+        public enum ECordStates : int
+        {
+            ECordStateAbsent = 0,
+            ECordStatePresent = 1,
+            ECordStatePresentReplaceableSeal = 2,
+            ECordStateHardCommFailure = 3,
+        }
+
         public enum ProductId : int
         {
             SMXYPID = 2,

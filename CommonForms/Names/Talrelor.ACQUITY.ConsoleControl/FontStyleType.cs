@@ -1,0 +1,9 @@
+namespace Talrelor.ACQUITY.ConsoleControl
+{
+    /// <summary>
+    /// Talrelor.ACQUITY.FontStyleType, under the name its callers in this namespace use.
+    /// </summary>
+    public class FontStyleType : Talrelor.ACQUITY.FontStyleType
+    {
+    }
+}

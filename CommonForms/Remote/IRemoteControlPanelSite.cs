@@ -1,0 +1,9 @@
+namespace Talrelor.ACQUITY.Remote
+{
+    /// <summary>
+    /// The remote object a module's control panel connects to: every module's remote object.
+    /// </summary>
+    public interface IRemoteControlPanelSite
+    {
+    }
+}
