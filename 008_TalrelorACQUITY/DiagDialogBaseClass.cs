@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
@@ -15,7 +16,7 @@ namespace Talrelor.ACQUITY
     /// bottom part, which the Results button shows and hides) and logged under the function's
     /// name. A derived dialog names its parts and does the module's work.
     /// </summary>
-    public class DiagDialogBaseClass : Form
+    public class DiagDialogBaseClass : Form, ISupportInitialize
     {
         private Button startStopButton;
         private Button closeButton;
@@ -123,6 +124,14 @@ namespace Talrelor.ACQUITY
         public bool IsRunning
         {
             get { return running; }
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
         }
 
         /// <summary>
