@@ -1,44 +1,34 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace Talrelor.ACQUITY
 {
     /// <summary>
-    /// A small borderless window that shows the detail of a part of a schematic (e.g. supply
-    /// voltages) where it is placed.
+    /// A small window of detail about a part of a schematic, shown beside the pointer until it
+    /// is clicked or another detail is shown.
     /// </summary>
     public class ComponentInfo : Form
     {
         private Label text = new Label();
 
         /// <summary>
-        /// A window that hides when clicked (closeOnClick), of this width; 0 sizes it to its text.
+        /// A detail window; width 0 takes the standard width.
         /// </summary>
-        public ComponentInfo(bool closeOnClick, int width)
+        public ComponentInfo(bool topMost, int width)
         {
-            FormBorderStyle = FormBorderStyle.None;
+            FormBorderStyle = FormBorderStyle.FixedToolWindow;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.Manual;
-            TopMost = true;
-            BackColor = SystemColors.Info;
-            Padding = new Padding(6);
-            text.AutoSize = true;
-            text.Location = new Point(6, 6);
+            TopMost = topMost;
+            ClientSize = new Size(width > 0 ? width : 240, 60);
+            text.Dock = DockStyle.Fill;
+            text.Padding = new Padding(6);
+            text.Click += delegate { Hide(); };
             Controls.Add(text);
-            if (width > 0)
-                Width = width;
-            AutoSize = width <= 0;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            if (closeOnClick)
-            {
-                Click += delegate { Hide(); };
-                text.Click += delegate { Hide(); };
-            }
         }
 
         /// <summary>
-        /// Sets the text shown.
+        /// Sets the detail shown.
         /// </summary>
         public void SetText(string detail)
         {
@@ -46,7 +36,7 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// Shows (true) or hides (false) the window where it is placed.
+        /// Shows (true) or hides the window.
         /// </summary>
         public void Display(bool show)
         {

@@ -5,16 +5,13 @@ using System.Windows.Forms;
 namespace Talrelor.ACQUITY
 {
     /// <summary>
-    /// The dialog that asks for one of two choices: a prompt and two options; Setting is 0 for
-    /// the first option, 1 for the second.
+    /// The dialog that asks for one of two or three choices: a prompt and a radio button for
+    /// each option given. Setting is the number (from 0) of the option chosen.
     /// </summary>
     public class RadioParameterForm : Form
     {
         private Label prompt = new Label();
-        private RadioButton option1 = new RadioButton();
-        private RadioButton option2 = new RadioButton();
-        private Button ok = new Button();
-        private Button cancel = new Button();
+        private RadioButton[] options = new RadioButton[] { new RadioButton(), new RadioButton(), new RadioButton() };
         private IdentityInfo identity;
         private string helpId;
 
@@ -30,20 +27,23 @@ namespace Talrelor.ACQUITY
             MinimizeBox = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(300, 130);
-            prompt.SetBounds(10, 12, 280, 18);
-            option1.SetBounds(20, 34, 270, 20);
-            option2.SetBounds(20, 58, 270, 20);
-            option1.Checked = true;
-            ok.SetBounds(130, 96, 75, 24);
-            ok.Text = "OK";
-            ok.DialogResult = DialogResult.OK;
-            cancel.SetBounds(215, 96, 75, 24);
-            cancel.Text = "Cancel";
-            cancel.DialogResult = DialogResult.Cancel;
+            ClientSize = new Size(320, 150);
+            prompt.SetBounds(10, 10, 300, 18);
+            Controls.Add(prompt);
+            for (int i = 0; i < options.Length; i++)
+            {
+                options[i].SetBounds(20, 32 + i * 24, 290, 22);
+                options[i].Visible = false;
+                Controls.Add(options[i]);
+            }
+            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            ok.SetBounds(150, 116, 75, 24);
+            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            cancel.SetBounds(235, 116, 75, 24);
+            Controls.Add(ok);
+            Controls.Add(cancel);
             AcceptButton = ok;
             CancelButton = cancel;
-            Controls.AddRange(new Control[] { prompt, option1, option2, ok, cancel });
             HelpRequested += delegate { F1HelpFilter.SetDriverHelp(this.identity, this, this.helpId); F1HelpFilter.ShowContextHelp(); };
         }
 
@@ -57,34 +57,49 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// The text of the first choice (Setting 0).
+        /// The first option.
         /// </summary>
         public string Option1
         {
-            get { return option1.Text; }
-            set { option1.Text = value; }
+            get { return options[0].Text; }
+            set { SetOption(0, value); }
         }
 
         /// <summary>
-        /// The text of the second choice (Setting 1).
+        /// The second option.
         /// </summary>
         public string Option2
         {
-            get { return option2.Text; }
-            set { option2.Text = value; }
+            get { return options[1].Text; }
+            set { SetOption(1, value); }
         }
 
         /// <summary>
-        /// The choice: 0 the first option, 1 the second.
+        /// The third option; none when not set.
+        /// </summary>
+        public string Option3
+        {
+            get { return options[2].Text; }
+            set { SetOption(2, value); }
+        }
+
+        /// <summary>
+        /// The number (from 0) of the option chosen; -1 for none.
         /// </summary>
         public int Setting
         {
-            get { return option2.Checked ? 1 : 0; }
+            get { return Array.FindIndex(options, option => option.Checked); }
             set
             {
-                option1.Checked = value == 0;
-                option2.Checked = value != 0;
+                for (int i = 0; i < options.Length; i++)
+                    options[i].Checked = i == value;
             }
+        }
+
+        private void SetOption(int index, string text)
+        {
+            options[index].Text = text;
+            options[index].Visible = !string.IsNullOrEmpty(text);
         }
     }
 }

@@ -3,33 +3,33 @@ using Microsoft.Win32;
 namespace Talrelor.ACQUITY
 {
     /// <summary>
-    /// Base of an instrument's startup settings for one configuration, kept in the registry:
-    /// defaults, the settings document, and Restore/Store of the registry values.
+    /// Base of the instruments' startup settings that are kept in the registry: each class
+    /// restores and stores its parameters under its own key, with the registry helpers below.
     /// </summary>
     public abstract class SysStartupSettings
     {
         /// <summary>
-        /// Sets the settings to their defaults.
+        /// Sets the parameters to their defaults.
         /// </summary>
         public abstract void SetDefaults();
 
         /// <summary>
-        /// Sets the settings to their defaults for a nano-flow system.
+        /// Sets the parameters to their defaults for a nano system.
         /// </summary>
         public abstract void SetNanoDefaults();
 
         /// <summary>
-        /// Sets the settings from their XML document.
+        /// Sets the parameters from their XML document.
         /// </summary>
         public abstract void Set(string xml);
 
         /// <summary>
-        /// Reads the settings from the registry.
+        /// Reads the parameters from the registry.
         /// </summary>
         public abstract void Restore();
 
         /// <summary>
-        /// Writes the settings to the registry.
+        /// Writes the parameters to the registry.
         /// </summary>
         public abstract void Store();
 
@@ -39,8 +39,7 @@ namespace Talrelor.ACQUITY
         public abstract string ConfigName { get; }
 
         /// <summary>
-        /// A registry value "true"/"false"; an absent value is written with the default, which is
-        /// returned.
+        /// A boolean value of a key ("true"/"false"); the default, written to the key, when absent.
         /// </summary>
         public static bool GetBoolean(RegistryKey key, string name, bool defaultValue)
         {
@@ -48,11 +47,43 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// Writes a registry value "true"/"false".
+        /// A number value of a key; the default, written to the key, when absent.
         /// </summary>
-        public static void SetBoolean(RegistryKey key, string name, bool sw)
+        public static float GetFloat(RegistryKey key, string name, float defaultValue)
         {
-            I150_SysStartupSettings2.SetBoolean(key, name, sw);
+            return I150_SysStartupSettings2.GetFloat(key, name, defaultValue);
+        }
+
+        /// <summary>
+        /// A whole number value of a key; the default, written to the key, when absent.
+        /// </summary>
+        public static int GetInt(RegistryKey key, string name, int defaultValue)
+        {
+            return I150_SysStartupSettings2.GetInt(key, name, defaultValue);
+        }
+
+        /// <summary>
+        /// Writes a boolean value ("true"/"false").
+        /// </summary>
+        public static void SetBoolean(RegistryKey key, string name, bool value)
+        {
+            I150_SysStartupSettings2.SetBoolean(key, name, value);
+        }
+
+        /// <summary>
+        /// Writes a number value.
+        /// </summary>
+        public static void SetFloat(RegistryKey key, string name, float value)
+        {
+            I150_SysStartupSettings2.SetFloat(key, name, value);
+        }
+
+        /// <summary>
+        /// Writes a whole number value.
+        /// </summary>
+        public static void SetInt(RegistryKey key, string name, int value)
+        {
+            I150_SysStartupSettings2.SetInt(key, name, value);
         }
     }
 }

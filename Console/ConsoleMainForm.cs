@@ -8,7 +8,7 @@ namespace Talrelor.ACQUITY
     /// <summary>
     /// The console main window: the navigator of the system on the left, the module pages in
     /// the MDI client beside it. A module whose kind has a form manager gets that manager's
-    /// node, callbacks and control panel (right); choosing System hides the pages.
+    /// forms, node, callbacks and control panel (along the bottom); choosing System hides the pages.
     /// </summary>
     public class ConsoleMainForm : Form, IParentForm
     {
@@ -24,23 +24,23 @@ namespace Talrelor.ACQUITY
             navigator.Dock = DockStyle.Left;
             navigator.Width = 220;
             systemNode.Name = "System";
+            controlPanels.Dock = DockStyle.Bottom;
+            controlPanels.Height = 140;
             foreach (string module in modules)
                 systemNode.Nodes.Add(ModuleNode(module));
             navigator.Nodes.Add(systemNode);
             navigator.SetCallback(systemNode.Name, delegate { ShowSystem(this, EventArgs.Empty); });
-            systemNode.Expand();
+            systemNode.ExpandAll();
             Controls.Add(navigator);
-            controlPanels.Dock = DockStyle.Right;
-            controlPanels.AutoSize = true;
-            controlPanels.FlowDirection = FlowDirection.TopDown;
             if (controlPanels.Controls.Count > 0)
                 Controls.Add(controlPanels);
         }
 
         /// <summary>
-        /// The navigator node of a module: its form manager's (initialized, its callbacks
-        /// registered, registered for Globals.GetFormManager, its control panel shown) when the
-        /// module's kind has one, else a node named after the module.
+        /// The navigator node of a module: its form manager's (initialized, its forms loaded, its
+        /// callbacks registered, registered for Globals.GetFormManager, its control panel shown)
+        /// when the module has a remote object and its kind a form manager, else a node named
+        /// after the module.
         /// </summary>
         private TreeNode ModuleNode(string module)
         {
@@ -52,7 +52,8 @@ namespace Talrelor.ACQUITY
                 node.Name = module;
                 return node;
             }
-            formManager.Initialize(module, this, ShowSystem, null);
+            formManager.Initialize(module, this, ShowSystem, ShowPage);
+            formManager.LoadForms();
             formManager.RegisterCallbacks(navigator);
             Globals.AddFormManager(module, formManager);
             UserControl controlPanel = formManager.ControlPanel;
@@ -70,6 +71,18 @@ namespace Talrelor.ACQUITY
                 page.Hide();
             navigator.SelectedNode = systemNode;
             SetFormCaption(systemNode.Text);
+        }
+
+        /// <summary>
+        /// Shows the page a page asked for (Globals.showPageParentNode, Globals.showPageForm).
+        /// </summary>
+        private void ShowPage(object sender, EventArgs e)
+        {
+            foreach (TreeNode parent in systemNode.Nodes)
+                if (parent.Text == Globals.showPageParentNode)
+                    foreach (TreeNode page in parent.Nodes)
+                        if (page.Text == Globals.showPageForm)
+                            navigator.SelectedNode = page;
         }
 
         /// <summary>

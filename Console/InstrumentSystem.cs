@@ -75,19 +75,16 @@ namespace Talrelor.ACQUITY
             return remotes.FindAll(remote => remote.Role == role).ToArray();
         }
 
-        public string GetContext()
+        public bool HasInstrument(string instrumentType)
         {
-            return AcquitySettings.SystemName ?? "System";
+            return !string.IsNullOrEmpty(instrumentType) && remotes.Exists(remote => remote.InstrumentType == instrumentType);
         }
 
-        public bool IsInteractive
-        {
-            get { return interactive; }
-        }
+        public bool IsInteractive { get; private set; }
 
         public bool IsExclusive
         {
-            get { return interactive; }
+            get { return remotes.Exists(remote => remote.IsExclusive); }
         }
 
         public void RequestInteractive()
@@ -97,14 +94,19 @@ namespace Talrelor.ACQUITY
                 sbyte granted;
                 remote.RequestExclusive(out granted);
             }
-            interactive = true;
+            IsInteractive = true;
         }
 
         public void ReleaseInteractive()
         {
             foreach (IInstrumentBase remote in remotes)
                 remote.ReleaseExclusive();
-            interactive = false;
+            IsInteractive = false;
+        }
+
+        public string GetContext()
+        {
+            return AcquitySettings.SystemName ?? "System";
         }
     }
 }

@@ -32,22 +32,27 @@ namespace Talrelor.ACQUITY.Remote
         string GetContext();
 
         /// <summary>
-        /// True while the console holds the system's modules under interactive control.
+        /// True when the system has a module of this instrument type.
+        /// </summary>
+        bool HasInstrument(string instrumentType);
+
+        /// <summary>
+        /// True while the console holds the system under interactive control.
         /// </summary>
         bool IsInteractive { get; }
 
         /// <summary>
-        /// True while the console holds exclusive control of the system's modules.
+        /// True while a module of the system is held exclusively.
         /// </summary>
         bool IsExclusive { get; }
 
         /// <summary>
-        /// Takes interactive control: exclusive control of each module.
+        /// Takes interactive control: holds every module exclusively.
         /// </summary>
         void RequestInteractive();
 
         /// <summary>
-        /// Gives interactive control back: releases each module.
+        /// Gives up interactive control: releases the modules.
         /// </summary>
         void ReleaseInteractive();
     }
