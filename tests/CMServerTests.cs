@@ -218,7 +218,7 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal("NEW01", cm.SerialNumber);
             string results;
             Assert.True(cm.GetDiagnosticData(out results));
-            Assert.Contains("<SerialNumber>NEW01<", results);
+            Assert.Contains("Column Manager Serial #: NEW01", results);
             cm.VisualID(5);
             cm.SetValveCyclesCnt(7);
             cm.SetValveCyclesThreshold(100);

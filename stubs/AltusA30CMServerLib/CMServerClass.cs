@@ -18,6 +18,9 @@ namespace AltusA30CMServerLib
     public class CMServerClass : IInstrument3, IConsoleSupport, ICMDiagnostics, ICMDiagnostics2
     {
         private const string Firmware = "2.01.10";
+        private const string Checksum = "7A3C";
+        private const string IcsVersion = "1.30";
+        private const int LeakAlarm = 21;
         private const float Ambient = 25.0f;
         private const float HeatingRate = 5.0f;         // degrees C a second
         private const float Tolerance = 0.5f;
@@ -65,6 +68,8 @@ namespace AltusA30CMServerLib
         private int[] valveTarget = new int[7];
         private SmartColumnChip[] chips = new SmartColumnChip[Slots];
 
+        private DateTime poweredOn = DateTime.Now;
+        private int[] valveMoves = new int[7];
         private DateTime lastAdvance = DateTime.Now;
         private DateTime valveMoveEnd = DateTime.MinValue;
         private DateTime initializedAt = DateTime.MinValue;
@@ -472,28 +477,28 @@ namespace AltusA30CMServerLib
             }
         }
 
+        /// <summary>
+        /// The module's diagnostic text, one "key: value" a line, from its state: serial number,
+        /// firmware and checksum, power-on time (in minutes) and cycles, and the valves' moves.
+        /// </summary>
         public void GetDiagnosticData(out string resultsXml)
         {
             lock (this)
             {
                 Check();
-                Advance();
+                DateTime now = Advance();
+                int minutes = (int)(now - poweredOn).TotalMinutes;
                 StringWriter text = new StringWriter();
-                XmlTextWriter writer = new XmlTextWriter(text);
-                writer.WriteStartElement("DiagnosticData");
-                writer.WriteElementString("SerialNumber", serialNumber);
-                writer.WriteElementString("FirmwareVersion", Firmware);
-                writer.WriteElementString("ValveCyclesCounter", Number(valveCycles));
-                for (int zone = 0; zone < NumZones; zone++)
-                {
-                    writer.WriteStartElement("Zone");
-                    writer.WriteAttributeString("number", Number(zone + 1));
-                    writer.WriteElementString("Temperature", Degrees(temperature[zone]));
-                    writer.WriteElementString("HeaterOn", Bool(heaterOn[zone]));
-                    writer.WriteEndElement();
-                }
-                writer.WriteElementString("LeakDetectorState", LeakDetectorState);
-                writer.WriteEndElement();
+                text.WriteLine("Column Manager Serial #: " + serialNumber);
+                text.WriteLine("Version: " + Firmware + " CS: " + Checksum);
+                text.WriteLine("Total power on time: " + Number(minutes) + " min");
+                text.WriteLine("Current power on time: " + Number(minutes) + " min");
+                text.WriteLine("Power cycle count: 1");
+                text.WriteLine("Left Valve:");
+                text.WriteLine("  Move count: " + Number(valveMoves[1]));
+                text.WriteLine("Right Valve:");
+                text.WriteLine("  Move count: " + Number(valveMoves[2]));
+                text.WriteLine("Valve move count: " + Number(valveCycles));
                 resultsXml = text.ToString();
             }
         }
@@ -638,6 +643,7 @@ namespace AltusA30CMServerLib
                     if (valvePosition[valve] != valveTarget[valve])
                     {
                         valvePosition[valve] = valveTarget[valve];
+                        valveMoves[valve]++;
                         valveCycles++;
                     }
                 }
@@ -718,6 +724,8 @@ namespace AltusA30CMServerLib
             writer.WriteStartElement("ColumnManagerConfiguration");
             writer.WriteElementString("SerialNumber", serialNumber);
             writer.WriteElementString("FirmwareVersion", Firmware);
+            writer.WriteElementString("Checksum", Checksum);
+            writer.WriteElementString("IcsVersion", IcsVersion);
             if (moduleType != 0)
                 writer.WriteElementString("ColumnManagerType", "ColumnManagerType_" + Number(moduleType));
             writer.WriteElementString("HasCM-A", Bool(moduleType == 1));
@@ -760,11 +768,20 @@ namespace AltusA30CMServerLib
             StringWriter text = new StringWriter();
             XmlTextWriter writer = new XmlTextWriter(text);
             writer.WriteStartElement("ColumnManagerStatus");
-            writer.WriteElementString("State", IcsTexts.Text("tSystemState", initializing ? "SystemStateInitializing_0" :
+            // A leak is the module's alarm: it puts the module in its error state.
+            bool error = leak && moduleType != 0;
+            writer.WriteElementString("State", IcsTexts.Text("tSystemState", error ? "SystemStateError_5" : initializing ? "SystemStateInitializing_0" :
                 running ? "SystemStateRunning_4" : waiting ? "SystemStateGettingReady_2" : "SystemStateIdle_1"));
             writer.WriteElementString("Function", IcsTexts.Text("tFunction", running ? "Fid_LcChromatogram_1001" : "Fid_None_0"));
-            writer.WriteElementString("FunctionTextID", IcsTexts.Text("tFunctionTextID", moving ? "FidState_MovingValve_1" :
+            writer.WriteElementString("FunctionTextID", IcsTexts.Text("tFunctionTextID", initializing ? "FidState_HomeLeftValve_1" :
+                moving ? (valveTarget[2] != valvePosition[2] && valveTarget[1] == valvePosition[1] ? "FidState_MoveRightValve_10" : "FidState_MoveLeftValve_9") :
                 waiting ? "FidState_WaitColumnTemp_3" : "FidState_NotActive_0"));
+            writer.WriteElementString("EquilTimeCountdownTimer", "0.0");
+            writer.WriteElementString("LedState", error ? "Error" : initializing ? "Initializing" : "On");
+            writer.WriteStartElement("LedAlarm");
+            writer.WriteElementString("Text", error ? IcsTexts.Text("tLeakDetectorState", "LeakDetectorState_1") : "");
+            writer.WriteElementString("TypeValue", Number(error ? LeakAlarm : 0));
+            writer.WriteEndElement();
             writer.WriteElementString("IsExclusive", Bool(exclusiveOwner != null));
             writer.WriteElementString("VisualID", Bool(now < visualIdEnd));
             writer.WriteElementString("ColumnTemperature", Degrees(temperature[0]));
@@ -801,8 +818,18 @@ namespace AltusA30CMServerLib
                 writer.WriteEndElement();
             }
             writer.WriteEndElement();
+            for (int valve = 4; valve < valveIds.Length; valve++)
+                writer.WriteElementString("ExtValve" + Number(valve - 3) + "Detected", Bool(ValveFitted(valve)));
             writer.WriteElementString("ValveCyclesCounter", Number(valveCycles));
             writer.WriteElementString("ValveCyclesThreshold", Number(valveCyclesThreshold));
+            for (int eCord = 0; eCord < NumColumns; eCord++)
+            {
+                writer.WriteStartElement("eCord" + Number(eCord + 1));
+                writer.WriteElementString("ColumnName", Chip(eCord).ColumnName);
+                writer.WriteElementString("ColumnInjectionCount", Number(Chip(eCord).Injections));
+                writer.WriteElementString("ColumnInjectionCountThreshold", Number(Chip(eCord).InjectionThreshold));
+                writer.WriteEndElement();
+            }
             writer.WriteElementString("UseBypass", Bool(useBypass));
             writer.WriteElementString("UseWaste", Bool(useWaste));
             writer.WriteElementString("LinkedColumnsEnabled", Bool(linkedColumns));

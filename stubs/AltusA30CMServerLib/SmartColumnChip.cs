@@ -33,7 +33,10 @@ namespace AltusA30CMServerLib
             this.moduleSerial = moduleSerial;
         }
 
-        private string ColumnName
+        /// <summary>
+        /// The column's name.
+        /// </summary>
+        public string ColumnName
         {
             get { return "Column " + (eCord + 1); }
         }

@@ -156,7 +156,7 @@ namespace Talrelor.ACQUITY
                 RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Talrelor\Instruments\" + identityInfo.InstrumentType);
                 try
                 {
-                    object ob = rk.GetValue("IsInfra150");
+                    object ob = rk == null ? null : rk.GetValue("IsInfra150");
                     if (ob != null && (string)ob == "true")
                         caption.Text = "V150 " + caption.Text;
                 }

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Globalization;
 using Talrelor.ACQUITY.Remote;
-using Talrelor.ACQUITY.Remote.ServerLibEnum;
+using static Talrelor.ACQUITY.Remote.ServerLibEnum;
 
 namespace Talrelor.ACQUITY
 {

@@ -2,6 +2,7 @@ namespace Talrelor.ACQUITY
 {
 	using System;
 	using System.Threading;
+	using Talrelor.Console.Utilities;
 
 	// The ControlPanelContext is designed to let a 'control panel' send a command to the device
 	// and guarantee that no other control panel is sending commands at the same time. We need this

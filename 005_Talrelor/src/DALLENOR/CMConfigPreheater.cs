@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Common;
 using Microsoft.Samples;
+using Talrelor.ACQUITY;
 
 namespace Talrelor.DALLENOR
 {
@@ -33,7 +34,7 @@ namespace Talrelor.DALLENOR
 			}
 		}
 
-		public CMConfigPreheater(Talrelor.DALLENOR.Remote.IRemoteCM iRemote)
+		public CMConfigPreheater(Talrelor.ACQUITY.Remote.IRemoteCM iRemote)
 		{
 			try
 			{
@@ -921,7 +922,7 @@ namespace Talrelor.DALLENOR
 		/// </summary>
 		private void realtimeThread_RealTimeThreadEvent(out object statusObject)
 		{
-			statusObject = InstrumentGlobals<Talrelor.DALLENOR.Remote.IRemoteCM>.StatusXml( InstrumentID );
+			statusObject = InstrumentGlobals<Talrelor.ACQUITY.Remote.IRemoteCM>.StatusXml( InstrumentID );
 		}
 
 		/// <summary>
@@ -1246,7 +1247,7 @@ namespace Talrelor.DALLENOR
 
 		#region Constructor Fields
 		/// <summary> Interface to the LC module's remote component </summary>
-		protected Talrelor.DALLENOR.Remote.IRemoteCM iRemoteCM = null;
+		protected Talrelor.ACQUITY.Remote.IRemoteCM iRemoteCM = null;
 		protected bool			firstStatus   = false;
 		protected IdentityInfo	identityInfo  = Identity.Info();
 		protected RealtimeThread realtimeThread;

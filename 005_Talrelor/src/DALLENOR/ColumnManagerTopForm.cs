@@ -5,15 +5,23 @@ using System.Drawing;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using Talrelor.DALLENOR.Remote;
+using Talrelor.ACQUITY.Remote;
 using System.Xml;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Talrelor.Console.Plot;
 using Crownwood.DotNetMagic.Menus;
 using Talrelor.Console.Utilities;
-using Talrelor.Console.PlotControl;
-using Talrelor.DALLENOR.Remote.ServerLibEnum;
+using static Talrelor.ACQUITY.Remote.ServerLibEnum;
+using Talrelor.ACQUITY;
+using ConsoleLabel = Talrelor.Console.Utilities.ConsoleLabel;
+using ConsolePanel = Talrelor.Console.Utilities.ConsolePanel;
+using ConsoleStatusLED = Talrelor.Console.Utilities.ConsoleStatusLED;
+using ConsoleForm = Talrelor.Console.Utilities.ConsoleForm;
+using LED = Talrelor.Console.Utilities.LED;
+using BackgroundStyleType = Talrelor.Console.Utilities.BackgroundStyleType;
+using FontStyleType = Talrelor.Console.Utilities.FontStyleType;
+using ConsoleTextBox = Talrelor.Console.Utilities.ConsoleTextBox;
 
 namespace Talrelor.DALLENOR
 {
@@ -33,7 +41,7 @@ namespace Talrelor.DALLENOR
 
         private IdentityInfo identityInfo = Identity.Info();
 
-        private Talrelor.DALLENOR.Remote.ServerLibEnum.ColumnManagerTypes _ColumnManagerType;
+        private Talrelor.ACQUITY.Remote.ServerLibEnum.ColumnManagerTypes _ColumnManagerType;
 
         public delegate object ObjectDelegate();
 
@@ -90,7 +98,7 @@ namespace Talrelor.DALLENOR
         /// DrawInstrumentImage, because both read iRemoteCM (the image through InstrumentID). The
         /// LED helper is created first because SetCMLeds uses it to convert LED text.
         /// </summary>
-        public ColumnManagerTopForm(Talrelor.DALLENOR.Remote.IRemoteCM iRemote)
+        public ColumnManagerTopForm(Talrelor.ACQUITY.Remote.IRemoteCM iRemote)
         {
             try
             {

@@ -20,6 +20,25 @@ namespace Talrelor.ACQUITY.Remote
             CHC_A = 2,
             HFD_A = 3,
             BSM_A = 4,
+            /// <summary>
+            /// The names the console's column manager pages use: the module with the 2/4-column
+            /// main bank, aux units and two 8-position valves is the ACM, the original column
+            /// manager is NOT_PRESENT; the others name modules the servers never report.
+            /// </summary>
+            INNOVA = ACM,
+            CM_20_8_STANDARD = ACM,
+            WithValves = ACM,
+            eCmCTC = ACM,
+            CM_CMOLD = NOT_PRESENT,
+            CM_100_STANDARD = 5,
+            CM_HT = 6,
+            CM_3D = 7,
+            CM_CO2 = CM_3D,
+            CM_OmniSensor = 8,
+            CM_PUMP = CM_OmniSensor,
+            AllLinkedColumns = 9,
+            eCmCTO = AllLinkedColumns,
+            NoValves = 10,
         }
 
         public enum ECordNumber : int
@@ -65,6 +84,14 @@ namespace Talrelor.ACQUITY.Remote
             RMT_EXTERNAL_VALVE1 = 4,
             RMT_EXTERNAL_VALVE2 = 5,
             RMT_EXTERNAL_VALVE3 = 6,
+            /// <summary>
+            /// The same valves under the names of the ICS valve table (tValve).
+            /// </summary>
+            ValveLeft_1 = RMT_LEFT_VALVE,
+            ValveRight_2 = RMT_RIGHT_VALVE,
+            ValveExternal_4 = RMT_EXTERNAL_VALVE1,
+            ValveExternal_5 = RMT_EXTERNAL_VALVE2,
+            ValveExternal_6 = RMT_EXTERNAL_VALVE3,
         }
 
         public enum ValveID : int
