@@ -189,12 +189,12 @@ namespace Talrelor.ACQUITY
 			Bitmap image = LoadBitmap(name);
 
 			// SetPixel throws on indexed pixel formats, so indexed images are first drawn into a
-			// 16bpp copy.
+			// 24bpp copy (Mono draws into no 16bpp bitmap).
 			if(image.PixelFormat == System.Drawing.Imaging.PixelFormat.Format4bppIndexed ||
 				image.PixelFormat == System.Drawing.Imaging.PixelFormat.Format8bppIndexed)
 			{
 				Bitmap tmp = new Bitmap(image.Width, image.Height,
-					System.Drawing.Imaging.PixelFormat.Format16bppRgb555);
+					System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
 				using(Graphics g = Graphics.FromImage(tmp))
 				{
