@@ -37,8 +37,8 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// The navigator node of a module: its form manager's (initialized, its forms loaded, its
-        /// callbacks registered, registered for Globals.GetFormManager, its control panel shown)
+        /// The navigator node of a module: its form manager's (initialized, registered for
+        /// Globals.GetFormManager, its forms loaded, its callbacks registered, its control panel shown)
         /// when the module has a remote object and its kind a form manager, else a node named
         /// after the module.
         /// </summary>
@@ -53,9 +53,9 @@ namespace Talrelor.ACQUITY
                 return node;
             }
             formManager.Initialize(module, this, ShowSystem, ShowPage);
+            Globals.AddFormManager(module, formManager);
             formManager.LoadForms();
             formManager.RegisterCallbacks(navigator);
-            Globals.AddFormManager(module, formManager);
             UserControl controlPanel = formManager.ControlPanel;
             if (controlPanel != null)
                 controlPanels.Controls.Add(controlPanel);
