@@ -42,6 +42,7 @@ namespace Talrelor.ACQUITY
 		/// </summary>
 		protected void Initialize(object temp, string id)
 		{
+			Resources.Initialize(GetType().Assembly);
 			tuvID = id;
 			if ((tuvID == "") || isTUVInitialized)
 				return;
@@ -431,6 +432,99 @@ namespace Talrelor.ACQUITY
 			catch (System.Exception ex)
 			{
 				TraceLog.Write(TraceLevel.Error, "Exception :" + ex.Message, "RemoteTUV.MinimizeInitialization");
+			}
+		}
+
+		public bool FlowCellMemDevRequired
+		{
+			get { return ConfigValue("FlowCellMemDevRequired", "RemoteTUV.FlowCellMemDevRequired") == "true"; }
+		}
+
+		public void SetFlowCellMemDevRequired(bool required)
+		{
+			try
+			{
+				serverLib.IDiag.SetFlowCellMemDevRequired(Convert.ToSByte(required));
+			}
+			catch (System.Exception ex)
+			{
+				TraceLog.Write(TraceLevel.Error, "Exception :" + ex.Message, "RemoteTUV.SetFlowCellMemDevRequired");
+			}
+		}
+
+		public void SetSwitchState(ServerLibEnum.TUVSwitches sw, bool on)
+		{
+			try
+			{
+				serverLib.IDiag.SetSwitchState((int)sw, Convert.ToSByte(on));
+			}
+			catch (System.Exception ex)
+			{
+				TraceLog.Write(TraceLevel.Error, "Exception :" + ex.Message, "RemoteTUV.SetSwitchState");
+			}
+		}
+
+		/// <summary>
+		/// The scan's absorbances; null when the detector refuses it (e.g. with the lamp off).
+		/// </summary>
+		public float[] Scan(float start, float end, float interval)
+		{
+			try
+			{
+				float[] absorbances;
+				serverLib.IDiag.Scan(start, end, interval, out absorbances);
+				return absorbances;
+			}
+			catch (System.Exception ex)
+			{
+				TraceLog.Write(TraceLevel.Error, "Exception :" + ex.Message, "RemoteTUV.Scan");
+				return null;
+			}
+		}
+
+		public void ResetLampHours()
+		{
+			try
+			{
+				serverLib.IDiag.ResetLampHours();
+			}
+			catch (System.Exception ex)
+			{
+				TraceLog.Write(TraceLevel.Error, "Exception :" + ex.Message, "RemoteTUV.ResetLampHours");
+			}
+		}
+
+		/// <summary>
+		/// The error found, in nm; NaN when the detector refuses to calibrate (e.g. with the lamp off).
+		/// </summary>
+		public float CalibrateWavelength()
+		{
+			try
+			{
+				float error;
+				serverLib.IDiag.CalibrateWavelength(out error);
+				return error;
+			}
+			catch (System.Exception ex)
+			{
+				TraceLog.Write(TraceLevel.Error, "Exception :" + ex.Message, "RemoteTUV.CalibrateWavelength");
+				return float.NaN;
+			}
+		}
+
+		/// <summary>
+		/// NaN for both when the detector refuses the test (e.g. with the lamp off).
+		/// </summary>
+		public void NoiseAndDrift(out float noise, out float drift)
+		{
+			noise = drift = float.NaN;
+			try
+			{
+				serverLib.IDiag.NoiseAndDrift(out noise, out drift);
+			}
+			catch (System.Exception ex)
+			{
+				TraceLog.Write(TraceLevel.Error, "Exception :" + ex.Message, "RemoteTUV.NoiseAndDrift");
 			}
 		}
 

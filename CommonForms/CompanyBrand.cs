@@ -34,7 +34,7 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public static string AssemblyPrefix
         {
-            get { return "Talrelor.ACQUITY"; }
+            get { return "Talrelor.ACQUITY."; }
         }
     }
 }

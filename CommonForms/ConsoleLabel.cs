@@ -13,8 +13,8 @@ namespace Talrelor.ACQUITY
     public class ConsoleLabel : Label, ISupportInitialize, IConsoleControl
     {
         /// <summary>
-        /// How a number given as Text is shown: CommaInteger with group separators, Currency as
-        /// money, any other as a fixed-point number.
+        /// How a number given as Text is shown: CommaInteger with group separators, any other as a
+        /// fixed-point number.
         /// </summary>
         public enum NumericFormatEnum
         {
@@ -162,8 +162,7 @@ namespace Talrelor.ACQUITY
                 return text;
             if (decimalPlaces < 0)
                 return text + units;
-            string format = NumericFormat == NumericFormatEnum.CommaInteger ? "N" :
-                NumericFormat == NumericFormatEnum.Currency ? "C" : "F";
+            string format = NumericFormat == NumericFormatEnum.CommaInteger ? "N" : "F";
             return number.ToString(format + decimalPlaces, AcquityResources.NumericFormat) + units;
         }
 

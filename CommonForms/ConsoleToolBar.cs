@@ -69,7 +69,7 @@ namespace Talrelor.Console.Utilities
             foreach (ToolButton button in buttons)
             {
                 ToolStripItem item;
-                if (button == ToolButton.Separator)
+                if (button == ToolButton.Separator || button == ToolButton.None)
                     item = new ToolStripSeparator();
                 else
                 {

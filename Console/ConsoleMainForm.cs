@@ -8,13 +8,15 @@ namespace Talrelor.ACQUITY
     /// <summary>
     /// The console main window: the navigator of the system on the left, the module pages in
     /// the MDI client beside it. A module whose kind has a form manager gets that manager's
-    /// node, callbacks and control panel (right); choosing System hides the pages.
+    /// node, callbacks, control panel and status control (right, brought up to date each
+    /// second); choosing System hides the pages.
     /// </summary>
     public class ConsoleMainForm : Form, IParentForm
     {
         private ConsoleTreeView navigator = new ConsoleTreeView();
         private TreeNode systemNode = new TreeNode("System");
         private FlowLayoutPanel controlPanels = new FlowLayoutPanel();
+        private Timer statusTimer = new Timer();
 
         public ConsoleMainForm(List<string> modules)
         {
@@ -35,12 +37,16 @@ namespace Talrelor.ACQUITY
             controlPanels.FlowDirection = FlowDirection.TopDown;
             if (controlPanels.Controls.Count > 0)
                 Controls.Add(controlPanels);
+            statusTimer.Interval = 1000;
+            statusTimer.Tick += delegate { UpdateStatusControls(); };
+            statusTimer.Start();
+            Disposed += delegate { statusTimer.Dispose(); };
         }
 
         /// <summary>
         /// The navigator node of a module: its form manager's (initialized, its callbacks
-        /// registered, registered for Globals.GetFormManager, its control panel shown) when the
-        /// module's kind has one, else a node named after the module.
+        /// registered, registered for Globals.GetFormManager, its control panel and status control
+        /// shown) when the module's kind has one, else a node named after the module.
         /// </summary>
         private TreeNode ModuleNode(string module)
         {
@@ -58,7 +64,23 @@ namespace Talrelor.ACQUITY
             UserControl controlPanel = formManager.ControlPanel;
             if (controlPanel != null)
                 controlPanels.Controls.Add(controlPanel);
+            UserControl statusControl = formManager.StatusControl;
+            if (statusControl != null)
+                controlPanels.Controls.Add(statusControl);
             return formManager.GetSubSystemNavigatorNode(module);
+        }
+
+        /// <summary>
+        /// Brings the status controls shown up to date.
+        /// </summary>
+        private void UpdateStatusControls()
+        {
+            foreach (Control control in controlPanels.Controls)
+            {
+                IStatusControl statusControl = control as IStatusControl;
+                if (statusControl != null)
+                    statusControl.UpdateControl();
+            }
         }
 
         /// <summary>

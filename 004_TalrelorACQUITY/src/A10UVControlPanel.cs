@@ -83,7 +83,7 @@ namespace Talrelor.ACQUITY
                 Globals.systemStyle.Type = systemType;
                 // Only PSD300 gets the PSD facade; every other system type, including INIT, uses
                 // Arial.
-                ConsoleFontDef.Facade = systemType == SystemTypes.PSD300 ? ConsoleFacadeType.PSD : ConsoleFacadeType.Arial;
+                ConsoleFontDef.Facade = systemType == AcquitySettings.SystemTypes.PSD300 ? ConsoleFacadeType.PSD : ConsoleFacadeType.Arial;
 
                 ConsoleStyles.GetColor(BackgroundStyleType.Console);
                 ConsoleStyles.ChangeBackground(this, BackgroundStyleType.Console);
@@ -1090,7 +1090,7 @@ namespace Talrelor.ACQUITY
                         // determine whether this is a NP or Standard
                         IInstrumentBase iPump = remote.RemoteSystem.Pump(0);
                         if ((iPump != null) && (iPump.DoCommand("<IsNanoPump/>")))
-                            Globals.systemStyle.Type = SystemTypes.NP;
+                            Globals.systemStyle.Type = AcquitySettings.SystemTypes.NP;
 
                         // When this check is true, the instrument list replaces the system config
                         // XML as the input to SetType.

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using Talrelor.Console.Utilities;
 
 namespace Talrelor.ACQUITY
 {

@@ -1,6 +1,5 @@
 namespace Talrelor.ACQUITY
 {
-  using GalleVan.Altus.IRemoteA10UV;
   using System;
   using System.Diagnostics;
   using System.Drawing;

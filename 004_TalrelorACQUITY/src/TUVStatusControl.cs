@@ -1,6 +1,5 @@
 namespace Talrelor.ACQUITY
 {
-    using DotNetMagic.Controls;
     using System;
     using System.ComponentModel;
     using System.Drawing;
@@ -12,7 +11,6 @@ namespace Talrelor.ACQUITY
     using Talrelor.Console.CommonForms;
     using Talrelor.Console.PlotControl;
     using Talrelor.Console.Utilities;
-    using Talrelor.Console.Utilities.Plot;
     
 
     public class TUVStatusControl : StatusControl, IStatusControl

@@ -1,4 +1,4 @@
-using Talrelor.ACQUITY.Remote.ServerLibEnum;
+using static Talrelor.ACQUITY.Remote.ServerLibEnum;
 
 namespace Talrelor.ACQUITY
 {

@@ -79,5 +79,40 @@ namespace Talrelor.ACQUITY.Remote
         /// Ends the initialization that is under way.
         /// </summary>
         void MinimizeInitialization();
+
+        /// <summary>
+        /// true if the detector refuses a flow cell without a memory device.
+        /// </summary>
+        bool FlowCellMemDevRequired { get; }
+
+        /// <summary>
+        /// Requires, or not, a flow cell with a memory device.
+        /// </summary>
+        void SetFlowCellMemDevRequired(bool required);
+
+        /// <summary>
+        /// Sets a rear-panel switch on or off.
+        /// </summary>
+        void SetSwitchState(ServerLibEnum.TUVSwitches sw, bool on);
+
+        /// <summary>
+        /// The absorbance at each wavelength from start to end, interval nm apart.
+        /// </summary>
+        float[] Scan(float start, float end, float interval);
+
+        /// <summary>
+        /// Records a new lamp: its hours start again from 0.
+        /// </summary>
+        void ResetLampHours();
+
+        /// <summary>
+        /// Calibrates the wavelength; returns the error found and corrected, in nm.
+        /// </summary>
+        float CalibrateWavelength();
+
+        /// <summary>
+        /// Measures the baseline noise (AU) and drift (AU/h).
+        /// </summary>
+        void NoiseAndDrift(out float noise, out float drift);
     }
 }

@@ -3,7 +3,8 @@
 namespace AltusA10UVServerLib
 {
     /// <summary>
-    /// The TUV detector's commands: lamp, wavelengths, auto-zero, shutter, flow cell, reset.
+    /// The TUV detector's commands: lamp, wavelengths, auto-zero, shutter, flow cell, reset,
+    /// rear-panel switches, scan, lamp change, calibration, noise and drift.
     /// Each throws when the module is not identified or refuses the value.
     /// </summary>
     public interface ITUVDiagnostics
@@ -59,5 +60,36 @@ namespace AltusA10UVServerLib
         /// Restores the factory settings of the non-volatile parameters, then resets.
         /// </summary>
         void ResetNVRam();
+
+        /// <summary>
+        /// Requires (1) or not (0) a flow cell with a memory device.
+        /// </summary>
+        void SetFlowCellMemDevRequired(sbyte required);
+
+        /// <summary>
+        /// Sets a rear-panel switch (0 = switch 1, 1 = switch 2) on (1) or off (0).
+        /// </summary>
+        void SetSwitchState(int sw, sbyte on);
+
+        /// <summary>
+        /// The absorbance at each wavelength from start to end, interval nm apart; needs the lamp on.
+        /// </summary>
+        void Scan(float start, float end, float interval, out float[] absorbances);
+
+        /// <summary>
+        /// Records a new lamp: its hours start again from 0.
+        /// </summary>
+        void ResetLampHours();
+
+        /// <summary>
+        /// Calibrates the wavelength against the lamp's emission line: the error found (nm) is
+        /// corrected; needs the lamp on.
+        /// </summary>
+        void CalibrateWavelength(out float error);
+
+        /// <summary>
+        /// Measures the baseline noise (AU) and drift (AU/h); needs the lamp on.
+        /// </summary>
+        void NoiseAndDrift(out float noise, out float drift);
     }
 }

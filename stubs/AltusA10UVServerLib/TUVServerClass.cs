@@ -13,7 +13,8 @@ namespace AltusA10UVServerLib
 {
     /// <summary>
     /// A simulated two-channel UV detector: lamp and lamp hours, a wavelength per channel, single
-    /// or dual mode, auto-zero offsets, shutter, flow-cell memory, initialization after a reset.
+    /// or dual mode, auto-zero offsets, shutter, flow-cell memory, initialization after a reset,
+    /// rear-panel switches, wavelength scale that drifts with lamp hours.
     /// </summary>
     public class TUVServerClass : IInstrument, IDetector, ITUVDiagnostics
     {
@@ -51,6 +52,9 @@ namespace AltusA10UVServerLib
         private string flowCellSerialNumber = "";
         private float flowCellPathLength = 10;
         private float flowCellVolume = 10;
+        private bool flowCellMemDevRequired = false;
+        private bool[] switches = { false, false };
+        private double hoursAtCalibration = 0;
 
         #region IInstrument
 
@@ -111,7 +115,9 @@ namespace AltusA10UVServerLib
                 Element(xml, "SerialNumber", flowCellSerialNumber);
                 Element(xml, "PathLength", Number(flowCellPathLength, "F1"));
                 Element(xml, "Volume", Number(flowCellVolume, "F1"));
-                xml.Append("</FlowCell></TuvConfig>");
+                xml.Append("</FlowCell>");
+                Element(xml, "FlowCellMemDevRequired", flowCellMemDevRequired ? "true" : "false");
+                xml.Append("</TuvConfig>");
                 configuration = xml.ToString();
             }
         }
@@ -147,6 +153,8 @@ namespace AltusA10UVServerLib
                 Element(xml, "DataMode", Text("tDataStatus", dualMode ? "DataDual_4" : "DataSingle_0"));
                 Element(xml, "MbfCountdown", "0");
                 Element(xml, "HasFlowCellID", Text("gBoolean", "BooleanTrue_1C"));
+                Element(xml, "Switch1", Text("gBoolean", switches[0] ? "BooleanTrue_1C" : "BooleanFalse_1B"));
+                Element(xml, "Switch2", Text("gBoolean", switches[1] ? "BooleanTrue_1C" : "BooleanFalse_1B"));
                 Channel(xml, "ChannelA", 0);
                 Channel(xml, "ChannelB", 1);
                 xml.Append("<LedAlarm><Text></Text><ID>0</ID></LedAlarm></TuvStatus>");
@@ -283,7 +291,81 @@ namespace AltusA10UVServerLib
                 dualMode = false;
                 shutterIdle = false;
                 filterTimeConstant = DefaultFilterTimeConstant;
+                flowCellMemDevRequired = false;
+                switches[0] = switches[1] = false;
                 ResetInstrument();
+            }
+        }
+
+        public void SetFlowCellMemDevRequired(sbyte required)
+        {
+            lock (this)
+            {
+                CheckIdentified();
+                flowCellMemDevRequired = required != 0;
+            }
+        }
+
+        public void SetSwitchState(int sw, sbyte on)
+        {
+            if (sw < 0 || sw > 1)
+                throw new ArgumentOutOfRangeException("sw", sw, "No such switch");
+            lock (this)
+            {
+                CheckIdentified();
+                switches[sw] = on != 0;
+            }
+        }
+
+        public void Scan(float start, float end, float interval, out float[] absorbances)
+        {
+            if (start < MinWavelength || end > MaxWavelength || start > end || interval <= 0)
+                throw new ArgumentOutOfRangeException("start", start, "No such scan range");
+            lock (this)
+            {
+                CheckLampOn();
+                absorbances = new float[(int)((end - start) / interval) + 1];
+                for (int i = 0; i < absorbances.Length; i++)
+                    absorbances[i] = Raw(start + i * interval);
+            }
+        }
+
+        public void ResetLampHours()
+        {
+            lock (this)
+            {
+                CheckIdentified();
+                lampHours = 0;
+                lampOnSince = DateTime.UtcNow;
+                hoursAtCalibration = 0;
+            }
+        }
+
+        /// <summary>
+        /// The wavelength scale drifts 0.001 nm with each lamp hour since the last calibration.
+        /// </summary>
+        public void CalibrateWavelength(out float error)
+        {
+            lock (this)
+            {
+                CheckLampOn();
+                error = (float)((LampHours - hoursAtCalibration) * 0.001);
+                hoursAtCalibration = LampHours;
+            }
+        }
+
+        /// <summary>
+        /// An ageing lamp is noisier and drifts more: both grow with its hours against the
+        /// hours after which it is due for a change.
+        /// </summary>
+        public void NoiseAndDrift(out float noise, out float drift)
+        {
+            lock (this)
+            {
+                CheckLampOn();
+                double age = LampHours / LampHoursThreshold;
+                noise = (float)(1e-5 * (1 + age));
+                drift = (float)(5e-4 * age);
             }
         }
 
@@ -293,6 +375,13 @@ namespace AltusA10UVServerLib
         {
             if (id == null)
                 throw new InvalidOperationException("The module is not identified");
+        }
+
+        private void CheckLampOn()
+        {
+            CheckIdentified();
+            if (!lampOn)
+                throw new InvalidOperationException("The lamp is off");
         }
 
         private double LampHours
@@ -306,7 +395,12 @@ namespace AltusA10UVServerLib
         /// </summary>
         private float Raw(int channel)
         {
-            return (MaxWavelength - wavelength[channel]) / 500000;
+            return Raw(wavelength[channel]);
+        }
+
+        private static float Raw(float wavelength)
+        {
+            return (MaxWavelength - wavelength) / 500000;
         }
 
         private void Channel(StringBuilder xml, string name, int channel)

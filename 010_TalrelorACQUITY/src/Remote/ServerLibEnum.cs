@@ -273,6 +273,8 @@ namespace Talrelor.ACQUITY.Remote
         /// </summary>
         public enum TUVSwitches : int
         {
+            Switch1 = 0,
+            Switch2 = 1,
         }
     }
 }

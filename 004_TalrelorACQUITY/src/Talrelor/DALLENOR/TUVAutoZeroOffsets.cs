@@ -4,12 +4,12 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
 using System.Xml;
-using Talrelor.DALLENOR.Remote;
+using Talrelor.ACQUITY.Remote;
 using Talrelor.Console.Utilities;
 using Talrelor.Console.CommonForms;
 using Talrelor.Console.CounterControl;
 
-namespace Talrelor.DALLENOR
+namespace Talrelor.ACQUITY
 {
     /// <summary>
     /// This class displays the Autozero Offset Values
@@ -38,7 +38,7 @@ namespace Talrelor.DALLENOR
         /// Stays null when the default constructor is used. GetStatusThread checks for this before
         /// reading status.
         /// </summary>
-        Talrelor.DALLENOR.Remote.IRemoteTUV iRemoteTUV = null;
+        IRemoteTUV iRemoteTUV = null;
         /// <summary>
         /// default constructor
         /// </summary>
@@ -63,7 +63,7 @@ namespace Talrelor.DALLENOR
         /// </summary>
         /// <param name="iRemote">Remote interface</param>
         /// <param name="isDualMode">if true shows auto zero offset of The data channels. Else shows auto zero offset of data channel A only</param>
-        public TUVAutoZeroOffsets(Talrelor.DALLENOR.Remote.IRemoteTUV iRemote, bool isDualMode)
+        public TUVAutoZeroOffsets(IRemoteTUV iRemote, bool isDualMode)
         {
 
             try
@@ -458,7 +458,7 @@ namespace Talrelor.DALLENOR
             // This handler is attached to resetOffsetButton's Click; cancelButton has no Click
             // handler and closes the form through its DialogResult of Cancel. The request names
             // channel A only.
-            TUVGlobals.Compat(iRemoteTUV.Name).CancelAutoZero(Talrelor.DALLENOR.Remote.ServerLibEnum.TUVChannel.tuvchA);
+            TUVGlobals.Compat(iRemoteTUV.Name).CancelAutoZero(ServerLibEnum.TUVChannel.ChannelA);
         }
 
         /// <summary>
