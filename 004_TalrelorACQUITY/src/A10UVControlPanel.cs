@@ -85,7 +85,7 @@ namespace Talrelor.ACQUITY
                 // Arial.
                 ConsoleFontDef.Facade = systemType == AcquitySettings.SystemTypes.PSD300 ? ConsoleFacadeType.PSD : ConsoleFacadeType.Arial;
 
-                ConsoleStyles.GetColor(BackgroundStyleType.Console);
+                BackColor = ConsoleStyles.GetColor(BackgroundStyleType.Console);
                 ConsoleStyles.ChangeBackground(this, BackgroundStyleType.Console);
                 
                 // Only direct children that are ConsoleLabel get the console background. Nested
@@ -520,7 +520,7 @@ namespace Talrelor.ACQUITY
                     bLampAvailable = !this.isOffline && !bIsExclusiveMode && !bLampLighting && !bLampWarmup;
 
                     // Show status fields or shutter status?
-                    bool bShowStatus = ! bLampOn;
+                    bool bShowStatus = bLampOn;
                     bool bInitialising = (root["State"].InnerText == Resources.GetICSEnumeration("tSystemState", "SystemStateInitializing_0"));
                     bool bDataCalibrating = (root["DataMode"].InnerText == Resources.GetICSEnumeration("tDataStatus", "DataCalibrating_2"));
                     bool bShutterClosed = (filterPosition == Resources.GetICSEnumeration("tFilterPosition", "FilterPositionShutter_3"));
@@ -1340,10 +1340,10 @@ namespace Talrelor.ACQUITY
         private void SetChannelAVisibility(bool shutterOpen, bool hideAllFields)
         {
             this.label10.Visible = !hideAllFields;
-            // The absorbance and AU fields need the shutter open. The wavelength and its labels
-            // stay visible with the shutter closed.
+            // The absorbance and AU fields need the shutter open, the AU field the lamp on too. The
+            // wavelength and its labels stay visible with the shutter closed.
             this.channelAAbsorbance.Visible = hideAllFields ? false : shutterOpen;
-            this.channelAAULabel.Visible = hideAllFields ? false : shutterOpen;
+            this.channelAAULabel.Visible = hideAllFields ? false : this.bLampOn && shutterOpen;
             this.waveBoxA.Visible = !hideAllFields;
             this.consoleLabel3.Visible = !hideAllFields;
         }

@@ -1077,7 +1077,7 @@ namespace Talrelor.ACQUITY
 		{
 			ParameterForm configParams = new ParameterForm(identityInfo, "HelpID_SetWavelength");
 			configParams.Text = iRemoteTUV.ProductName;
-			configParams.Instrument = Resources.GetString("SetWavelengthA_Instrument");
+			configParams.Instrument = Resources.GetString("SetWavelengthB_Instrument");
 			configParams.Prompt     = Resources.GetString("SetWavelengthB_Prompt");
 			configParams.Units      = Resources.GetString("Wavelength_Units");
 			configParams.DecimalPlaces = 0;
