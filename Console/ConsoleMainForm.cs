@@ -8,13 +8,15 @@ namespace Talrelor.ACQUITY
     /// <summary>
     /// The console main window: the navigator of the system on the left, the module pages in
     /// the MDI client beside it. A module whose kind has a form manager gets that manager's
-    /// forms, node, callbacks and control panel (along the bottom); choosing System hides the pages.
+    /// forms, node, callbacks, control panel and status control (along the bottom, the status
+    /// controls brought up to date each second); choosing System hides the pages.
     /// </summary>
     public class ConsoleMainForm : Form, IParentForm
     {
         private ConsoleTreeView navigator = new ConsoleTreeView();
         private TreeNode systemNode = new TreeNode("System");
         private FlowLayoutPanel controlPanels = new FlowLayoutPanel();
+        private Timer statusTimer = new Timer();
 
         public ConsoleMainForm(List<string> modules)
         {
@@ -34,13 +36,17 @@ namespace Talrelor.ACQUITY
             Controls.Add(navigator);
             if (controlPanels.Controls.Count > 0)
                 Controls.Add(controlPanels);
+            statusTimer.Interval = 1000;
+            statusTimer.Tick += delegate { UpdateStatusControls(); };
+            statusTimer.Start();
+            Disposed += delegate { statusTimer.Dispose(); };
         }
 
         /// <summary>
         /// The navigator node of a module: its form manager's (initialized, registered for
-        /// Globals.GetFormManager, its forms loaded, its callbacks registered, its control panel shown)
-        /// when the module has a remote object and its kind a form manager, else a node named
-        /// after the module.
+        /// Globals.GetFormManager, its forms loaded, its callbacks registered, its control panel and
+        /// status control shown) when the module has a remote object and its kind a form manager,
+        /// else a node named after the module.
         /// </summary>
         private TreeNode ModuleNode(string module)
         {
@@ -59,7 +65,23 @@ namespace Talrelor.ACQUITY
             UserControl controlPanel = formManager.ControlPanel;
             if (controlPanel != null)
                 controlPanels.Controls.Add(controlPanel);
+            UserControl statusControl = formManager.StatusControl;
+            if (statusControl != null)
+                controlPanels.Controls.Add(statusControl);
             return formManager.GetSubSystemNavigatorNode(module);
+        }
+
+        /// <summary>
+        /// Brings the status controls shown up to date.
+        /// </summary>
+        private void UpdateStatusControls()
+        {
+            foreach (Control control in controlPanels.Controls)
+            {
+                IStatusControl statusControl = control as IStatusControl;
+                if (statusControl != null)
+                    statusControl.UpdateControl();
+            }
         }
 
         /// <summary>

@@ -83,9 +83,9 @@ namespace Talrelor.ACQUITY
                 Globals.systemStyle.Type = systemType;
                 // Only PSD300 gets the PSD facade; every other system type, including INIT, uses
                 // Arial.
-                ConsoleFontDef.Facade = systemType == SystemTypes.PSD300 ? ConsoleFacadeType.PSD : ConsoleFacadeType.Arial;
+                ConsoleFontDef.Facade = systemType == AcquitySettings.SystemTypes.PSD300 ? ConsoleFacadeType.PSD : ConsoleFacadeType.Arial;
 
-                ConsoleStyles.GetColor(BackgroundStyleType.Console);
+                BackColor = ConsoleStyles.GetColor(BackgroundStyleType.Console);
                 ConsoleStyles.ChangeBackground(this, BackgroundStyleType.Console);
                 
                 // Only direct children that are ConsoleLabel get the console background. Nested
@@ -520,7 +520,7 @@ namespace Talrelor.ACQUITY
                     bLampAvailable = !this.isOffline && !bIsExclusiveMode && !bLampLighting && !bLampWarmup;
 
                     // Show status fields or shutter status?
-                    bool bShowStatus = ! bLampOn;
+                    bool bShowStatus = bLampOn;
                     bool bInitialising = (root["State"].InnerText == Resources.GetICSEnumeration("tSystemState", "SystemStateInitializing_0"));
                     bool bDataCalibrating = (root["DataMode"].InnerText == Resources.GetICSEnumeration("tDataStatus", "DataCalibrating_2"));
                     bool bShutterClosed = (filterPosition == Resources.GetICSEnumeration("tFilterPosition", "FilterPositionShutter_3"));
@@ -1090,7 +1090,7 @@ namespace Talrelor.ACQUITY
                         // determine whether this is a NP or Standard
                         IInstrumentBase iPump = remote.RemoteSystem.Pump(0);
                         if ((iPump != null) && (iPump.DoCommand("<IsNanoPump/>")))
-                            Globals.systemStyle.Type = SystemTypes.NP;
+                            Globals.systemStyle.Type = AcquitySettings.SystemTypes.NP;
 
                         // When this check is true, the instrument list replaces the system config
                         // XML as the input to SetType.
@@ -1340,10 +1340,10 @@ namespace Talrelor.ACQUITY
         private void SetChannelAVisibility(bool shutterOpen, bool hideAllFields)
         {
             this.label10.Visible = !hideAllFields;
-            // The absorbance and AU fields need the shutter open. The wavelength and its labels
-            // stay visible with the shutter closed.
+            // The absorbance and AU fields need the shutter open, the AU field the lamp on too. The
+            // wavelength and its labels stay visible with the shutter closed.
             this.channelAAbsorbance.Visible = hideAllFields ? false : shutterOpen;
-            this.channelAAULabel.Visible = hideAllFields ? false : shutterOpen;
+            this.channelAAULabel.Visible = hideAllFields ? false : this.bLampOn && shutterOpen;
             this.waveBoxA.Visible = !hideAllFields;
             this.consoleLabel3.Visible = !hideAllFields;
         }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
-using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
 using Talrelor.ACQUITY;
 using Talrelor.ACQUITY.Remote;
@@ -1078,7 +1077,7 @@ namespace Talrelor.ACQUITY
 		{
 			ParameterForm configParams = new ParameterForm(identityInfo, "HelpID_SetWavelength");
 			configParams.Text = iRemoteTUV.ProductName;
-			configParams.Instrument = Resources.GetString("SetWavelengthA_Instrument");
+			configParams.Instrument = Resources.GetString("SetWavelengthB_Instrument");
 			configParams.Prompt     = Resources.GetString("SetWavelengthB_Prompt");
 			configParams.Units      = Resources.GetString("Wavelength_Units");
 			configParams.DecimalPlaces = 0;
