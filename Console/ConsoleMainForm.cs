@@ -28,6 +28,7 @@ namespace Talrelor.ACQUITY
             systemNode.Name = "System";
             controlPanels.Dock = DockStyle.Bottom;
             controlPanels.Height = 140;
+            controlPanels.AutoScroll = true;
             foreach (string module in modules)
                 systemNode.Nodes.Add(ModuleNode(module));
             navigator.Nodes.Add(systemNode);
