@@ -10,13 +10,12 @@ namespace Talrelor.ACQUITY
     /// </summary>
     public class ConsoleDropdown : ComboBox, ISupportInitialize, IConsoleControl
     {
-        private BackgroundStyleType backStyle = BackgroundStyleType.Default;
-        private FontStyleType fontStyle = FontStyleType.Default;
-        private bool offline;
-        private bool hasError;
-        private System.Drawing.Color normalColor;
-        private string toolTipText;
-        private ToolTip toolTip;
+        private ConsoleControlState state;
+
+        public ConsoleDropdown()
+        {
+            state = new ConsoleControlState(this);
+        }
 
         private ImageList images;
 
@@ -57,12 +56,8 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public BackgroundStyleType ConsoleBackStyle
         {
-            get { return backStyle; }
-            set
-            {
-                backStyle = value;
-                ConsoleStyles.ChangeBackground(this, value);
-            }
+            get { return state.BackStyle; }
+            set { state.BackStyle = value; }
         }
 
         /// <summary>
@@ -70,12 +65,8 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public FontStyleType ConsoleFontStyle
         {
-            get { return fontStyle; }
-            set
-            {
-                fontStyle = value;
-                ConsoleStyles.ChangeFont(this, value);
-            }
+            get { return state.FontStyle; }
+            set { state.FontStyle = value; }
         }
 
         /// <summary>
@@ -83,14 +74,8 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public bool Offline
         {
-            get { return offline; }
-            set
-            {
-                if (value == offline)
-                    return;
-                offline = value;
-                Enabled = !value;
-            }
+            get { return state.Offline; }
+            set { state.Offline = value; }
         }
 
         /// <summary>
@@ -103,20 +88,8 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public bool HasError
         {
-            get { return hasError; }
-            set
-            {
-                if (value == hasError)
-                    return;
-                hasError = value;
-                if (value)
-                {
-                    normalColor = ForeColor;
-                    ForeColor = System.Drawing.Color.Red;
-                }
-                else
-                    ForeColor = normalColor;
-            }
+            get { return state.HasError; }
+            set { state.HasError = value; }
         }
 
         /// <summary>
@@ -124,14 +97,8 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public string ToolTip
         {
-            get { return toolTipText; }
-            set
-            {
-                toolTipText = value;
-                if (toolTip == null)
-                    toolTip = new ToolTip();
-                toolTip.SetToolTip(this, value);
-            }
+            get { return state.ToolTip; }
+            set { state.ToolTip = value; }
         }
 
         public void BeginInit()
@@ -144,8 +111,8 @@ namespace Talrelor.ACQUITY
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && toolTip != null)
-                toolTip.Dispose();
+            if (disposing)
+                state.Dispose();
             base.Dispose(disposing);
         }
     }
