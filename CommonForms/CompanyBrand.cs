@@ -22,6 +22,14 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
+        /// True: a sample manager's column has a Care and Use page.
+        /// </summary>
+        public static bool HasColumnCareAndUse
+        {
+            get { return true; }
+        }
+
+        /// <summary>
         /// The process name of the console program.
         /// </summary>
         public static string ClientProcessName

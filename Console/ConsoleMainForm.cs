@@ -9,7 +9,8 @@ namespace Talrelor.ACQUITY
     /// The console main window: the navigator of the system on the left, the module pages in
     /// the MDI client beside it. A module whose kind has a form manager gets that manager's
     /// forms, node, callbacks, control panel and status control (along the bottom, the status
-    /// controls brought up to date each second); choosing System hides the pages.
+    /// controls brought up to date each second), and the further form managers Program gives for
+    /// its kind theirs (a sample manager's column); choosing System hides the pages.
     /// </summary>
     public class ConsoleMainForm : Form, IParentForm
     {
@@ -30,7 +31,12 @@ namespace Talrelor.ACQUITY
             controlPanels.Height = 140;
             controlPanels.AutoScroll = true;
             foreach (string module in modules)
+            {
                 systemNode.Nodes.Add(ModuleNode(module));
+                if (Globals.s_IRemote != null && Globals.s_IRemote.GetRemoteInterface(module) != null)
+                    foreach (KeyValuePair<string, IFormManager> subSystem in Program.CreateSubSystemFormManagers(Kind(module), module))
+                        systemNode.Nodes.Add(Join(subSystem.Value, subSystem.Key));
+            }
             navigator.Nodes.Add(systemNode);
             navigator.SetCallback(systemNode.Name, delegate { ShowSystem(this, EventArgs.Empty); });
             systemNode.ExpandAll();
@@ -44,21 +50,37 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// The navigator node of a module: its form manager's (initialized, registered for
-        /// Globals.GetFormManager, its forms loaded, its callbacks registered, its control panel and
-        /// status control shown) when the module has a remote object and its kind a form manager,
-        /// else a node named after the module.
+        /// The kind of a module: its id before '#'.
+        /// </summary>
+        private static string Kind(string module)
+        {
+            return module.Substring(0, Math.Max(module.IndexOf('#'), 0));
+        }
+
+        /// <summary>
+        /// The navigator node of a module: its form manager's (Join) when the module has a remote
+        /// object and its kind a form manager, else a node named after the module.
         /// </summary>
         private TreeNode ModuleNode(string module)
         {
             IFormManager formManager = Globals.s_IRemote == null || Globals.s_IRemote.GetRemoteInterface(module) == null ? null :
-                Program.CreateFormManager(module.Substring(0, Math.Max(module.IndexOf('#'), 0)));
+                Program.CreateFormManager(Kind(module));
             if (formManager == null)
             {
                 TreeNode node = new TreeNode(module);
                 node.Name = module;
                 return node;
             }
+            return Join(formManager, module);
+        }
+
+        /// <summary>
+        /// The navigator node of a form manager, initialized with this id, registered for
+        /// Globals.GetFormManager, its forms loaded, its callbacks registered, its control panel and
+        /// status control shown.
+        /// </summary>
+        private TreeNode Join(IFormManager formManager, string module)
+        {
             formManager.Initialize(module, this, ShowSystem, ShowPage);
             Globals.AddFormManager(module, formManager);
             formManager.LoadForms();

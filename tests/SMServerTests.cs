@@ -444,7 +444,7 @@ namespace Talrelor.ACQUITY.Tests
             column.SetSmartColumnInjectionCountThreshold(10);
             sm.SetInjCnt(12);
             XmlElement summary = Xml(column.SmartColumnSummaryData);
-            Assert.Equal("10", summary["InjectionThreshold"].InnerText);
+            Assert.Equal("10", summary["InjectCountThreshold"].InnerText);
             Assert.Equal("true", summary["ThresholdReached"].InnerText);
             sm.SetSmartColumnUserComment("guard replaced");
             string comment;

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using Crownwood.DotNetMagic.Menus;
 using Talrelor.ACQUITY.Remote;
+using Talrelor.Console.Utilities;
 
 namespace Talrelor.ACQUITY
 {
@@ -186,9 +187,9 @@ namespace Talrelor.ACQUITY
 			set
 			{
                 document = value;
-				// The value must be an absolute URI or a full file path; a relative or empty
-				// string makes the Uri constructor throw before any navigation.
-				Uri uri = new Uri(document);
+				// The value must be an absolute URI or a full file path; a relative string makes
+				// the Uri constructor throw before any navigation. An empty one shows a blank page.
+				Uri uri = new Uri(document.Length > 0 ? document : "about:blank");
 				documentBrowser.Navigate(uri);
 			}
 		}
@@ -213,6 +214,8 @@ namespace Talrelor.ACQUITY
 
             toolbar.SetButtonDelegate( ConsoleToolBar.ToolButton.Print,
                 new ConsoleToolBar.ToolButtonDelegate(this.print_Click) );
+            toolbar.SetButtonDelegate( ConsoleToolBar.ToolButton.Save,
+                new ConsoleToolBar.ToolButtonDelegate(this.save_Click) );
              toolbar.SetButtonDelegate( ConsoleToolBar.ToolButton.Close,
                  new ConsoleToolBar.ToolButtonDelegate(Globals.ReturnHome_Click) );
     
@@ -317,6 +320,21 @@ namespace Talrelor.ACQUITY
                 // The key is closed in the finally block, so the handle is released even if the
                 // print dialog throws.
                 if (key != null) key.Close();
+            }
+        }
+
+        /// <summary>
+        /// Lets the user save the document shown.
+        /// </summary>
+        private void save_Click(object sender, System.EventArgs e)
+        {
+            try
+            {
+                this.documentBrowser.ShowSaveAsDialog();
+            }
+            catch (Exception ex)
+            {
+                TraceLog.WriteException(ex);
             }
         }
     }

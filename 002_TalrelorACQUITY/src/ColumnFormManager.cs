@@ -3,7 +3,6 @@ using System.Drawing;
 using Crownwood.DotNetMagic.Menus;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Controls;
-using Crownwood.DotNetMagic.Forms;
 using System.Windows.Forms;
 using Talrelor.ACQUITY.Remote;
 using Talrelor.Console.Utilities;
@@ -204,7 +203,7 @@ namespace Talrelor.ACQUITY
                 // The long form appends the serial number parsed in Initialize, which is empty
                 // when the id holds no "#".
                 return useLongName ?
-                    string.Format(Resources.GetString("ColumnName") + " ( s/n ({0})", serialNumber)
+                    string.Format(Resources.GetString("ColumnName") + " (s/n {0})", serialNumber)
                     :
                     Resources.GetString("ColumnName");
             }
@@ -372,7 +371,7 @@ namespace Talrelor.ACQUITY
                 columnDocumentForm.BringToFront();
 
                 // A file in the temp folder takes precedence over nfdoc. When neither exists, the
-                // document form keeps whatever it showed before.
+                // document form shows a blank page.
                 string strDocFile = System.IO.Path.Combine(tempFolderSystem,"columnQC.html");
                 if (System.IO.File.Exists(strDocFile))
                 {
@@ -384,6 +383,8 @@ namespace Talrelor.ACQUITY
                     string strTemp = sr.ReadToEnd();
                     columnDocumentForm.Document = "about:" + strTemp;    
                 }
+                else
+                    columnDocumentForm.Document = string.Empty;
 
                 iParentForm.SetFormCaption(Resources.GetString("ColumnQCName"));
             }
@@ -412,6 +413,8 @@ namespace Talrelor.ACQUITY
                     string strTemp = sr.ReadToEnd();
                     columnDocumentForm.Document = "about:" + strTemp;    
                 }
+                else
+                    columnDocumentForm.Document = string.Empty;
                 iParentForm.SetFormCaption(Resources.GetString("BatchQCName"));
             }
 
@@ -441,12 +444,13 @@ namespace Talrelor.ACQUITY
 
                 using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(instrumentSubkey, false))
                 {
-                    // A missing key leaves the previous document in place, while a missing value
-                    // sets the document to an empty string.
+                    // A missing key or value shows a blank page.
                     if (key != null)
                     {
                         columnDocumentForm.Document = key.GetValue(careAndUseUrl, string.Empty).ToString();
                     }
+                    else
+                        columnDocumentForm.Document = string.Empty;
                 }
 
                 iParentForm.SetFormCaption(Resources.GetString("CareAndUseName"));

@@ -45,9 +45,10 @@ namespace Talrelor.ACQUITY
         }
         public void UpdateControl(string statusXml)
         {
-            // A null summary leaves the counter as it was. Otherwise the root element must hold
-            // integer TotalInjections and InjectCountThreshold children.
-            if (statusXml != null)
+            // A null or empty summary (the remote's failure value) leaves the counter as it was.
+            // Otherwise the root element must hold integer TotalInjections and
+            // InjectCountThreshold children.
+            if (!string.IsNullOrEmpty(statusXml))
             {
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(statusXml);

@@ -163,8 +163,8 @@ namespace Talrelor.ACQUITY
 
         public void UpdateControl(string statusXml)
         {
-            // Null XML leaves the counter unchanged.
-            if (statusXml != null)
+            // Null or empty XML (the remote's failure value) leaves the counter unchanged.
+            if (!string.IsNullOrEmpty(statusXml))
             {
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(statusXml);

@@ -11,5 +11,15 @@ namespace Talrelor.ACQUITY.Remote
         string SmartColumnSummaryData { get; }
 
         void SetSmartColumnInjectionCountThreshold(int injections);
+
+        /// <summary>
+        /// The column's manufacturing data (name, part and serial number); "" when it can't be read.
+        /// </summary>
+        string SmartColumnManufacturingData { get; }
+
+        /// <summary>
+        /// The column's manufacturing file (a zip of its QC reports); empty when it can't be read.
+        /// </summary>
+        byte[] ReadSmartColumnManufacturingDataFile();
     }
 }

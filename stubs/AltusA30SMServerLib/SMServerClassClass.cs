@@ -9,6 +9,7 @@ using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Runtime.InteropServices;
+using System.Security;
 using System.Text;
 using System.Threading;
 using System.Xml;
@@ -75,6 +76,7 @@ namespace AltusA30SMServerLib
 
         private int columnThreshold = 1000;
         private string columnComment = "";
+        private string columnPartNumber = "C18-2.1x50";
         private string bedLayout = "<BedLayout><Plates /></BedLayout>";
         private string weakWashName = "Water", strongWashName = "Methanol";
         private DateTime poweredOn = DateTime.Now;
@@ -861,11 +863,11 @@ namespace AltusA30SMServerLib
                 switch (dataType)
                 {
                     case 1:
-                        xmlData = Document("ManufacturingData", "SerialNumber", "COL" + serialNumber, "PartNumber", "C18-2.1x50");
+                        xmlData = Document("ManufacturingData", "ColumnName", ColumnName, "SerialNumber", "COL" + serialNumber, "PartNumber", columnPartNumber);
                         break;
                     case 2:
-                        xmlData = Document("SummaryData", "Injections", injectionCount, "InjectionThreshold", columnThreshold,
-                            "ThresholdReached", injectionCount >= columnThreshold);
+                        xmlData = Document("SummaryData", "TotalInjections", injectionCount, "InjectCountThreshold", columnThreshold,
+                            "ThresholdReached", injectionCount >= columnThreshold, "TotalQueues", ColumnSampleSets);
                         break;
                     case 3:
                         xmlData = Document("SampleSetAndCommentData", "UserComment", columnComment);
@@ -876,14 +878,34 @@ namespace AltusA30SMServerLib
             }
         }
 
+        /// <summary>
+        /// The name of the column fitted.
+        /// </summary>
+        public string ColumnName { get; set; } = "C18 2.1x50mm";
+
+        /// <summary>
+        /// Sample sets run on the column; the simulated module runs none itself.
+        /// </summary>
+        public int ColumnSampleSets { get; set; }
+
+        /// <summary>
+        /// Writes the column's manufacturing file: a zip of its manufacturing data and of its and
+        /// its batch's QC reports.
+        /// </summary>
         public void SCReadFile(string path)
         {
             string data;
             SCReadData(1, out data);
             using (FileStream file = new FileStream(path, FileMode.Create))
             using (ZipArchive zip = new ZipArchive(file, ZipArchiveMode.Create))
-            using (StreamWriter writer = new StreamWriter(zip.CreateEntry("Manufacturing.xml").Open()))
-                writer.Write(data);
+            {
+                using (StreamWriter writer = new StreamWriter(zip.CreateEntry("Manufacturing.xml").Open()))
+                    writer.Write(data);
+                using (StreamWriter writer = new StreamWriter(zip.CreateEntry("column.html").Open()))
+                    writer.Write("<html><body><h1>{0}</h1><p>Serial number COL{1}</p></body></html>", SecurityElement.Escape(ColumnName), SecurityElement.Escape(serialNumber));
+                using (StreamWriter writer = new StreamWriter(zip.CreateEntry("batch.html").Open()))
+                    writer.Write("<html><body><h1>Batch of {0}</h1></body></html>", SecurityElement.Escape(columnPartNumber));
+            }
         }
 
         public void SCSetInjCntThreshold(int injections)
