@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace Talrelor.ACQUITY
 {
     /// <summary>
@@ -7,25 +5,13 @@ namespace Talrelor.ACQUITY
     /// </summary>
     public static class PDAGlobals
     {
-        private static Dictionary<string, IPDAFormManagerCompatibility> formManagers = new Dictionary<string, IPDAFormManagerCompatibility>();
-
         /// <summary>
-        /// Records the form manager of the PDA with this name.
-        /// </summary>
-        public static void SetCompat(string configID, IPDAFormManagerCompatibility formManager)
-        {
-            lock (formManagers)
-                formManagers[configID] = formManager;
-        }
-
-        /// <summary>
-        /// The form manager of the PDA with this name; null when it has none.
+        /// The form manager of the PDA with this name (Globals.GetFormManager); null when it has
+        /// none.
         /// </summary>
         public static IPDAFormManagerCompatibility Compat(string configID)
         {
-            IPDAFormManagerCompatibility formManager;
-            lock (formManagers)
-                return formManagers.TryGetValue(configID, out formManager) ? formManager : null;
+            return Globals.GetFormManager(configID) as IPDAFormManagerCompatibility;
         }
     }
 }

@@ -74,6 +74,15 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
+        /// Shows a message of a kind whose default button is the one of this number (1 to 3); the
+        /// button chosen.
+        /// </summary>
+        public static DialogResult Show(int defaultButton, string text, string caption, MessageBoxButtons buttons, MessageType type)
+        {
+            return Show(type, text, caption, buttons, defaultButton == 3 ? Defbutton.Button3 : defaultButton == 2 ? Defbutton.Button2 : Defbutton.Button1);
+        }
+
+        /// <summary>
         /// Shows a message of a kind with this default button; the button chosen.
         /// </summary>
         public static DialogResult Show(MessageType type, string text, string caption, MessageBoxButtons buttons, Defbutton defaultButton)

@@ -26,13 +26,23 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         /// <summary>
-        /// A PDA whose form-manager part the calibration utilities reach through PDAGlobals.
+        /// A PDA whose form manager, which the calibration utilities reach through PDAGlobals,
+        /// the main window has joined as the start opens it.
         /// </summary>
         private static IRemotePDA StartForCalibration(string id)
         {
-            IRemotePDA pda = Start(id);
-            PDAGlobals.SetCompat(pda.Name, new PDACompat(pda));
-            return pda;
+            IRemote before = Globals.s_IRemote;
+            InstrumentSystem system = Program.CreateSystem(new List<string> { id });
+            Globals.s_IRemote = system;
+            try
+            {
+                new ConsoleMainForm(new List<string> { id }).Dispose();
+            }
+            finally
+            {
+                Globals.s_IRemote = before;
+            }
+            return (IRemotePDA)system.GetRemoteInterface(id);
         }
 
         private static void WaitFor(Func<bool> condition)
@@ -337,58 +347,5 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         #endregion
-
-        /// <summary>
-        /// The part of the PDA's form manager that the calibration utilities call, over the
-        /// module's remote object.
-        /// </summary>
-        private class PDACompat : IPDAFormManagerCompatibility
-        {
-            private IRemotePDA remote;
-
-            public PDACompat(IRemotePDA remote)
-            {
-                this.remote = remote;
-            }
-
-            public ServerLibEnum.PDADetType DetectorType { get { return remote.DetectorType; } }
-            public bool SetShutterPosition(ServerLibEnum.PDAShutterPosition pos) { return remote.SetShutterPosition(pos); }
-            public bool ReadEnergy(out float[] energy, float exposureTime, ServerLibEnum.PDAShutterPosition pos) { return remote.ReadEnergy(out energy, exposureTime, pos); }
-            public bool GetCalibrationConstants(out float lambda1, out float lambda512, out ServerLibEnum.PDACalType calType) { return remote.GetCalibrationConstants(out lambda1, out lambda512, out calType); }
-            public bool SetCalibrationConstants(float lambda1, float lambda512, ServerLibEnum.PDACalType calType) { return remote.SetCalibrationConstants(lambda1, lambda512, calType); }
-            public string ProductName { get { return remote.ProductName; } set { } }
-
-            // Not called by the calibration utilities.
-            public bool IsServer140 { get { throw new NotSupportedException(); } }
-            public bool IsServer150(bool orLater) { throw new NotSupportedException(); }
-            public bool IsServer160(bool orLater) { throw new NotSupportedException(); }
-            public string ClientVersion { get { throw new NotSupportedException(); } }
-            public string ServerVersion { get { throw new NotSupportedException(); } }
-            public string PDAName { get { throw new NotSupportedException(); } }
-            public string PDAConfig { get { throw new NotSupportedException(); } }
-            public string PDAStatusXml { get { throw new NotSupportedException(); } }
-            public void AbortPDA() { throw new NotSupportedException(); }
-            public void ResetPDA() { throw new NotSupportedException(); }
-            public bool CalibratePDALeakDetector() { throw new NotSupportedException(); }
-            public void EnablePDALeakDetector(bool enable) { throw new NotSupportedException(); }
-            public bool GetPDALeakDetectorCalibResults(out string resultsXml) { throw new NotSupportedException(); }
-            public bool ShutterIdleEnabled { get { throw new NotSupportedException(); } }
-            public bool SupportsReducedIO { get { throw new NotSupportedException(); } }
-            public bool SupportsTempControl { get { throw new NotSupportedException(); } }
-            public bool SupportsLampMemDevice { get { throw new NotSupportedException(); } }
-            public bool SupportsFlowCellMemDevice { get { throw new NotSupportedException(); } }
-            public bool SupportCoolerHardware { get { throw new NotSupportedException(); } }
-            public ServerLibEnum.PDAShutterPosition ShutterPosition { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-            public string ShutterPositionStatusText { get { throw new NotSupportedException(); } }
-            public void SetTemperatureControllerSetting(int a) { throw new NotSupportedException(); }
-            public bool GetTemperatureControllerSetting(out int b) { throw new NotSupportedException(); }
-            public void SetLampMemDevRequired(bool a) { throw new NotSupportedException(); }
-            public bool GetLampMemDevRequired(out bool a) { throw new NotSupportedException(); }
-            public void SetFlowCellMemDevRequired(bool c) { throw new NotSupportedException(); }
-            public bool GetFlowCellMemDevRequired(out bool a) { throw new NotSupportedException(); }
-            public void SetFlowCellData(int a, string b, string c, string d, float e, float f) { throw new NotSupportedException(); }
-            public void SetSwitchState(int sw, bool bOn) { throw new NotSupportedException(); }
-            public void ResetAllDiagnostics() { throw new NotSupportedException(); }
-        }
     }
 }
