@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Talrelor.ACQUITY.Remote;
 using Xunit;
@@ -183,9 +185,10 @@ namespace Talrelor.ACQUITY.Tests
             using (ModalDialogs dialogs = new ModalDialogs(
                 dialog =>
                 {
-                    Find<ConsoleTextBox>(dialog, "ctrlLambda512").Text = "80l.5";
+                    ConsoleTextBox box = Find<ConsoleTextBox>(dialog, "ctrlLambda512");
+                    box.Text = "80l.5";
                     Assert.False(dialog.ValidateChildren());
-                    Find<ConsoleTextBox>(dialog, "ctrlLambda512").Text = "801.600";
+                    box.Text = "801.600";
                     Assert.True(dialog.ValidateChildren());
                     Click(dialog, "closeButton");
                 },
@@ -193,6 +196,50 @@ namespace Talrelor.ACQUITY.Tests
             {
                 Click(page, "calibrationConstantsButton");
                 dialogs.Check("Calibration Constants", "Error");
+            }
+        }
+
+        [Fact]
+        public void TheConstantsReadAlikeInAnyCultureAndARefusedWriteIsNotLogged()
+        {
+            Globals.isServiceMode = true;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                IRemotePDA pda;
+                PDACalibrationForm page;
+                using (ConsoleMainForm main = Open("PDA#U08", out pda, out page))
+                using (ModalDialogs dialogs = new ModalDialogs(
+                    dialog =>
+                    {
+                        // The detector refuses a scale that does not rise.
+                        Find<ConsoleTextBox>(dialog, "ctrlLambda1").Text = "900.000";
+                        Click(dialog, "applyButton");
+                        // The values shown (with a decimal point) go back unchanged.
+                        Click(dialog, "retrieveButton");
+                        Assert.Equal("188.500", Find<ConsoleTextBox>(dialog, "ctrlLambda1").Text);
+                        Click(dialog, "applyButton");
+                        Click(dialog, "closeButton");
+                    },
+                    confirmation => confirmation.DialogResult = DialogResult.Yes,
+                    confirmation => confirmation.DialogResult = DialogResult.Yes))
+                {
+                    Click(page, "calibrationConstantsButton");
+                    dialogs.Check("Calibration Constants", "Modify", "Modify");
+                }
+
+                float lambda1, lambda512;
+                ServerLibEnum.PDACalType calType;
+                pda.GetCalibrationConstants(out lambda1, out lambda512, out calType);
+                Assert.Equal(188.5f, lambda1);
+                Assert.Equal(801.5f, lambda512);
+                string entry = File.ReadAllLines(LogWriter.LogFilePath).Single();
+                Assert.EndsWith("lambda 1 188.500 nm to 188.500 nm, lambda 512 801.500 nm to 801.500 nm", entry);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
@@ -310,7 +357,7 @@ namespace Talrelor.ACQUITY.Tests
             private List<string> captions = new List<string>();
             private Exception failure;
             private Stopwatch watch = Stopwatch.StartNew();
-            private Timer timer = new Timer();
+            private System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 
             public ModalDialogs(params Action<Form>[] answers)
             {

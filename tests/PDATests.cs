@@ -173,7 +173,18 @@ namespace Talrelor.ACQUITY.Tests
             }
             try
             {
-                WavelengthErbiumCalUtility erbium = new WavelengthErbiumCalUtility(pda);
+                // The limits read alike in a culture with a decimal comma.
+                WavelengthErbiumCalUtility erbium;
+                System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try
+                {
+                    erbium = new WavelengthErbiumCalUtility(pda);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
                 Assert.Equal(188.0f, erbium.lambda1Limit);
                 Assert.Equal(801.25f, erbium.lambda512Limit);
 

@@ -255,6 +255,7 @@ namespace Talrelor.ACQUITY
             // 
             // closeButton
             // 
+            this.closeButton.CausesValidation = false;
             this.closeButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             resources.ApplyResources(this.closeButton, "closeButton");
             this.closeButton.Name = "closeButton";
@@ -314,8 +315,8 @@ namespace Talrelor.ACQUITY
       ServerLibEnum.PDACalType calType;
       PDAGlobals.Compat(iRemotePDA.Name).GetCalibrationConstants(out lambda, out lambda512, out calType);
       
-      ctrlLambda1.Text = lambda.ToString("0.000");
-      ctrlLambda512.Text = lambda512.ToString("0.000");
+      ctrlLambda1.Text = lambda.ToString("0.000", NumberFormatInfo.InvariantInfo);
+      ctrlLambda512.Text = lambda512.ToString("0.000", NumberFormatInfo.InvariantInfo);
       
       // These snapshots are the "old" values in the log entry on Apply. Each retrieve replaces
       // them, so the log compares against the last read, not the first one.
@@ -334,12 +335,12 @@ namespace Talrelor.ACQUITY
       {
         // The text is parsed with the invariant culture and always stored as a Permanent
         // calibration.
-        PDAGlobals.Compat(iRemotePDA.Name).SetCalibrationConstants(Convert.ToSingle(ctrlLambda1.Text, NumberFormatInfo.InvariantInfo), Convert.ToSingle(ctrlLambda512.Text, NumberFormatInfo.InvariantInfo), ServerLibEnum.PDACalType.Permanent);
+        if (!PDAGlobals.Compat(iRemotePDA.Name).SetCalibrationConstants(Convert.ToSingle(ctrlLambda1.Text, NumberFormatInfo.InvariantInfo), Convert.ToSingle(ctrlLambda512.Text, NumberFormatInfo.InvariantInfo), ServerLibEnum.PDACalType.Permanent)) return;
 
         // write the results to the Acquity instrument log
         LogWriter log = new LogWriter(Globals.s_IRemote.RemoteSystem.GetContext());
         IPDAFormManagerCompatibility phc = PDAGlobals.Compat(iRemotePDA.Name);
-        // The log is written only after the set call returns. It records the retrieved text and
+        // The log is written only after the set call succeeds. It records the retrieved text and
         // the entered text side by side.
         log.Diagnostic(Resources.GetString("PDA_Calibration_Updated"), phc.ProductName, string.Format(Resources.GetString("PDA_Calibration_Log"), ServerLibEnum.PDACalType.Permanent.ToString(), retrievedLambda1Str, retrievedLambda512Str, ctrlLambda1.Text, ctrlLambda512.Text));
       }

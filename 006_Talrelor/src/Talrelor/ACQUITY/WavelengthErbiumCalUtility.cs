@@ -205,7 +205,7 @@ namespace Talrelor.ACQUITY
                 string Lambda1MaxLimitNmString = (string)Instrument_Key.GetValue("Lambda1MaxLimitNm");
                 if (Lambda1MaxLimitNmString != null)
                 {
-                    float Lambda1MaxLimitNm = (float)Convert.ToDouble(Lambda1MaxLimitNmString);
+                    float Lambda1MaxLimitNm = (float)Convert.ToDouble(Lambda1MaxLimitNmString, System.Globalization.NumberFormatInfo.InvariantInfo);
                     // Only a smaller value is taken here, and only a larger one for lambda512
                     // below. So registry values can tighten the pass test but never loosen it:
                     // 188.5 replaces 188.75, while 189.0 is ignored.
@@ -216,7 +216,7 @@ namespace Talrelor.ACQUITY
                 string Lambda512MinLimitNmString = (string)Instrument_Key.GetValue("Lambda512MinLimitNm");
                 if (Lambda512MinLimitNmString != null)
                 {
-                    float Lambda512MinLimitNmString512 = (float)Convert.ToDouble(Lambda512MinLimitNmString);
+                    float Lambda512MinLimitNmString512 = (float)Convert.ToDouble(Lambda512MinLimitNmString, System.Globalization.NumberFormatInfo.InvariantInfo);
                     if (Lambda512MinLimitNmString512 > lambda512Limit)
                         lambda512Limit = Lambda512MinLimitNmString512;
                 }

@@ -198,7 +198,7 @@ namespace Talrelor.ACQUITY
                 string lim = (string)regkey.GetValue("Lambda1MaxLimitNm");
                 if (lim != null)
                 {
-                    float val = (float)Convert.ToDouble(lim);
+                    float val = (float)Convert.ToDouble(lim, System.Globalization.NumberFormatInfo.InvariantInfo);
                     // A registry value can only lower the diode-1 limit. Since lambda1 must be at
                     // or below this limit, that makes the check stricter, never looser.
                     if (val < lambda1Limit)
@@ -207,7 +207,7 @@ namespace Talrelor.ACQUITY
                 lim = (string)regkey.GetValue("Lambda512MinLimitNm");
                 if (lim != null)
                 {
-                    float val = (float)Convert.ToDouble(lim);
+                    float val = (float)Convert.ToDouble(lim, System.Globalization.NumberFormatInfo.InvariantInfo);
                     // A registry value can only raise the diode-512 limit. Since lambda512 must be
                     // at or above it, this also only tightens the check.
                     if (val > lambda512Limit)
