@@ -50,6 +50,17 @@ namespace Talrelor.ACQUITY
         public static double PressureConversionFactor = 1.0;
 
         /// <summary>
+        /// The navigator node, and the page under it, that the page shown last asks the console to
+        /// show next (the form manager's showPage handler goes there); null for none.
+        /// </summary>
+        public static string showPageParentNode = null;
+
+        /// <summary>
+        /// The page under showPageParentNode to show next.
+        /// </summary>
+        public static string showPageForm = null;
+
+        /// <summary>
         /// Registers the form manager of the module with this id, for GetFormManager.
         /// </summary>
         public static void AddFormManager(string id, IFormManager formManager)

@@ -8,13 +8,15 @@ namespace Talrelor.ACQUITY
     /// <summary>
     /// The console main window: the navigator of the system on the left, the module pages in
     /// the MDI client beside it. A module whose kind has a form manager gets that manager's
-    /// node, callbacks and control panel (right); choosing System hides the pages.
+    /// forms, node, callbacks, control panel and status control (along the bottom, the status
+    /// controls brought up to date each second); choosing System hides the pages.
     /// </summary>
     public class ConsoleMainForm : Form, IParentForm
     {
         private ConsoleTreeView navigator = new ConsoleTreeView();
         private TreeNode systemNode = new TreeNode("System");
         private FlowLayoutPanel controlPanels = new FlowLayoutPanel();
+        private Timer statusTimer = new Timer();
 
         public ConsoleMainForm(List<string> modules)
         {
@@ -24,23 +26,28 @@ namespace Talrelor.ACQUITY
             navigator.Dock = DockStyle.Left;
             navigator.Width = 220;
             systemNode.Name = "System";
+            controlPanels.Dock = DockStyle.Bottom;
+            controlPanels.Height = 140;
+            controlPanels.AutoScroll = true;
             foreach (string module in modules)
                 systemNode.Nodes.Add(ModuleNode(module));
             navigator.Nodes.Add(systemNode);
             navigator.SetCallback(systemNode.Name, delegate { ShowSystem(this, EventArgs.Empty); });
-            systemNode.Expand();
+            systemNode.ExpandAll();
             Controls.Add(navigator);
-            controlPanels.Dock = DockStyle.Right;
-            controlPanels.AutoSize = true;
-            controlPanels.FlowDirection = FlowDirection.TopDown;
             if (controlPanels.Controls.Count > 0)
                 Controls.Add(controlPanels);
+            statusTimer.Interval = 1000;
+            statusTimer.Tick += delegate { UpdateStatusControls(); };
+            statusTimer.Start();
+            Disposed += delegate { statusTimer.Dispose(); };
         }
 
         /// <summary>
-        /// The navigator node of a module: its form manager's (initialized, its callbacks
-        /// registered, registered for Globals.GetFormManager, its control panel shown) when the
-        /// module's kind has one, else a node named after the module.
+        /// The navigator node of a module: its form manager's (initialized, registered for
+        /// Globals.GetFormManager, its forms loaded, its callbacks registered, its control panel and
+        /// status control shown) when the module has a remote object and its kind a form manager,
+        /// else a node named after the module.
         /// </summary>
         private TreeNode ModuleNode(string module)
         {
@@ -52,13 +59,30 @@ namespace Talrelor.ACQUITY
                 node.Name = module;
                 return node;
             }
-            formManager.Initialize(module, this, ShowSystem, null);
-            formManager.RegisterCallbacks(navigator);
+            formManager.Initialize(module, this, ShowSystem, ShowPage);
             Globals.AddFormManager(module, formManager);
+            formManager.LoadForms();
+            formManager.RegisterCallbacks(navigator);
             UserControl controlPanel = formManager.ControlPanel;
             if (controlPanel != null)
                 controlPanels.Controls.Add(controlPanel);
+            UserControl statusControl = formManager.StatusControl;
+            if (statusControl != null)
+                controlPanels.Controls.Add(statusControl);
             return formManager.GetSubSystemNavigatorNode(module);
+        }
+
+        /// <summary>
+        /// Brings the status controls shown up to date.
+        /// </summary>
+        private void UpdateStatusControls()
+        {
+            foreach (Control control in controlPanels.Controls)
+            {
+                IStatusControl statusControl = control as IStatusControl;
+                if (statusControl != null)
+                    statusControl.UpdateControl();
+            }
         }
 
         /// <summary>
@@ -70,6 +94,18 @@ namespace Talrelor.ACQUITY
                 page.Hide();
             navigator.SelectedNode = systemNode;
             SetFormCaption(systemNode.Text);
+        }
+
+        /// <summary>
+        /// Shows the page a page asked for (Globals.showPageParentNode, Globals.showPageForm).
+        /// </summary>
+        private void ShowPage(object sender, EventArgs e)
+        {
+            foreach (TreeNode parent in systemNode.Nodes)
+                if (parent.Text == Globals.showPageParentNode)
+                    foreach (TreeNode page in parent.Nodes)
+                        if (page.Text == Globals.showPageForm)
+                            navigator.SelectedNode = page;
         }
 
         /// <summary>
