@@ -19,6 +19,7 @@ namespace Talrelor.ACQUITY.Tests
     public class PDAConsoleTests : IDisposable
     {
         private IRemote remoteBefore = Globals.s_IRemote;
+        private string settingsBefore = AcquitySettings.SettingsFilePath;
         private string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 
         public PDAConsoleTests()
@@ -31,6 +32,7 @@ namespace Talrelor.ACQUITY.Tests
         {
             Globals.s_IRemote = remoteBefore;
             Globals.isServiceMode = false;
+            AcquitySettings.SettingsFilePath = settingsBefore;
             Directory.Delete(folder, true);
         }
 
