@@ -16,6 +16,7 @@ namespace Talrelor.ACQUITY
         public enum InitializationTypeEnum
         {
             InitWithFirstItem,
+            Numeric,
         }
 
         /// <summary>
@@ -92,6 +93,16 @@ namespace Talrelor.ACQUITY
         /// The path of the value in a parameter document that checks it; null for none.
         /// </summary>
         public string ValidationXPath { get; set; }
+
+        /// <summary>
+        /// The element of the value in a parameter document that checks it; null for none.
+        /// </summary>
+        public string ValidationElement { get; set; }
+
+        /// <summary>
+        /// The schema of the parameter document that checks the value; null for none.
+        /// </summary>
+        public string ValidationSchema { get; set; }
 
         /// <summary>
         /// True while the module is offline; an entry box stays editable.
