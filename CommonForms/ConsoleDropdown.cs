@@ -34,6 +34,20 @@ namespace Talrelor.ACQUITY
             }
         }
 
+        /// <summary>
+        /// The height of an item drawn with its picture; text-only items take the height of their
+        /// font (a smaller height would leave them undrawn).
+        /// </summary>
+        public new int ItemHeight
+        {
+            get { return base.ItemHeight; }
+            set
+            {
+                if (DrawMode != DrawMode.Normal)
+                    base.ItemHeight = value;
+            }
+        }
+
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
             e.DrawBackground();

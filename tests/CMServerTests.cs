@@ -183,7 +183,7 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal(4, cm.GetMapValue(2));
             WaitFor(() => cm.NumColumns == 4 && cm.NumTempZones == 2);
             Assert.Equal(new int[] { 3, 2, 1, 0 }, cm.LogicalToPhysicalMap);
-            WaitFor(() => Status(cm, "PreHeaters/PH[2]/PreHeaterConfig") == "2");
+            WaitFor(() => Status(cm, "PreHeaters/PH[1]/PreHeaterConfig") == "Active, disabled");
         }
 
         [Fact]

@@ -38,6 +38,7 @@ namespace AltusA30CMServerLib
         private int moduleType = 1;
         private bool hasValves = true;
         private bool leak = false;
+        private bool[] preHeaterPresent = { true, true, true, true, true, true, true, true };
         private string exclusiveOwner = null;
 
         // Non-volatile parameters; SetDefaults gives their factory values.
@@ -120,6 +121,16 @@ namespace AltusA30CMServerLib
         {
             get { lock (this) return leak; }
             set { lock (this) leak = value; }
+        }
+
+        /// <summary>
+        /// Fits (true) or takes away a column preheater, at a position numbered from 1 as the
+        /// preheaters' configuration numbers them.
+        /// </summary>
+        public void SetPreHeaterPresent(int index, bool present)
+        {
+            lock (this)
+                preHeaterPresent[index - 1] = present;
         }
 
         /// <summary>
@@ -317,14 +328,19 @@ namespace AltusA30CMServerLib
             }
         }
 
+        /// <summary>
+        /// Sets a preheater (numbered from 1) active (1) or active but disabled (2).
+        /// </summary>
         public void SetPreHeaterConfig(int config, int index)
         {
             lock (this)
             {
                 Check();
-                if (index < 0 || index >= Slots)
+                if (index < 1 || index > Slots)
                     throw new COMException("No preheater " + index);
-                preHeaterConfig[index] = config;
+                if (config != 1 && config != 2)
+                    throw new COMException("No preheater configuration " + config);
+                preHeaterConfig[index - 1] = config;
             }
         }
 
@@ -596,7 +612,7 @@ namespace AltusA30CMServerLib
             advancedMode = false;
             methodTempToAllColumns = false;
             eCordRequired = false;
-            preHeaterConfig = new int[Slots];
+            preHeaterConfig = new int[Slots] { 1, 1, 1, 1, 1, 1, 1, 1 };
             valveNumPositions = new int[] { 0, 8, 8, 0, 0, 0, 0 };
             valveNumPorts = new int[] { 0, 9, 9, 0, 0, 0, 0 };
             valveCyclesThreshold = 20000;
@@ -837,8 +853,9 @@ namespace AltusA30CMServerLib
             for (int slot = 0; moduleType != 0 && slot < Slots; slot++)
             {
                 writer.WriteStartElement("PH");
-                writer.WriteElementString("PreHeaterConfig", Number(preHeaterConfig[slot]));
-                writer.WriteElementString("IsPreHeaterPresent", Bool(true));
+                writer.WriteElementString("PreHeaterConfig", IcsTexts.Text("tPreHeaterConfig",
+                    preHeaterConfig[slot] == 1 ? "PreHeaterActive_1" : "PreHeaterActiveDisabled_2"));
+                writer.WriteElementString("IsPreHeaterPresent", Bool(preHeaterPresent[slot]));
                 writer.WriteEndElement();
             }
             writer.WriteEndElement();

@@ -51,7 +51,8 @@ namespace Talrelor.ACQUITY
         private string keyword;
         /// <summary>
         /// Each change flag is set only when a control differs from its stored value. Once set, it
-        /// stays set for the life of the form even if the control is changed back.
+        /// stays set for the life of the form even if the control is changed back, except
+        /// modeChanged, which follows the mode buttons.
         /// </summary>
         bool valveSelectionChanged = false;
         bool modeChanged = false;
@@ -124,7 +125,7 @@ namespace Talrelor.ACQUITY
                 panelMode.Visible = CompanyBrand.HasCMAuxSupport;
                 // panelMode is docked to the top. When it is hidden, the form is shortened by its
                 // height so the other panels do not stretch to fill the gap.
-                if (!panelMode.Visible) this.Height -= panelMode.Height;
+                if (!CompanyBrand.HasCMAuxSupport) this.Height -= panelMode.Height;
 
 
                 panelValves.Visible = CompanyBrand.HasCMAuxSupport;
@@ -664,7 +665,6 @@ namespace Talrelor.ACQUITY
             resources.ApplyResources(this.panelColSelOptions, "panelColSelOptions");
             this.panelColSelOptions.Name = "panelColSelOptions";
             this.panelColSelOptions.TabIndex = 246;
-            this.panelColSelOptions.Visible = false;
             // 
             // wasteCheckbox
             // 
@@ -974,8 +974,9 @@ namespace Talrelor.ACQUITY
             try
             {
                 // Turns off change tracking while the values reported by the instrument are loaded
-                // into the dropdowns.
+                // into the dropdowns. External valves the status does not report start at "0".
                 checkChanged = false;
+                externalValve_CheckedChanged(this, EventArgs.Empty);
 
                 string status = InstrumentGlobals<IRemoteCM>.StatusXml(InstrumentID);
                 if(!string.IsNullOrEmpty(status))
@@ -1082,8 +1083,9 @@ namespace Talrelor.ACQUITY
         private void radioBtSelect_CheckedChanged(object sender, System.EventArgs e)
         {
             // This is the only handler wired to the radio pair. It fires for both buttons, because
-            // checking one unchecks the other, and it marks the mode changed on any toggle.
-            modeChanged = true;
+            // checking one unchecks the other. The mode counts as changed while it differs from the
+            // stored one.
+            modeChanged = radioBtAdvanced.Checked != CMGlobals.Compat(InstrumentID).IsAdvancedModeEnabled;
             bool b = (CMGlobals.Compat(InstrumentID).ColumnManagerType == ServerLibEnum.ColumnManagerTypes.WithValves) && iRemoteCM.HasValves;
             // In simple mode, linked needs a WithValves manager that has valves. Bypass and waste
             // are off for AllLinkedColumns, and waste also needs bypass to be unchecked.

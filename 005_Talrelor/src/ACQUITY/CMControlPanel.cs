@@ -952,8 +952,9 @@ namespace Talrelor.ACQUITY
                     // Start Status Display Thread
                     realtimeThread.EnableUpdates = true;
                     // SetRoles looks up iRemoteCM again from Globals.Remote, replacing the
-                    // interface fetched just above.
-                    SetRoles();
+                    // interface fetched just above; only a connected panel has roles to set.
+                    if (ret)
+                        SetRoles();
                 }
             }
 			return ret;

@@ -156,7 +156,7 @@ namespace Talrelor.ACQUITY
 				// Display AUX parameters only if CompanyBrand specifies it
 				panelUpAUX.Visible = CompanyBrand.HasCMAuxSupport;
 				// Shrink the form by the hidden panel's height so no blank band is left.
-				if(panelUpAUX.Visible == false)
+				if(!CompanyBrand.HasCMAuxSupport)
 					this.Height -= panelUpAUX.Height;
 				panelBottomAUX.Visible	= CompanyBrand.HasCMAuxSupport;
 			}
@@ -426,7 +426,6 @@ namespace Talrelor.ACQUITY
             this.okbutton.BackColor = System.Drawing.Color.GreenYellow;
             this.okbutton.ConsoleBackStyle = default(Talrelor.ACQUITY.BackgroundStyleType);
             this.okbutton.ConsoleFontStyle = Talrelor.ACQUITY.FontStyleType.MessageBox;
-            this.okbutton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.okbutton.Exclusive = false;
             this.okbutton.ForeColor = System.Drawing.Color.Black;
             this.okbutton.HasError = false;
@@ -701,6 +700,7 @@ namespace Talrelor.ACQUITY
 					Application.Restart();
 				}
 			}
+			DialogResult = DialogResult.OK;
 		}
 
 		private void cancelButton_Click(object sender, System.EventArgs e)

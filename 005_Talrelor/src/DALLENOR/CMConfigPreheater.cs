@@ -102,7 +102,7 @@ namespace Talrelor.DALLENOR
 				panelUpper.Visible = CompanyBrand.HasCMAuxSupport;
 				// Only the upper panel is docked to the top, so its height is taken off the form
 				// when it is hidden.
-				if(!panelUpper.Visible)
+				if(!CompanyBrand.HasCMAuxSupport)
 					this.Height = this.Height - panelUpper.Height;
 				this.panelLower.Visible = CompanyBrand.HasCMAuxSupport;
 
@@ -948,6 +948,7 @@ namespace Talrelor.DALLENOR
 			// does not overwrite choices the operator has not yet saved.
 			if( firstPass )//fixes a slight delay.
 				GetPreHeaterConfiguration();
+			realtimeThread.EnableUpdates = true;
 
 			DisplayModuleConfiguration();
 
@@ -1017,6 +1018,7 @@ namespace Talrelor.DALLENOR
 			dropdown7.Text = CMGlobals.GetPreHeaterConfig( InstrumentID, CMGlobals.Compat(InstrumentID).GetMapValue( 6 ) );
 			dropdown8.Text = CMGlobals.GetPreHeaterConfig( InstrumentID, CMGlobals.Compat(InstrumentID).GetMapValue( 7 ) );
 			firstPass      = false;
+			preheaterConfigChanged = false;
 		}
 
 		private void SetPreheaterConfiguration()
@@ -1225,11 +1227,13 @@ namespace Talrelor.DALLENOR
 		private void dropdown7_Changed(object sender, System.EventArgs e)
 		{
 			config7 = dropdown7.SelectedIndex;
+			preheaterConfigChanged = true;
 		}
 
 		private void dropdown8_Changed(object sender, System.EventArgs e)
 		{
 			config8 = dropdown8.SelectedIndex;
+			preheaterConfigChanged = true;
 		}
 
 		private void CMConfigPreheater_Load(object sender, System.EventArgs e)
@@ -1269,8 +1273,8 @@ namespace Talrelor.DALLENOR
 		private int config8;
 
 		/// <summary>
-		/// Set by the change handlers of dropdowns 1 to 6. SetPreheaterConfiguration writes nothing
-		/// while it is false.
+		/// Set by the change handlers of the dropdowns once the stored settings are read.
+		/// SetPreheaterConfiguration writes nothing while it is false.
 		/// </summary>
 		private bool preheaterConfigChanged = false;
 
