@@ -1273,8 +1273,8 @@ namespace Talrelor.DALLENOR
 		private int config8;
 
 		/// <summary>
-		/// Set by the change handlers of the dropdowns once the stored settings are read.
-		/// SetPreheaterConfiguration writes nothing while it is false.
+		/// Set by the change handlers of the dropdowns, and cleared once the stored settings are
+		/// read. SetPreheaterConfiguration writes nothing while it is false.
 		/// </summary>
 		private bool preheaterConfigChanged = false;
 
