@@ -43,6 +43,20 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
+        /// True when both temperatures are numbers; otherwise says so and returns false.
+        /// </summary>
+        public bool CheckValues()
+        {
+            if (sampleTemperature.HasError || sampleTemperature.IsBlank || columnTemperature.HasError || columnTemperature.IsBlank)
+            {
+                AcquityMessageBox.Show(Resources.GetString("SM_PleaseEnterValidValue"), Resources.GetString("SM_Error"),
+                    MessageBoxButtons.OK, AcquityMessageBox.MessageType.Error);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Writes the settings shown into the caller's settings.
         /// </summary>
         public void Retrieve(CompatSMStartupParameters settings)

@@ -49,6 +49,22 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
+        /// True when the wash time and the purge cycles are numbers; otherwise says so and
+        /// returns false.
+        /// </summary>
+        public bool CheckValues()
+        {
+            int cycles;
+            if (washTime.HasError || washTime.IsBlank || !int.TryParse(purgeCycles.Text, NumberStyles.Integer, CultureInfo.CurrentCulture, out cycles))
+            {
+                AcquityMessageBox.Show(Resources.GetString("SM_PleaseEnterValidValue"), Resources.GetString("SM_Error"),
+                    MessageBoxButtons.OK, AcquityMessageBox.MessageType.Error);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Writes the settings shown into the caller's settings.
         /// </summary>
         public void Retrieve(CompatSMStartupParameters settings)

@@ -43,7 +43,14 @@ namespace Talrelor.ACQUITY
             messages.SetBounds(10, 218, 380, 130);
             startButton.SetBounds(10, 364, 90, 24);
             startButton.Text = Resources.GetString("SMStartup_Start");
-            startButton.Click += delegate { startup.StoreSettings(); startup.RunStartup(); };
+            startButton.Click += delegate
+            {
+                if (((SMPrimeControl)startup.PrimeControl).CheckValues() && ((SMEquilControl)startup.EquilControl).CheckValues())
+                {
+                    startup.StoreSettings();
+                    startup.RunStartup();
+                }
+            };
             advanceButton.SetBounds(110, 364, 90, 24);
             advanceButton.Text = Resources.GetString("SMStartup_Advance");
             advanceButton.Click += delegate { startup.AdvanceStartup(); };

@@ -87,7 +87,8 @@ namespace Talrelor.ACQUITY
             maintain.MenuCommands.AddRange(new MenuCommand[] {
                 new MenuCommand(Resources.GetString("SMTopForm_MenuCalibrateSeal"), delegate { ShowDialog(new FTNCalSeal(iRemoteSM)); }),
                 new MenuCommand(Resources.GetString("ZCalibration"), delegate { ShowDialog(new FTNCalNeedleZ(iRemoteSM)); }),
-                new MenuCommand(Resources.GetString("SM_ConfigVolumes"), delegate { ShowDialog(new FTNConfigVolumes(iRemoteSM)); }) });
+                new MenuCommand(Resources.GetString("SM_ConfigVolumes"), delegate { ShowDialog(new FTNConfigVolumes(iRemoteSM)); }),
+                new MenuCommand(Resources.GetString("TopForm_MaintenanceSummary"), delegate { ShowMaintenanceSummary(); }) });
             menu.MenuCommands.AddRange(new MenuCommand[] { control, maintain });
             Globals.AddHelpMenu(menu);
             menu.Dock = DockStyle.Top;
@@ -123,6 +124,18 @@ namespace Talrelor.ACQUITY
             CoreSMFormManager formManager = Globals.GetFormManager(iRemoteSM.Name) as CoreSMFormManager;
             if (formManager != null && formManager.compat != null)
                 ShowDialog(new SMStartupForm(formManager.compat));
+        }
+
+        private void ShowMaintenanceSummary()
+        {
+            IMaintenanceReport report = Globals.GetFormManager(iRemoteSM.Name) as IMaintenanceReport;
+            if (report != null)
+            {
+                SummaryForm summaryForm = new SummaryForm();
+                summaryForm.SetInstrumentCaption(iRemoteSM.Name);
+                summaryForm.SetData(report.DetailXml);
+                ShowDialog(summaryForm);
+            }
         }
 
         private void ShowPrime()

@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
+using Crownwood.DotNetMagic.Menus;
 using Talrelor.ACQUITY.Remote;
 using Xunit;
 
@@ -151,6 +153,17 @@ namespace Talrelor.ACQUITY.Tests
             return null;
         }
 
+        /// <summary>
+        /// An item of the sample manager's page's menu, the page shown.
+        /// </summary>
+        private MenuCommand Menu(string top, string item)
+        {
+            main.Navigator.SelectedNode = main.Navigator.Nodes[0].Nodes[0];
+            PumpUntil(() => Page("SampleManagerDITopForm") != null);
+            MenuControl menu = Page("SampleManagerDITopForm").Controls.OfType<MenuControl>().First();
+            return menu.MenuCommands.First(command => command.Text == top).MenuCommands.First(command => command.Text == item);
+        }
+
         [Fact]
         public void TheStartJoinsTheSampleManagerWithItsNodesControlPanelAndCompatibility()
         {
@@ -289,6 +302,36 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         [Fact]
+        public void TheStartupRefusesAFieldThatIsNotANumber()
+        {
+            CoreSMFormManagerCompatibility startup = Startup();
+            List<string> refusals = new List<string>();
+            Exception error = null;
+            Answer(form => form is SMStartupForm, form =>
+            {
+                try
+                {
+                    Find<TextBox>(startup.EquilControl, "sampleTemperature").Text = "";
+                    Answer(box => box.GetType().Name == "MessageBoxForm", box => { refusals.Add(box.Text); box.DialogResult = DialogResult.OK; });
+                    Button(form, "Start").PerformClick();
+                    Find<TextBox>(startup.EquilControl, "sampleTemperature").Text = "10";
+                    Find<TextBox>(startup.PrimeControl, "purgeCycles").Text = "2.5";
+                    Answer(box => box.GetType().Name == "MessageBoxForm", box => { refusals.Add(box.Text); box.DialogResult = DialogResult.OK; });
+                    Button(form, "Start").PerformClick();
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+                form.Close();
+            });
+            Menu("Control", "Startup...").PerformClick();
+            Assert.Null(error);
+            Assert.Equal(new[] { "Error", "Error" }, refusals);
+            Assert.Equal(StState.Dormant, startup.StartupState);
+        }
+
+        [Fact]
         public void StartupSettingsAreKeptInTheRegistry()
         {
             CoreSMFormManagerCompatibility startup = Startup();
@@ -387,6 +430,21 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal(id.Substring(3), report.SelectSingleNode("//Property[@name='Serial number']").InnerText);
             Assert.Equal("true", report.SelectSingleNode("//Property[@name='Column leak detector']").InnerText);
             Assert.Equal("int", report.SelectSingleNode("//Property[@name='Injections']").Attributes["type"].Value);
+        }
+
+        [Fact]
+        public void ThePagesMaintainMenuShowsTheMaintenanceSummary()
+        {
+            string caption = null, summary = null;
+            Answer(form => form is SummaryForm, form =>
+            {
+                caption = form.Text;
+                summary = string.Join("|", form.Controls.OfType<ListView>().First().Items.Cast<ListViewItem>().Select(item => item.SubItems[1].Text + "=" + item.SubItems[2].Text));
+                form.Close();
+            });
+            Menu("Maintain", "Maintenance summary...").PerformClick();
+            Assert.Equal(id, caption);
+            Assert.Contains("Serial number=" + id.Substring(3), summary);
         }
 
         [Fact]
