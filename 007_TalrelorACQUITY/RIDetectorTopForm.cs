@@ -26,7 +26,6 @@ namespace Talrelor.ACQUITY
         private ConsoleLabel signal = new ConsoleLabel();
         private ConsoleLabel polarity = new ConsoleLabel();
         private ConsoleLabel flowCellTemp = new ConsoleLabel();
-        private bool isPositive = true;
 
         /// <summary>
         /// The page's tool bar.
@@ -124,11 +123,13 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// Asks for the polarity, the last one reported chosen.
+        /// Asks for the polarity, the one the detector reports now chosen.
         /// </summary>
         public void OnSetPolarity(object sender, EventArgs e)
         {
-            RIGlobals.SetPolarity(iRemoteRI, isPositive);
+            XmlDocument status = new XmlDocument();
+            status.LoadXml(iRemoteRI.RIStatusXml);
+            RIGlobals.SetPolarity(iRemoteRI, status.DocumentElement["Polarity"].InnerText == "Positive");
         }
 
         private void OnAddLogEntry(object sender, EventArgs e)
@@ -238,7 +239,7 @@ namespace Talrelor.ACQUITY
                 toolbar.SetOffline("RI", Offline, iRemoteRI.IsExclusive);
                 RIGlobals.SetAutozeroButton(toolbar, Offline, root, iRemoteRI.Name);
                 SetRILeds(this, doc, powerLed, runLed);
-                isPositive = root["Polarity"].InnerText == "Positive";
+                bool isPositive = root["Polarity"].InnerText == "Positive";
                 stateText.TruncatedText = root["State"].InnerText;
                 signal.TruncatedText = root["RIUSignal"].InnerText;
                 polarity.TruncatedText = Resources.GetString(isPositive ? "PolarityPositive" : "PolarityNegative");

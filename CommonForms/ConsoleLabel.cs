@@ -94,7 +94,7 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// Decimals of a number shown; -1 shows the text as given.
+        /// Decimals of a number shown; -1 shows the number's own decimals.
         /// </summary>
         public int DecimalPlaces
         {
@@ -161,7 +161,7 @@ namespace Talrelor.ACQUITY
             if (text == null || !double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
                 return text;
             if (decimalPlaces < 0)
-                return text + units;
+                return text.Replace(".", NumberFormatInfo.GetInstance(AcquityResources.NumericFormat).NumberDecimalSeparator) + units;
             string format = NumericFormat == NumericFormatEnum.CommaInteger ? "N" : "F";
             return number.ToString(format + decimalPlaces, AcquityResources.NumericFormat) + units;
         }

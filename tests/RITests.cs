@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
+using Crownwood.DotNetMagic.Menus;
 using Microsoft.Win32;
 using Talrelor.ACQUITY.Remote;
 using Talrelor.Console.Utilities;
@@ -297,13 +298,22 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         [Fact]
-        public void TheSetPointIsSentInvariantWhateverTheCulture()
+        public void TheSetPointShowsInTheUsersNumberFormatAndIsSentInvariant()
         {
-            RISchematicForm schematic = Schematic();
+            ri.SetFlowCellTemp(true, 37.5f);
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             try
             {
+                // The dialog opens on the set point as shown, and OK takes it.
+                RISchematicForm schematic = Schematic();
+                WaitFor(() => Label(schematic, "flowCellTempSetpoint").Text == "37,5 \u00b0C");
+                string shown = null, message = null;
+                Answer<ParameterForm>(dialog => { shown = dialog.Setting; message = Enter(dialog, dialog.Setting); });
+                Click(Label(schematic, "flowCellTempSetpoint"));
+                Assert.Equal("37,5", shown);
+                Assert.Equal("", message);
+
                 Answer<ParameterForm>(dialog => Enter(dialog, "35,5"));
                 Assert.True(RIGlobals.ShowSetFlowCellTemp(ri, "", "HelpID_interactive_control"));
             }
@@ -333,6 +343,18 @@ namespace Talrelor.ACQUITY.Tests
             WaitFor(() => !Button(page.toolbar, "Autozero").Enabled);
             ri.ReleaseExclusive();
             WaitFor(() => Button(page.toolbar, "Autozero").Enabled);
+        }
+
+        [Fact]
+        public void SetPolarityOnTheInteractiveDisplayPreselectsThePolarityTheDetectorReports()
+        {
+            RISchematicForm schematic = Schematic();
+            ri.SetPolarity(false);
+            int preselected = -1;
+            Answer<RadioParameterForm>(dialog => { preselected = dialog.Setting; dialog.DialogResult = DialogResult.Cancel; });
+            MenuControl menu = schematic.Controls.OfType<MenuControl>().First();
+            menu.MenuCommands.First(command => command.Text == "Control").MenuCommands.First(command => command.Text == "Set Polarity...").PerformClick();
+            Assert.Equal(0, preselected);
         }
 
         [Fact]
