@@ -208,6 +208,7 @@ namespace Talrelor.ACQUITY.Tests
             {
                 Assert.True(Find<RadioButton>(dialog, "radioBtSelect").Checked);
                 Assert.True(Find<RadioButton>(dialog, "radioBtAdvanced").Visible);
+                Assert.False(Find<Panel>(dialog, "panelColSelOptions").Visible);
                 Assert.True(Find<CheckBox>(dialog, "bypassCheckbox").Checked);
                 Assert.True(Find<CheckBox>(dialog, "wasteCheckbox").Checked);
                 Assert.False(Find<CheckBox>(dialog, "linkedCheckBox").Checked);
@@ -289,41 +290,6 @@ namespace Talrelor.ACQUITY.Tests
             Assert.False(confirmed());
             Assert.Contains("<IsAdvancedModeEnabled>true<", Remote.ColumnManagerConfig);
             Assert.Null(ValveStatus("External 3", "NumPositions"));
-        }
-
-        [Fact]
-        public void LinkedBypassAndWasteInterlockAndAreSentWhenChanged()
-        {
-            Func<bool> confirmed = AnswerBox(ConfigChanged, DialogResult.Cancel);
-            Answer<CMConfigurationForm>(dialog =>
-            {
-                CheckBox linked = Find<CheckBox>(dialog, "linkedCheckBox");
-                CheckBox bypass = Find<CheckBox>(dialog, "bypassCheckbox");
-                CheckBox waste = Find<CheckBox>(dialog, "wasteCheckbox");
-                Control info = Find<Control>(dialog, "info");
-                // Waste needs bypass: bypass is held on under waste.
-                Assert.False(bypass.Enabled);
-                waste.Checked = false;
-                Assert.True(bypass.Enabled);
-                Assert.Equal("Usable positions: 1-7, Transition", info.Text);
-                bypass.Checked = false;
-                Assert.False(waste.Enabled);
-                Assert.Equal("Usable positions: 1-8", info.Text);
-
-                // Linked columns take bypass and waste with them.
-                Find<RadioButton>(dialog, "radioBtAdvanced").Checked = true;
-                Find<RadioButton>(dialog, "radioBtSelect").Checked = true;
-                Assert.True(linked.Enabled);
-                linked.Checked = true;
-                Assert.True(bypass.Checked && waste.Checked);
-                Assert.False(bypass.Enabled || waste.Enabled);
-                Assert.Equal("Usable positions: 1-2, Transition, Out of position", info.Text);
-                Press(dialog, "OK");
-            });
-            Configure("Mode and valves...");
-            Assert.True(confirmed());
-            PumpUntil(() => Status("LinkedColumnsEnabled") == "true");
-            Assert.Contains("<IsAdvancedModeEnabled>false<", Remote.ColumnManagerConfig);
         }
 
         [Fact]

@@ -330,7 +330,7 @@ namespace Talrelor.ACQUITY.Tests
                 module.SetValveCyclesCnt(5);
                 PumpUntil(() => { counter.UpdateControl(); return counter.CounterValue == 5; });
                 Assert.Equal(20000, counter.Threshold);
-                Assert.EndsWith("Valve cycles", counter.Caption);
+                Assert.Equal("CM Valve cycles", counter.Caption);
                 Assert.Equal("cycles", counter.Units);
 
                 Answer<SetMaintenanceLevelForm>(dialog => { dialog.Controls.OfType<NumericUpDown>().First().Value = 300; Press(dialog, "OK"); });

@@ -665,6 +665,7 @@ namespace Talrelor.ACQUITY
             resources.ApplyResources(this.panelColSelOptions, "panelColSelOptions");
             this.panelColSelOptions.Name = "panelColSelOptions";
             this.panelColSelOptions.TabIndex = 246;
+            this.panelColSelOptions.Visible = false;
             // 
             // wasteCheckbox
             // 
