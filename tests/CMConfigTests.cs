@@ -35,6 +35,7 @@ namespace Talrelor.ACQUITY.Tests
         private CMServerClass module;
         private ConsoleMainForm window;
         private CMFormManager cm;
+        private TemporarySettings settings = new TemporarySettings();
 
         /// <summary>
         /// A new system of one column manager published as the start does, with the console main
@@ -63,6 +64,7 @@ namespace Talrelor.ACQUITY.Tests
             foreach (System.Windows.Forms.Timer timer in timers)
                 timer.Dispose();
             window.Dispose();
+            settings.Dispose();
             Assert.False(stuck, "A dialog was left open");
         }
 

@@ -20,9 +20,15 @@ namespace Talrelor.ACQUITY.Tests
     /// The column manager's console (005) as the start joins it: the CM form manager, its page,
     /// control panel, status tile, counter, picture and eCord reader, over the simulated module.
     /// </summary>
-    public class CMConsoleTests
+    public class CMConsoleTests : IDisposable
     {
         private static int modules = 0;
+        private TemporarySettings settings = new TemporarySettings();
+
+        public void Dispose()
+        {
+            settings.Dispose();
+        }
 
         /// <summary>
         /// A new system of one column manager published as the start does, with the console main

@@ -13,9 +13,15 @@ namespace Talrelor.ACQUITY.Tests
     /// <summary>
     /// The column manager server (012's RemoteA30CM) as the start creates it, over its simulated module.
     /// </summary>
-    public class CMServerTests
+    public class CMServerTests : IDisposable
     {
         private static int modules = 0;
+        private TemporarySettings settings = new TemporarySettings();
+
+        public void Dispose()
+        {
+            settings.Dispose();
+        }
 
         /// <summary>
         /// A column manager of a new system made by the start, and its simulated module.
@@ -105,6 +111,38 @@ namespace Talrelor.ACQUITY.Tests
             cm.SetAdvancedMode(true);
             Assert.Contains("<IsAdvancedModeEnabled>true<", cm.ColumnManagerConfig);
             Assert.True(cm.IsAdvancedModeEnabled);
+        }
+
+        [Fact]
+        public void TheModuleKeepsItsSettingsThroughARestartUntilItsMemoryIsReset()
+        {
+            CMServerClass module;
+            RemoteA30CM cm = Create(out module);
+            cm.SetAdvancedMode(true);
+            cm.SetValveType3(ServerLibEnum.ValveEnum.RMT_EXTERNAL_VALVE1, 6, -1);
+            cm.SetColumnsMap(new int[] { 2, 1, 3, 0, 4, 0, 0, 0 });
+            cm.SetPreheaterConfig(2, 3);
+            cm.IsLinkedModeEnabled = true;
+
+            // The console restarted: a new system over a new driver of the same module.
+            Func<RemoteA30CM> restart = () => (RemoteA30CM)Program.CreateSystem(new List<string> { cm.Name }).GetRemoteInterface(cm.Name);
+            RemoteA30CM restarted = restart();
+            Assert.True(restarted.IsAdvancedModeEnabled);
+            Assert.NotEqual("", restarted.ColumnManagerConfig);
+            Assert.Equal(new int[] { 2, 1, 3, 0, 4, 0, 0, 0 }, restarted.ColumnsMap);
+            WaitFor(() => restarted.StatusXml != null && restarted.StatusXml.Contains("External 1"));
+            Assert.Equal("6", Status(restarted, "Valves2/Valve[ID='External 1']/NumPositions"));
+            Assert.Equal("Active, disabled", Status(restarted, "PreHeaters/PH[3]/PreHeaterConfig"));
+            Assert.Equal("true", Status(restarted, "LinkedColumnsEnabled"));
+
+            restarted.ResetNVRam();
+            RemoteA30CM reset = restart();
+            Assert.False(reset.IsAdvancedModeEnabled);
+            Assert.NotEqual("", reset.ColumnManagerConfig);
+            Assert.Equal(new int[] { 1, 2, 3, 0, 4, 0, 0, 0 }, reset.ColumnsMap);
+            WaitFor(() => reset.StatusXml != null && reset.StatusXml.Contains("<Valves2>"));
+            Assert.Equal("false", Status(reset, "LinkedColumnsEnabled"));
+            Assert.DoesNotContain("External 1", reset.StatusXml);
         }
 
         [Fact]

@@ -1,14 +1,17 @@
 // Stand-in for the column manager's driver (AltusA30CMServerLib.CMServerClass, a COM server that
 // can't be had here): a simulated column manager module. Its configuration (handed out packed,
 // one byte in each UTF-16 character) and its status are built from its state; its zones heat and
-// cool toward their set points, and valve moves, runs and initialization take time.
+// cool toward their set points, and valve moves, runs and initialization take time. What the
+// module keeps through a power cycle is kept, per serial number, in a file in the settings folder.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Xml;
 using INSTRUMENTIFCLib;
+using Talrelor.ACQUITY;
 
 namespace AltusA30CMServerLib
 {
@@ -160,6 +163,7 @@ namespace AltusA30CMServerLib
             {
                 this.id = id;
                 serialNumber = id.Substring(id.IndexOf('#') + 1);
+                Restore();
             }
             Instruments.Register(id, this);
         }
@@ -253,6 +257,7 @@ namespace AltusA30CMServerLib
                             throw new COMException("No property " + property.Attributes["name"].Value);
                     }
                 }
+                Keep();
             }
         }
 
@@ -314,6 +319,7 @@ namespace AltusA30CMServerLib
                 if (!hasTopAux)
                     throw new COMException("No upper module");
                 topAuxEnabled = enabled != 0;
+                Keep();
             }
         }
 
@@ -325,6 +331,7 @@ namespace AltusA30CMServerLib
                 if (!hasBottomAux)
                     throw new COMException("No lower module");
                 bottomAuxEnabled = enabled != 0;
+                Keep();
             }
         }
 
@@ -341,6 +348,7 @@ namespace AltusA30CMServerLib
                 if (config != 1 && config != 2)
                     throw new COMException("No preheater configuration " + config);
                 preHeaterConfig[index - 1] = config;
+                Keep();
             }
         }
 
@@ -352,6 +360,7 @@ namespace AltusA30CMServerLib
                 if (numColumns != 2 && numColumns != 4)
                     throw new COMException("The main module holds 2 or 4 columns");
                 mainModuleNumColumns = numColumns;
+                Keep();
             }
         }
 
@@ -387,6 +396,7 @@ namespace AltusA30CMServerLib
                 if (moduleType != 1)
                     throw new COMException("No advanced mode on this module");
                 advancedMode = isAdvanced != 0;
+                Keep();
             }
         }
 
@@ -396,6 +406,7 @@ namespace AltusA30CMServerLib
             {
                 Check();
                 methodTempToAllColumns = enable != 0;
+                Keep();
             }
         }
 
@@ -433,6 +444,7 @@ namespace AltusA30CMServerLib
                     valveNumPorts[v] = numPorts;
                     valvePosition[v] = valveTarget[v] = Math.Min(Math.Max(valvePosition[v], 1), Math.Max(numPositions, 1));
                 }
+                Keep();
             }
         }
 
@@ -444,6 +456,7 @@ namespace AltusA30CMServerLib
                 if (columnsMap == null || columnsMap.Length != Slots)
                     throw new COMException("A columns map has 8 slots");
                 this.columnsMap = (int[])columnsMap.Clone();
+                Keep();
             }
         }
 
@@ -453,6 +466,7 @@ namespace AltusA30CMServerLib
             {
                 Check();
                 eCordRequired = isRequired != 0;
+                Keep();
             }
         }
 
@@ -462,6 +476,7 @@ namespace AltusA30CMServerLib
             {
                 Check();
                 SetDefaults();
+                File.Delete(NonVolatileFile);
                 Initialize();
             }
         }
@@ -490,6 +505,7 @@ namespace AltusA30CMServerLib
             {
                 Check();
                 valveCyclesThreshold = count;
+                Keep();
             }
         }
 
@@ -527,6 +543,7 @@ namespace AltusA30CMServerLib
                 if (index != 0)
                     throw new COMException("No leak detector " + index);
                 leakDetectorEnabled = enable != 0;
+                Keep();
             }
         }
 
@@ -626,6 +643,92 @@ namespace AltusA30CMServerLib
                 setPoint[zone] = 0;
                 holdingSetPoint[zone] = -1;
             }
+        }
+
+        /// <summary>
+        /// The file that keeps the module's non-volatile parameters: ColumnManager_serial.txt in
+        /// the settings folder.
+        /// </summary>
+        private string NonVolatileFile
+        {
+            get
+            {
+                return Path.Combine(Path.GetDirectoryName(Path.GetFullPath(AcquitySettings.SettingsFilePath)),
+                    IcsTexts.FilenameRoot + "_" + serialNumber + ".txt");
+            }
+        }
+
+        /// <summary>
+        /// Writes the non-volatile parameters to the module's file, one "name=values" a line.
+        /// </summary>
+        private void Keep()
+        {
+            if (serialNumber.Length == 0)
+                return;
+            Dictionary<string, string> kept = new Dictionary<string, string>();
+            NonVolatile(kept, false);
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, string> parameter in kept)
+                lines.Add(parameter.Key + "=" + parameter.Value);
+            File.WriteAllLines(NonVolatileFile, lines.ToArray());
+        }
+
+        /// <summary>
+        /// Reads the non-volatile parameters from the module's file, when it has one.
+        /// </summary>
+        private void Restore()
+        {
+            if (!File.Exists(NonVolatileFile))
+                return;
+            Dictionary<string, string> kept = new Dictionary<string, string>();
+            foreach (string line in File.ReadAllLines(NonVolatileFile))
+            {
+                int equals = line.IndexOf('=');
+                if (equals > 0)
+                    kept[line.Substring(0, equals)] = line.Substring(equals + 1);
+            }
+            NonVolatile(kept, true);
+        }
+
+        /// <summary>
+        /// Reads the non-volatile parameters from the kept values (read) or writes them there.
+        /// </summary>
+        private void NonVolatile(Dictionary<string, string> kept, bool read)
+        {
+            mainModuleNumColumns = Kept(kept, read, "MainModuleNumColumns", mainModuleNumColumns);
+            topAuxEnabled = Kept(kept, read, "TopAuxEnabled", topAuxEnabled);
+            bottomAuxEnabled = Kept(kept, read, "BottomAuxEnabled", bottomAuxEnabled);
+            columnsMap = Kept(kept, read, "ColumnsMap", columnsMap);
+            advancedMode = Kept(kept, read, "AdvancedMode", advancedMode);
+            methodTempToAllColumns = Kept(kept, read, "MethodTempToAllColumns", methodTempToAllColumns);
+            eCordRequired = Kept(kept, read, "ECordRequired", eCordRequired);
+            preHeaterConfig = Kept(kept, read, "PreHeaterConfig", preHeaterConfig);
+            valveNumPositions = Kept(kept, read, "ValveNumPositions", valveNumPositions);
+            valveNumPorts = Kept(kept, read, "ValveNumPorts", valveNumPorts);
+            valveCyclesThreshold = Kept(kept, read, "ValveCyclesThreshold", valveCyclesThreshold);
+            leakDetectorEnabled = Kept(kept, read, "LeakDetectorEnabled", leakDetectorEnabled);
+            useBypass = Kept(kept, read, "UseBypass", useBypass);
+            useWaste = Kept(kept, read, "UseWaste", useWaste);
+            linkedColumns = Kept(kept, read, "LinkedColumns", linkedColumns);
+        }
+
+        private static int[] Kept(Dictionary<string, string> kept, bool read, string name, int[] values)
+        {
+            string text;
+            if (read)
+                return kept.TryGetValue(name, out text) ? Array.ConvertAll(text.Split(','), int.Parse) : values;
+            kept[name] = string.Join(",", Array.ConvertAll(values, Number));
+            return values;
+        }
+
+        private static int Kept(Dictionary<string, string> kept, bool read, string name, int value)
+        {
+            return Kept(kept, read, name, new int[] { value })[0];
+        }
+
+        private static bool Kept(Dictionary<string, string> kept, bool read, string name, bool value)
+        {
+            return Kept(kept, read, name, value ? 1 : 0) != 0;
         }
 
         private void Initialize()
