@@ -213,10 +213,6 @@ namespace Talrelor.ACQUITY.Tests
             using (window)
             {
                 ColumnManagerTopForm page = ShowPage(window, cm.InstrumentId);
-                Answer<ParameterForm>(dialog => { SetText<TextBox>(dialog, "45"); Press(dialog, "OK"); });
-                Click(Find<Control>(page, "setpoint1"));
-                PumpUntil(() => Status(cm.Instrument, "TemperatureZones/Zone[1]/ZoneTemperatureSetPoint") == "45.0");
-
                 Answer<CMValvePositionForm>(dialog =>
                 {
                     Assert.Equal((int)ServerLibEnum.ValveEnum.RMT_BOTH_VALVES, dialog.Valve);
@@ -224,9 +220,14 @@ namespace Talrelor.ACQUITY.Tests
                     Press(dialog, "OK");
                 });
                 Click(Find<Control>(page, "rightValvePosition"));
+                PumpUntil(() => Find<Control>(page, "stateText").Text == "Valve moving");
                 PumpUntil(() => Find<Control>(page, "rightValvePosition").Text == "Position 3");
                 Assert.Equal("3*", Find<Control>(page, "num3").Text);
                 Assert.Equal("3", Status(cm.Instrument, "Valves2/Valve[ID='Right']/CurrentPosition"));
+
+                Answer<ParameterForm>(dialog => { SetText<TextBox>(dialog, "45"); Press(dialog, "OK"); });
+                Click(Find<Control>(page, "setpoint1"));
+                PumpUntil(() => Status(cm.Instrument, "TemperatureZones/Zone[1]/ZoneTemperatureSetPoint") == "45.0");
             }
         }
 

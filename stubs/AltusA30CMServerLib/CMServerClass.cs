@@ -32,7 +32,7 @@ namespace AltusA30CMServerLib
         private const int MaxZones = 6;
         private const int Slots = 8;
         private const int BothValves = 3;
-        private static readonly TimeSpan ValveMoveTime = TimeSpan.FromSeconds(1);
+        private static readonly TimeSpan ValveMoveTime = TimeSpan.FromSeconds(2);
         private static readonly TimeSpan InitializeTime = TimeSpan.FromSeconds(2);
 
         private string id = "";
@@ -890,7 +890,7 @@ namespace AltusA30CMServerLib
             // A leak is the module's alarm: it puts the module in its error state.
             bool error = leak && moduleType != 0;
             writer.WriteElementString("State", IcsTexts.Text("tSystemState", error ? "SystemStateError_5" : initializing ? "SystemStateInitializing_0" :
-                running ? "SystemStateRunning_4" : waiting ? "SystemStateGettingReady_2" : "SystemStateIdle_1"));
+                running ? "SystemStateRunning_4" : waiting || moving ? "SystemStateGettingReady_2" : "SystemStateIdle_1"));
             writer.WriteElementString("Function", IcsTexts.Text("tFunction", running ? "Fid_LcChromatogram_1001" : "Fid_None_0"));
             writer.WriteElementString("FunctionTextID", IcsTexts.Text("tFunctionTextID", initializing ? "FidState_HomeLeftValve_1" :
                 moving ? (valveTarget[2] != valvePosition[2] && valveTarget[1] == valvePosition[1] ? "FidState_MoveRightValve_10" : "FidState_MoveLeftValve_9") :
