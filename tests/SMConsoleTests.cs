@@ -177,6 +177,9 @@ namespace Talrelor.ACQUITY.Tests
             formManager.ShowForm("Interactive Display");
             Form schematic = Page("SMDISchematicForm");
             PumpUntil(() => Find<Label>(schematic, "injectionValveState").Text == "Load");
+            // The eCord LED and serial number show the fitted column, the one the Column page shows.
+            Assert.Equal(LED.Mode.On, Find<ConsoleStatusLED>(schematic, "eCordPresentLED").Mode);
+            Assert.Equal("SN COL" + id.Substring(3), Find<Label>(schematic, "columnSerialNumber").Text);
             Assert.Equal("Water", Find<Label>(schematic, "weakWashName").Text);
             Assert.Equal("Off", Find<Label>(schematic, "pressureAssistValveState").Text);
 
@@ -381,12 +384,22 @@ namespace Talrelor.ACQUITY.Tests
         public void TheMaintenanceReportListsTheModulesCounters()
         {
             sm.SetTemperature("Off", "Off");
+            sm.SetTemperature("40", "Off");
+            sm.SetTrayPosition(90);
+            sm.SetTrayPosition(180);
+            sm.ZPrimeMoveDiag(ServerLibEnum.ZPrimeAxisLocations.Top);
             XmlDocument report = new XmlDocument();
             report.LoadXml(formManager.DetailXml);
             Assert.Equal(id, report.DocumentElement.GetAttribute("name"));
             Assert.Equal(id.Substring(3), report.SelectSingleNode("//Property[@name='Serial number']").InnerText);
             Assert.Equal("true", report.SelectSingleNode("//Property[@name='Column leak detector']").InnerText);
             Assert.Equal("int", report.SelectSingleNode("//Property[@name='Injections']").Attributes["type"].Value);
+            Assert.Equal("1.20", report.SelectSingleNode("//Property[@name='Version']").InnerText);
+            Assert.Equal("5C3E", report.SelectSingleNode("//Property[@name='Checksum']").InnerText);
+            Assert.Equal("2", report.SelectSingleNode("//Property[@name='Theta axis moves']").InnerText);
+            Assert.Equal("1", report.SelectSingleNode("//Property[@name='Z-prime axis moves']").InnerText);
+            Assert.Equal("1", report.SelectSingleNode("//Property[@name='Column temperature changes']").InnerText);
+            Assert.Equal("0", report.SelectSingleNode("//Property[@name='Chamber temperature changes']").InnerText);
         }
 
         [Fact]
@@ -418,6 +431,12 @@ namespace Talrelor.ACQUITY.Tests
             flow.Establish();
             Assert.True(flow.trappingButton.Checked);
             Assert.False(flow.OnOk());
+
+            // Off is position 2.
+            sm.DoCommand("<SetTrappingValvePositionNonDiagnostic><TrappingOn>false</TrappingOn></SetTrappingValvePositionNonDiagnostic>");
+            PumpUntil(() => Status("TrappingValvePosition") == "2");
+            flow.Establish();
+            Assert.True(flow.analyticalButton.Checked && !flow.trappingButton.Checked);
         }
     }
 }

@@ -29,6 +29,7 @@ namespace AltusA30SMServerLib
         public const int FunctionTime = 500;
 
         private const string Idle = "Idle", Running = "Running", Error = "Error";
+        private const string Firmware = "1.20", Checksum = "5C3E";
         private const int Shelves = 21;
         private const float Ambient = 25.0f;
         private const float MinColumnTemp = 20.0f, MaxColumnTemp = 90.0f, MinSampleTemp = 4.0f, MaxSampleTemp = 40.0f;
@@ -80,6 +81,8 @@ namespace AltusA30SMServerLib
         private string bedLayout = "<BedLayout><Plates /></BedLayout>";
         private string weakWashName = "Water", strongWashName = "Methanol";
         private DateTime poweredOn = DateTime.Now;
+        private int chamberTempChanges, columnTempChanges;
+        private int tAxisMoves, rAxisMoves, zAxisMoves, zpAxisMoves;
 
         public SMServerClassClass()
         {
@@ -256,12 +259,8 @@ namespace AltusA30SMServerLib
                     return;
                 }
                 if (root["ColumnTemperature"] != null)
-                {
-                    columnOn = column != 0;
-                    columnSetpoint = column;
-                }
-                sampleOn = sample != 0;
-                sampleSetpoint = sample;
+                    SetColumn(column != 0, column);
+                SetSample(sample != 0, sample);
             }
             Run("Startup", null);
             washTime += Value(root, "WashTime", 0);
@@ -294,10 +293,7 @@ namespace AltusA30SMServerLib
             if (on != 0 && (temp < MinColumnTemp || temp > MaxColumnTemp))
                 throw Failure("Column temperature out of range");
             lock (this)
-            {
-                columnOn = on != 0;
-                columnSetpoint = on != 0 ? temp : 0.0f;
-            }
+                SetColumn(on != 0, on != 0 ? temp : 0.0f);
         }
 
         public void SetSampleTemp(sbyte on, float temp)
@@ -305,10 +301,29 @@ namespace AltusA30SMServerLib
             if (on != 0 && (temp < MinSampleTemp || temp > MaxSampleTemp))
                 throw Failure("Sample temperature out of range");
             lock (this)
-            {
-                sampleOn = on != 0;
-                sampleSetpoint = on != 0 ? temp : 0.0f;
-            }
+                SetSample(on != 0, on != 0 ? temp : 0.0f);
+        }
+
+        /// <summary>
+        /// Sets the column heater, counting a change of its state or set point.
+        /// </summary>
+        private void SetColumn(bool on, float setpoint)
+        {
+            if (on != columnOn || setpoint != columnSetpoint)
+                columnTempChanges++;
+            columnOn = on;
+            columnSetpoint = setpoint;
+        }
+
+        /// <summary>
+        /// Sets the sample chamber's heater/cooler, counting a change of its state or set point.
+        /// </summary>
+        private void SetSample(bool on, float setpoint)
+        {
+            if (on != sampleOn || setpoint != sampleSetpoint)
+                chamberTempChanges++;
+            sampleOn = on;
+            sampleSetpoint = setpoint;
         }
 
         public void SetPreheater(int setting)
@@ -425,18 +440,21 @@ namespace AltusA30SMServerLib
         public void ZMoveDiag(int location)
         {
             Step("ZMotor", location);
+            zAxisMoves++;
         }
 
         public void XMoveDiag(int location)
         {
             xLocation = location;
             motorsEnabled = true;
+            rAxisMoves++;
         }
 
         public void ZPrimeMoveDiag(int location)
         {
             zPrimeLocation = location;
             motorsEnabled = true;
+            zpAxisMoves++;
         }
 
         public void SetNeedlePosition(int position)
@@ -447,6 +465,7 @@ namespace AltusA30SMServerLib
         public void SetTrayPosition(int degrees)
         {
             trayPosition = ((degrees % 360) + 360) % 360;
+            tAxisMoves++;
         }
 
         public void DisableMotors()
@@ -680,9 +699,11 @@ namespace AltusA30SMServerLib
             {
                 int minutes = (int)(DateTime.Now - poweredOn).TotalMinutes;
                 string[] lines = {
-                    "SM sn: " + serialNumber, "Total on mins.: " + minutes, "Power cycles: 1", "Cur on mins: " + minutes,
+                    "SM sn: " + serialNumber, "Version: " + Firmware + " CS: " + Checksum, "Total on mins.: " + minutes, "Power cycles: 1", "Cur on mins: " + minutes,
                     "Injections: " + injectionCount, "Run cnt. threshold: " + injectionThreshold, "Wash solvent: " + washSyringeStrokes,
                     "Inject valve: " + 2 * injectionCount, "Sample valve: " + sampleSyringeStrokes,
+                    "T-axis: " + tAxisMoves + " re-home: 0", "R-axis: " + rAxisMoves, "Z-axis: " + zAxisMoves, "Zp-axis: " + zpAxisMoves,
+                    "Chamber temp:", "Changes: " + chamberTempChanges, "Column temp:", "Changes: " + columnTempChanges,
                     "Sample syringe:", "Lost steps checks: " + sampleSyringeStrokes, "Times lost steps: 0",
                     "Column leak det:", "Leak count: 0", "Is supported: " + (columnLeakEnabled ? "Yes" : "No"),
                     "Sample leak det:", "Leak count: 0", "Is supported: " + (sampleLeakEnabled ? "Yes" : "No"),
@@ -829,7 +850,8 @@ namespace AltusA30SMServerLib
         public void ResetNVRam()
         {
             lock (this)
-                injectionCount = needleInjections = sampleSyringeStrokes = washSyringeStrokes = primes = 0;
+                injectionCount = needleInjections = sampleSyringeStrokes = washSyringeStrokes = primes = chamberTempChanges =
+                    columnTempChanges = tAxisMoves = rAxisMoves = zAxisMoves = zpAxisMoves = 0;
         }
 
         public void SetSerialNumber(string serialNumber)
@@ -863,7 +885,7 @@ namespace AltusA30SMServerLib
                 switch (dataType)
                 {
                     case 1:
-                        xmlData = Document("ManufacturingData", "ColumnName", ColumnName, "SerialNumber", "COL" + serialNumber, "PartNumber", columnPartNumber);
+                        xmlData = Document("ManufacturingData", "ColumnName", ColumnName, "SerialNumber", ColumnSerialNumber, "PartNumber", columnPartNumber);
                         break;
                     case 2:
                         xmlData = Document("SummaryData", "TotalInjections", injectionCount, "InjectCountThreshold", columnThreshold,
@@ -884,6 +906,14 @@ namespace AltusA30SMServerLib
         public string ColumnName { get; set; } = "C18 2.1x50mm";
 
         /// <summary>
+        /// The serial number of the column fitted.
+        /// </summary>
+        private string ColumnSerialNumber
+        {
+            get { return "COL" + serialNumber; }
+        }
+
+        /// <summary>
         /// Sample sets run on the column; the simulated module runs none itself.
         /// </summary>
         public int ColumnSampleSets { get; set; }
@@ -902,7 +932,7 @@ namespace AltusA30SMServerLib
                 using (StreamWriter writer = new StreamWriter(zip.CreateEntry("Manufacturing.xml").Open()))
                     writer.Write(data);
                 using (StreamWriter writer = new StreamWriter(zip.CreateEntry("column.html").Open()))
-                    writer.Write("<html><body><h1>{0}</h1><p>Serial number COL{1}</p></body></html>", SecurityElement.Escape(ColumnName), SecurityElement.Escape(serialNumber));
+                    writer.Write("<html><body><h1>{0}</h1><p>Serial number {1}</p></body></html>", SecurityElement.Escape(ColumnName), SecurityElement.Escape(ColumnSerialNumber));
                 using (StreamWriter writer = new StreamWriter(zip.CreateEntry("batch.html").Open()))
                     writer.Write("<html><body><h1>Batch of {0}</h1></body></html>", SecurityElement.Escape(columnPartNumber));
             }
@@ -1104,7 +1134,7 @@ namespace AltusA30SMServerLib
         /// </summary>
         public void GetConfiguration(out string configuration)
         {
-            string xml = Document("SampleManagerConfiguration", "SerialNumber", serialNumber, "FirmwareVersion", "1.20",
+            string xml = Document("SampleManagerConfiguration", "SerialNumber", serialNumber, "FirmwareVersion", Firmware,
                 "ProductID", "CPSMDI_5", "ColumnHeater", true, "MinColumnHeaterTemp", MinColumnTemp, "MaxColumnHeaterTemp", MaxColumnTemp,
                 "HasPreheater", true, "SampleHeaterCooler", true, "Elevator", organizerSerial.Length > 0, "Trizaic", false);
             if (xml.Length % 2 != 0)
@@ -1151,7 +1181,7 @@ namespace AltusA30SMServerLib
                     "WeakWashName", weakWashName, "StrongWashName", strongWashName, "LoopSizeUl", loopSize,
                     "IsPreHeaterPresent", true, "ColumnPreheaterTemperatureDegC", preheater != 0 && columnOn ? columnSetpoint : Ambient,
                     "AmbientTemperatureDegC", Ambient, "SamplePressurePsi", Valve(1) ? 15.0f : 0.0f,
-                    "SmartColumnSerialNumber", "", "HasSmartColumn", 0, "SampleLocation", trayPosition,
+                    "SmartColumnSerialNumber", ColumnSerialNumber, "HasSmartColumn", 1, "SampleLocation", trayPosition,
                     "ColumnHeaterPercentPower", columnOn ? (int)Math.Round(100 * (columnSetpoint - Ambient) / (MaxColumnTemp - Ambient)) : 0,
                     "SampleHeaterPercentPower", sampleOn ? (int)Math.Round(100 * Math.Abs(sampleSetpoint - Ambient) / (Ambient - MinSampleTemp)) : 0,
                     "SampleSyrPercentFull", 0, "SampleSyrHomeSensor", true,
@@ -1159,7 +1189,7 @@ namespace AltusA30SMServerLib
                     "InjectionValveState", injectValve == 1 ? "Inject" : "Load", "SolValPressureAssist", Valve(1),
                     "AirFlowDetectState", true, "SampleOverTempSensor", false, "IsDoorOpen", false, "IsColumnHeaterDoorOpen", false,
                     "SamplePressureV", Math.Round(0.5f + (Valve(1) ? 15.0f : 0.0f) / 100, 3), "SamplePressureZeroOffsetV", 0.5f, "PowerSupply24Volts", 24.0f,
-                    "TrapValveState", trappingValve != 0 ? "On" : "Off"));
+                    "TrapValveState", trappingValve == 1 ? "On" : "Off"));
                 xml.Insert(xml.Length - "</SampleManagerStatus>".Length, Document("LedAlarm", "Text", errorText, "TypeValue", this.state == Error ? 1 : 0));
                 foreach (KeyValuePair<string, int> motor in motorSteps)
                     xml.Insert(xml.Length - "</SampleManagerStatus>".Length, string.Format("<Motor Name=\"{0}\">{1}</Motor>", motor.Key, motor.Value));
