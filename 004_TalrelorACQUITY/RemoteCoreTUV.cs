@@ -255,14 +255,17 @@ namespace Talrelor.ACQUITY
 			get
 			{
 				// Fetched from the module only until the first status arrives; the status handler
-				// keeps it current after that.
+				// keeps it current after that. A module that is not found has no status (null).
 				if (tuvStatusXml == null)
 				{
 					try
 					{
 						INSTRUMENTIFCLib._InstrStatus instrStatusType;
 						sbyte instrStatus;
-						iTUVInstr.GetStatusDetail(out instrStatusType, out instrStatus, out tuvStatusXml);
+						string statusDetail;
+						iTUVInstr.GetStatusDetail(out instrStatusType, out instrStatus, out statusDetail);
+						if (instrStatusType != INSTRUMENTIFCLib._InstrStatus.InstrStatus_NOTFOUND)
+							tuvStatusXml = statusDetail;
 					}
 					catch (System.Exception ex)
 					{
@@ -584,7 +587,8 @@ namespace Talrelor.ACQUITY
 			isExclusive = exclusive;
 			isIdle = idle;
 			isOnLine = online;
-			tuvStatusXml = statusDetail;
+			// An offline module has no status.
+			tuvStatusXml = online ? statusDetail : null;
 		}
 
 		#endregion

@@ -402,6 +402,37 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         [Fact]
+        public void AnOfflineDetectorsPageAndStatusControlLogNothingWhileTheyPoll()
+        {
+            List<string> modules = new List<string> { "TUV#" };
+            Globals.s_IRemote = Program.CreateSystem(modules);
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            TextWriterTraceListener listener = new TextWriterTraceListener(log);
+            using (ConsoleMainForm offline = new ConsoleMainForm(modules))
+            {
+                offline.Show();
+                offline.Navigator.SelectedNode = offline.Navigator.Nodes[0].Nodes["TUV#"];
+                TUVDetectorTopForm page = offline.MdiChildren.OfType<TUVDetectorTopForm>().Single(f => f.Visible);
+                Trace.Listeners.Add(listener);
+                try
+                {
+                    Stopwatch watch = Stopwatch.StartNew();
+                    while (watch.ElapsedMilliseconds < 3 * RealtimeThread.Interval)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                }
+                finally
+                {
+                    Trace.Listeners.Remove(listener);
+                }
+                Assert.True(page.Offline);
+            }
+            Assert.Equal("", log.ToString());
+        }
+
+        [Fact]
         public void TheControlPanelConnectsOnlyWithValidLicenceInformation()
         {
             A10UVControlPanel panel = (A10UVControlPanel)Globals.GetFormManager(id).ControlPanel;

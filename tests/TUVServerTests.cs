@@ -197,7 +197,7 @@ namespace Talrelor.ACQUITY.Tests
             Thread.Sleep(2 * StatusCollator.PollInterval);
             Assert.False(tuv.IsOnLine);
             Assert.False(tuv.IsAvailable);
-            Assert.Equal("", tuv.TuvStatusXml);
+            Assert.Null(tuv.TuvStatusXml);
             Assert.Equal("", tuv.TuvConfig);
 
             tuv.SetLamp(false);
