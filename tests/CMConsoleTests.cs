@@ -20,9 +20,15 @@ namespace Talrelor.ACQUITY.Tests
     /// The column manager's console (005) as the start joins it: the CM form manager, its page,
     /// control panel, status tile, counter, picture and eCord reader, over the simulated module.
     /// </summary>
-    public class CMConsoleTests
+    public class CMConsoleTests : IDisposable
     {
         private static int modules = 0;
+        private TemporarySettings settings = new TemporarySettings();
+
+        public void Dispose()
+        {
+            settings.Dispose();
+        }
 
         /// <summary>
         /// A new system of one column manager published as the start does, with the console main
@@ -207,10 +213,6 @@ namespace Talrelor.ACQUITY.Tests
             using (window)
             {
                 ColumnManagerTopForm page = ShowPage(window, cm.InstrumentId);
-                Answer<ParameterForm>(dialog => { SetText<TextBox>(dialog, "45"); Press(dialog, "OK"); });
-                Click(Find<Control>(page, "setpoint1"));
-                PumpUntil(() => Status(cm.Instrument, "TemperatureZones/Zone[1]/ZoneTemperatureSetPoint") == "45.0");
-
                 Answer<CMValvePositionForm>(dialog =>
                 {
                     Assert.Equal((int)ServerLibEnum.ValveEnum.RMT_BOTH_VALVES, dialog.Valve);
@@ -218,9 +220,14 @@ namespace Talrelor.ACQUITY.Tests
                     Press(dialog, "OK");
                 });
                 Click(Find<Control>(page, "rightValvePosition"));
+                PumpUntil(() => Find<Control>(page, "stateText").Text == "Valve moving");
                 PumpUntil(() => Find<Control>(page, "rightValvePosition").Text == "Position 3");
                 Assert.Equal("3*", Find<Control>(page, "num3").Text);
                 Assert.Equal("3", Status(cm.Instrument, "Valves2/Valve[ID='Right']/CurrentPosition"));
+
+                Answer<ParameterForm>(dialog => { SetText<TextBox>(dialog, "45"); Press(dialog, "OK"); });
+                Click(Find<Control>(page, "setpoint1"));
+                PumpUntil(() => Status(cm.Instrument, "TemperatureZones/Zone[1]/ZoneTemperatureSetPoint") == "45.0");
             }
         }
 
