@@ -11,7 +11,6 @@ namespace Talrelor.ACQUITY
     public class InstrumentSystem : IRemote, IRemoteSystem
     {
         private List<IInstrumentBase> remotes = new List<IInstrumentBase>();
-        private bool interactive;
 
         public void Add(IInstrumentBase remote)
         {

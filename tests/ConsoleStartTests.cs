@@ -33,5 +33,23 @@ namespace Talrelor.ACQUITY.Tests
                 Assert.Equal("QC", shown);
             }
         }
+
+        [Fact]
+        public void TheArgumentsNameTheSystemFileOrTheModulesOfAControlPanelsEntries()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "CM#A03" });
+            try
+            {
+                Assert.Equal(new[] { "CM#A03" }, Program.ReadArguments(new[] { "/service", file }));
+                Assert.Equal(new[] { "CM#A03" }, Program.ReadArguments(new[] { "TUV1=TUV#F10", file, "/service" }));
+                Assert.Equal(new[] { "TUV#F10", "CM#C04", "SM#S05" },
+                    Program.ReadArguments(new[] { "TUV1=TUV#F10;CM1=CM#C04", "/service", "SM1=SM#S05" }));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }
