@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using System.Xml;
 using Crownwood.DotNetMagic.Menus;
 using Talrelor.ACQUITY.Remote;
 using Talrelor.Console.Plot;
@@ -26,6 +27,7 @@ namespace Talrelor.ACQUITY
         private CMStatusControl statusControl;
         private ICounterControl[] counterControls;
         private InstrumentImage instrumentImage;
+        private ConsoleStatusLED statusLEDResource = new ConsoleStatusLED();
 
         #region IFormManager
 
@@ -105,8 +107,28 @@ namespace Talrelor.ACQUITY
         {
         }
 
+        /// <summary>
+        /// Sets the picture's LEDs from the module's status as the page sets its LEDs: power on
+        /// while the module is online, status as the status's LedState; both off without a
+        /// status. A picture with aux units shows the same on each unit's pair.
+        /// </summary>
         public void UpdateSystemGui()
         {
+            string status = InstrumentGlobals<IRemoteCM>.StatusXml(instrumentId);
+            LED.Mode power = LED.Mode.Off;
+            LED.Mode run = LED.Mode.Off;
+            if (!string.IsNullOrEmpty(status))
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(status);
+                power = iRemoteCM.IsOnLine ? LED.Mode.On : LED.Mode.Off;
+                run = statusLEDResource.StringToMode(doc.DocumentElement["LedState"].InnerText);
+            }
+            for (int led = 0; led < 6; led += 2)
+            {
+                Image.SetLed(led, power);
+                Image.SetLed(led + 1, run);
+            }
         }
 
         public bool XmlToText(string xmlIn, out string textOut)

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using System.Xml;
 using Crownwood.DotNetMagic.Menus;
 using Talrelor.ACQUITY.Remote;
 using Talrelor.Console.Utilities;
@@ -18,6 +19,7 @@ namespace Talrelor.ACQUITY
         private RISchematicForm riSchematicForm;
         private RIStartupSettings riStartupSettings;
         private InstrumentImage instrumentImage;
+        private ConsoleStatusLED statusLEDResource = new ConsoleStatusLED();
         private Form parentForm;
         private IParentForm iParentForm;
         private EventHandler showSystem;
@@ -117,8 +119,24 @@ namespace Talrelor.ACQUITY
         {
         }
 
+        /// <summary>
+        /// Sets the picture's power and run LEDs from the detector's status as the RI page sets
+        /// its LEDs: power on while the detector is online (else standby), run as the status's
+        /// LedState; both standby without a status.
+        /// </summary>
         public void UpdateSystemGui()
         {
+            string status = iRemoteRI.RIStatusXml;
+            if (status == null)
+            {
+                Image.SetLed(0, LED.Mode.Standby);
+                Image.SetLed(1, LED.Mode.Standby);
+                return;
+            }
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(status);
+            Image.SetLed(0, iRemoteRI.IsOnLine ? LED.Mode.On : LED.Mode.Standby);
+            Image.SetLed(1, statusLEDResource.StringToMode(doc.DocumentElement["LedState"].InnerText));
         }
 
         public bool XmlToText(string xmlIn, out string textOut)

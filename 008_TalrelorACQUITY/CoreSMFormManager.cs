@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using System.Xml;
 using Crownwood.DotNetMagic.Menus;
 using Talrelor.ACQUITY.Remote;
 using Talrelor.Console.Utilities;
@@ -31,6 +32,7 @@ namespace Talrelor.ACQUITY
         protected string serialNumber = "";
         protected InstrumentImage instrumentImage = null;
         protected string instrumentId = null;
+        private ConsoleStatusLED statusLEDResource = new ConsoleStatusLED();
 
         /// <summary>
         /// The arguments the console was started with, handed to the control panel's connection.
@@ -143,10 +145,27 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// The system page shows nothing of the sample manager beyond its picture.
+        /// Sets the picture's power and status LEDs, where there is a picture, from the module's
+        /// status as its page sets its lights: power on while online, status as the status's
+        /// LedState (off without one); both disabled without a status.
         /// </summary>
         public void UpdateSystemGui()
         {
+            InstrumentImage image = Image;
+            if (image == null)
+                return;
+            string status = iRemoteSM.AutosamplerStatusXml;
+            if (status == null)
+            {
+                image.SetLed(0, LED.Mode.Disabled);
+                image.SetLed(1, LED.Mode.Disabled);
+                return;
+            }
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(status);
+            XmlElement ledState = doc.DocumentElement["LedState"];
+            image.SetLed(0, iRemoteSM.IsOnLine ? LED.Mode.On : LED.Mode.Off);
+            image.SetLed(1, ledState == null ? LED.Mode.Off : statusLEDResource.StringToMode(ledState.InnerText));
         }
 
         /// <summary>

@@ -5,7 +5,8 @@ namespace Talrelor.ACQUITY
 {
     /// <summary>
     /// The console's navigator. Choosing a node calls the callback registered for its key: the
-    /// Names of the node and its parents below the root, joined by "|" (e.g. "Column|Column QC").
+    /// Names of the node and its parents below the root, joined by "|" (e.g. "Column|Column QC");
+    /// AfterSelect is raised once the callback has run.
     /// </summary>
     public class ConsoleTreeView : TreeView
     {
@@ -37,10 +38,10 @@ namespace Talrelor.ACQUITY
 
         protected override void OnAfterSelect(TreeViewEventArgs e)
         {
-            base.OnAfterSelect(e);
             TreeViewDelegate callback;
             if (e.Node != null && callbacks.TryGetValue(NodeKey(e.Node), out callback))
                 callback();
+            base.OnAfterSelect(e);
         }
     }
 }

@@ -106,7 +106,7 @@ namespace Talrelor.ACQUITY
             // are the parent name and the child name joined by "|".
             using (EnglishResourceContext resContext = new EnglishResourceContext())
             {
-                string managerNodeName = Resources.GetString("ColumnName");
+                string managerNodeName = TopFormNodeName;
                 navigatorTree.SetCallback(managerNodeName,
                         new ConsoleTreeView.TreeViewDelegate(this.ShowColumnTopForm));
                 navigatorTree.SetCallback(managerNodeName + "|" + Resources.GetString("ColumnQCName"),

@@ -519,7 +519,7 @@ namespace Talrelor.ACQUITY
             // Connect to the server
             bool retval = false;
 
-            IRemoteControlPanelSite rcp = Globals.Remote.GetControlPanelRemoteInterface(this.identityInfo.InstrumentType);
+            IRemoteControlPanelSite rcp = Globals.Remote.GetControlPanelRemoteInterface(this.configID ?? this.identityInfo.InstrumentType);
             this.iRemoteSM = (IRemoteSM)rcp;
 
             if (this.iRemoteSM != null)
@@ -620,7 +620,7 @@ namespace Talrelor.ACQUITY
                 // The IRemoteControlPanelSite interface only supports devices that implement Sample Temperature. Get the IRemote
                 // web interface that supports the specific device.
                 // Maybe its time to move the control panel into the drivers :-)
-                IRemoteControlPanelSite rcp = iRemote.GetControlPanelRemoteInterface(this.identityInfo.InstrumentType);
+                IRemoteControlPanelSite rcp = iRemote.GetControlPanelRemoteInterface(this.configID ?? this.identityInfo.InstrumentType);
                 this.iRemoteSM = (IRemoteSM)rcp;
 
                 if (this.iRemoteSM != null)
