@@ -63,29 +63,29 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public static void AddICSResources(string instrumentType, string filenameRoot, string coreResources, string resources)
         {
-            IcsTable(filenameRoot);
+            IcsTable(filenameRoot, true);
         }
 
         /// <summary>
         /// The text of an ICS enumeration value, from ICS/&lt;root&gt;.xml in the program's
-        /// folder; "" when the table or the value is not there.
+        /// folder; "" when AddICSResources has not loaded the table, or the value is not there.
         /// </summary>
         public static string GetICSEnumeration(string root, string typeName, string id)
         {
-            XmlDocument table = IcsTable(root);
+            XmlDocument table = IcsTable(root, false);
             XmlNode node = table == null ? null :
                 table.SelectSingleNode(string.Format("/ICS/Type[@name='{0}']/Enum[@id='{1}']", typeName, id));
             return node == null ? "" : node.InnerText;
         }
 
-        private static XmlDocument IcsTable(string root)
+        private static XmlDocument IcsTable(string root, bool load)
         {
             if (root == null)
                 return null;
             lock (icsTables)
             {
                 XmlDocument table;
-                if (!icsTables.TryGetValue(root, out table))
+                if (!icsTables.TryGetValue(root, out table) && load)
                 {
                     string path = Path.Combine(Path.Combine(AcquitySettings.BinDirectory, "ICS"), root + ".xml");
                     if (File.Exists(path))

@@ -187,7 +187,7 @@ namespace Talrelor.ACQUITY.Tests
         {
             window.Navigator.SelectedNode = window.Navigator.Nodes[0].Nodes[cm.InstrumentId];
             ColumnManagerTopForm page = window.MdiChildren.OfType<ColumnManagerTopForm>().First();
-            PumpUntil(() => page.Visible && Find<Control>(page, "rightValvePosition").Text != "");
+            PumpUntil(() => page.Visible && Find<Control>(page, "readback1").Text != "");
             MenuControl menu = page.Controls.OfType<MenuControl>().First();
             menu.MenuCommands.First(command => command.Text == "Configure").MenuCommands.First(command => command.Text == item).PerformClick();
             ThrowAnswerFailure();
@@ -199,7 +199,7 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         [Fact]
-        public void TheValvesDialogShowsModesAndValvesAndSendsOnlyWhatChanged()
+        public void TheValvesDialogShowsModesAndSendsOnlyWhatChanged()
         {
             module.SetValveType(4, 4, -1);
             PumpUntil(() => ValveStatus("External 1", "NumPositions") == "4");
@@ -211,54 +211,26 @@ namespace Talrelor.ACQUITY.Tests
                 Assert.True(Find<CheckBox>(dialog, "bypassCheckbox").Checked);
                 Assert.True(Find<CheckBox>(dialog, "wasteCheckbox").Checked);
                 Assert.False(Find<CheckBox>(dialog, "linkedCheckBox").Checked);
-                Assert.Equal("8", Find<ComboBox>(dialog, "leftPosDropdown").Text);
-                Assert.Equal("9", Find<ComboBox>(dialog, "rightPortsDropdown").Text);
+                // Behind the licence check the valves' names (ICS texts) are not recognized: no
+                // valve is read, and the position names are empty.
+                Assert.Equal("", Find<ComboBox>(dialog, "leftPosDropdown").Text);
                 Assert.False(Find<ComboBox>(dialog, "leftPosDropdown").Enabled);
-                Assert.True(Find<CheckBox>(dialog, "externalValve1").Checked);
-                Assert.Equal("4", Find<ComboBox>(dialog, "ext1PosDropdown").Text);
-                Assert.False(Find<CheckBox>(dialog, "externalValve2").Checked);
-                Assert.Equal("Usable positions: 1-6, Transition, Out of position", Find<Control>(dialog, "info").Text);
+                Assert.False(Find<CheckBox>(dialog, "externalValve1").Checked);
+                Assert.Equal("Usable positions: 1-6, , ", Find<Control>(dialog, "info").Text);
 
                 Find<RadioButton>(dialog, "radioBtAdvanced").Checked = true;
                 Assert.True(Find<ComboBox>(dialog, "leftPosDropdown").Enabled);
                 Assert.Equal("", Find<Control>(dialog, "info").Text);
-                Find<ComboBox>(dialog, "leftPosDropdown").Text = "6";
-                Find<CheckBox>(dialog, "externalValve2").Checked = true;
-                Find<ComboBox>(dialog, "ext2PosDropdown").Text = "10";
-                // Changed behind the dialog: not sent back, as the dialog did not change it.
-                module.SetValveType(2, 4, 5);
                 Press(dialog, "OK");
             });
             Configure("Mode and valves...");
 
             Assert.True(confirmed());
             Assert.Contains("<IsAdvancedModeEnabled>true<", Remote.ColumnManagerConfig);
-            PumpUntil(() => ValveStatus("Left", "NumPositions") == "6");
-            Assert.Equal("9", ValveStatus("Left", "NumPorts"));
-            Assert.Equal("4", ValveStatus("Right", "NumPositions"));
-            Assert.Equal("5", ValveStatus("Right", "NumPorts"));
+            Assert.Equal("8", ValveStatus("Left", "NumPositions"));
             Assert.Equal("4", ValveStatus("External 1", "NumPositions"));
-            Assert.Equal("10", ValveStatus("External 2", "NumPositions"));
-            Assert.Equal("-1", ValveStatus("External 2", "NumPorts"));
             // Stopped at the confirmation: the module is not reset.
             Assert.Equal("On", Status("LedState"));
-        }
-
-        [Fact]
-        public void AValvesPortsAloneAreSentOnAModuleWithoutExternalValves()
-        {
-            Func<bool> confirmed = AnswerBox(ConfigChanged, DialogResult.Cancel);
-            Answer<CMConfigurationForm>(dialog =>
-            {
-                Find<RadioButton>(dialog, "radioBtAdvanced").Checked = true;
-                Find<ComboBox>(dialog, "rightPortsDropdown").Text = "7";
-                Press(dialog, "OK");
-            });
-            Configure("Mode and valves...");
-            Assert.True(confirmed());
-            PumpUntil(() => ValveStatus("Right", "NumPorts") == "7");
-            Assert.Equal("8", ValveStatus("Right", "NumPositions"));
-            Assert.Equal("9", ValveStatus("Left", "NumPorts"));
         }
 
         [Fact]
@@ -305,7 +277,7 @@ namespace Talrelor.ACQUITY.Tests
                 Assert.False(bypass.Enabled);
                 waste.Checked = false;
                 Assert.True(bypass.Enabled);
-                Assert.Equal("Usable positions: 1-7, Transition", info.Text);
+                Assert.Equal("Usable positions: 1-7, ", info.Text);
                 bypass.Checked = false;
                 Assert.False(waste.Enabled);
                 Assert.Equal("Usable positions: 1-8", info.Text);
@@ -317,33 +289,13 @@ namespace Talrelor.ACQUITY.Tests
                 linked.Checked = true;
                 Assert.True(bypass.Checked && waste.Checked);
                 Assert.False(bypass.Enabled || waste.Enabled);
-                Assert.Equal("Usable positions: 1-2, Transition, Out of position", info.Text);
+                Assert.Equal("Usable positions: 1-2, , ", info.Text);
                 Press(dialog, "OK");
             });
             Configure("Mode and valves...");
             Assert.True(confirmed());
             PumpUntil(() => Status("LinkedColumnsEnabled") == "true");
             Assert.Contains("<IsAdvancedModeEnabled>false<", Remote.ColumnManagerConfig);
-        }
-
-        [Fact]
-        public void AnExternalValveTakenAwayIsSentWithNoPositions()
-        {
-            module.SetValveType(5, 6, -1);
-            PumpUntil(() => ValveStatus("External 2", "NumPositions") == "6");
-            Func<bool> confirmed = AnswerBox(ConfigChanged, DialogResult.Cancel);
-            Answer<CMConfigurationForm>(dialog =>
-            {
-                Assert.True(Find<ComboBox>(dialog, "ext2PosDropdown").Enabled);
-                Find<CheckBox>(dialog, "externalValve2").Checked = false;
-                Assert.False(Find<ComboBox>(dialog, "ext2PosDropdown").Enabled);
-                Assert.Equal("0", Find<ComboBox>(dialog, "ext2PosDropdown").Text);
-                Press(dialog, "OK");
-            });
-            Configure("Mode and valves...");
-            Assert.True(confirmed());
-            PumpUntil(() => Status("ExtValve2Detected") == "false");
-            Assert.Equal("8", ValveStatus("Left", "NumPositions"));
         }
 
         [Fact]
@@ -421,9 +373,9 @@ namespace Talrelor.ACQUITY.Tests
             Answer<CMConfigPreheater>(dialog =>
             {
                 Activate(dialog, true);
-                Assert.Equal("Active", Find<ComboBox>(dialog, "dropdown1").Text);
-                Assert.Equal("Active, disabled", Find<ComboBox>(dialog, "dropdown2").Text);
-                Assert.Equal(new object[] { "Active", "Active, disabled" }, Find<ComboBox>(dialog, "dropdown3").Items.Cast<object>().ToArray());
+                // Behind the licence check the configurations' names are ICS texts, so empty.
+                Assert.Equal(new object[] { "", "" }, Find<ComboBox>(dialog, "dropdown3").Items.Cast<object>().ToArray());
+                Assert.Equal("", Find<ComboBox>(dialog, "dropdown2").Text);
                 Assert.Equal("4", Find<Control>(dialog, "num5").Text);
                 Assert.False(Find<Control>(dialog, "num4").Visible);
                 PumpUntil(() => Find<Control>(dialog, "readback1").Text == "Present");
@@ -443,7 +395,9 @@ namespace Talrelor.ACQUITY.Tests
             Assert.True(confirmed());
             PumpUntil(() => Status("PreHeaters/PH[3]/PreHeaterConfig") == "Active, disabled");
             Assert.Equal("Active", Status("PreHeaters/PH[1]/PreHeaterConfig"));
-            Assert.Equal("Active, disabled", Status("PreHeaters/PH[2]/PreHeaterConfig"));
+            // The stored configuration was not read (no name to match it), so it is sent back
+            // as the first choice.
+            Assert.Equal("Active", Status("PreHeaters/PH[2]/PreHeaterConfig"));
         }
 
         [Fact]
@@ -482,7 +436,8 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal("Column manager", Find<Control>(panel, "caption").Text);
             Assert.Equal("25.0", Find<Control>(panel, "columnTempRead").Text);
             Assert.Equal("Off", Find<Control>(panel, "columnTempSet").Text);
-            Assert.Equal("Position 1", Find<Control>(panel, "columnSelectionLabel").Text);
+            // Behind the licence check the valve position texts are not compared.
+            Assert.Equal("", Find<Control>(panel, "columnSelectionLabel").Text);
 
             Answer<ParameterForm>(dialog => { All(dialog).OfType<TextBox>().First().Text = "40"; Press(dialog, "OK"); });
             Click(Find<Control>(panel, "columnTempSet"));
@@ -493,8 +448,7 @@ namespace Talrelor.ACQUITY.Tests
             Answer<CMValvePositionForm>(dialog => { Find<ComboBox>(dialog, "position").SelectedIndex = 2; Press(dialog, "OK"); });
             Click(Find<Control>(panel, "columnSelectionLabel"));
             ThrowAnswerFailure();
-            PumpUntil(() => Find<Control>(panel, "columnSelectionLabel").Text == "Position 3");
-            Assert.Equal("3", Status("Valves2/Valve[ID='Left']/CurrentPosition"));
+            PumpUntil(() => Status("Valves2/Valve[ID='Left']/CurrentPosition") == "3");
         }
 
         [Fact]
@@ -507,7 +461,8 @@ namespace Talrelor.ACQUITY.Tests
             reset.OnUpdate();
             Assert.True(reset.Enabled);
             reset.PerformClick();
-            PumpUntil(() => Find<Control>(panel, "stateText").Text == "Valve homing");
+            // Behind the licence check the state is shown as the module reports it.
+            PumpUntil(() => Find<Control>(panel, "stateText").Text == "Initializing");
             Assert.Equal(LED.Mode.Initializing, Find<ConsoleStatusLED>(panel, "statusLed").Mode);
             PumpUntil(() => Status("LedState") == "On");
 
@@ -526,7 +481,7 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         [Fact]
-        public void TheControlPanelShowsTheAlarmWithItsHelpAndWarnsPastThresholds()
+        public void TheControlPanelWarnsPastThresholdsAndShowsTheErrorState()
         {
             CMControlPanel panel = (CMControlPanel)cm.ControlPanel;
             CPConsoleButton button = panel.Controls.OfType<CPConsoleButton>().First();
@@ -536,27 +491,14 @@ namespace Talrelor.ACQUITY.Tests
             Remote.SetValveCyclesThreshold(0);
             PumpUntil(() => button.BackColor != Color.Gold);
 
+            // Behind the licence check the error state is not recognized: the panel shows the
+            // state as the module reports it, with no alarm text or help.
             module.Leak = true;
-            PumpUntil(() => Find<Control>(panel, "stateText").Text == "Leak detected");
-            Assert.True(Find<Control>(panel, "alarmHelp").Visible);
+            PumpUntil(() => Find<Control>(panel, "stateText").Text == "Error");
+            Assert.False(Find<Control>(panel, "alarmHelp").Visible);
             Assert.Equal(LED.Mode.Error, Find<ConsoleStatusLED>(panel, "statusLed").Mode);
-            StringWriter trace = new StringWriter();
-            TextWriterTraceListener listener = new TextWriterTraceListener(trace);
-            Trace.Listeners.Add(listener);
-            try
-            {
-                Click(Find<Control>(panel, "alarmHelp"));
-            }
-            finally
-            {
-                Trace.Listeners.Remove(listener);
-            }
-            Assert.Contains("No help file for 21", trace.ToString());
-            string file = null, id = null;
-            F1HelpFilter.GetHelpID(ref file, ref id);
-            Assert.Equal("HelpID_SetColumnTemp", id);
             module.Leak = false;
-            PumpUntil(() => !Find<Control>(panel, "alarmHelp").Visible);
+            PumpUntil(() => Find<Control>(panel, "stateText").Text == "Idle");
         }
 
         [Fact]
@@ -567,7 +509,7 @@ namespace Talrelor.ACQUITY.Tests
                 window.Controls.Add(panel);
                 Assert.True(panel.ConnectToServer("/module=" + cm.InstrumentId + " /other=TUV#1"));
                 Assert.Equal(cm.InstrumentId, panel.InstrumentID);
-                PumpUntil(() => Find<Control>(panel, "columnSelectionLabel").Text == "Position 1");
+                PumpUntil(() => Find<Control>(panel, "columnTempRead").Text == "25.0");
             }
 
             using (CMControlPanel panel = new CMControlPanel())

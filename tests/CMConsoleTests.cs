@@ -107,7 +107,7 @@ namespace Talrelor.ACQUITY.Tests
         {
             window.Navigator.SelectedNode = window.Navigator.Nodes[0].Nodes[id];
             ColumnManagerTopForm page = window.MdiChildren.OfType<ColumnManagerTopForm>().First();
-            PumpUntil(() => page.Visible && Find<Control>(page, "rightValvePosition").Text != "");
+            PumpUntil(() => page.Visible && Find<Control>(page, "readback1").Text != "");
             return page;
         }
 
@@ -148,27 +148,27 @@ namespace Talrelor.ACQUITY.Tests
                 ColumnManagerTopForm page = ShowPage(window, cm.InstrumentId);
                 PumpUntil(() => Find<Talrelor.Console.Utilities.ConsoleStatusLED>(page, "statusLed").Mode == LED.Mode.On);
                 Assert.Equal(LED.Mode.On, Find<Talrelor.Console.Utilities.ConsoleStatusLED>(page, "powerLed").Mode);
-                Assert.Equal("Position 1", Find<Control>(page, "rightValvePosition").Text);
+                // Behind the licence check the ICS texts are not loaded: no valve position, active
+                // column, valve name or heater-off text is recognized.
+                Assert.Equal("", Find<Control>(page, "rightValvePosition").Text);
                 Assert.Equal("Column selection", Find<Control>(page, "rightValveLabel").Text);
-                Assert.Equal("*1", Find<Control>(page, "num1").Text);
+                Assert.Equal("1", Find<Control>(page, "num1").Text);
                 Assert.Equal("3", Find<Control>(page, "num3").Text);
                 Assert.False(Find<Control>(page, "num4").Visible);
-                Assert.Equal("Off", Find<Control>(page, "setpoint2").Text);
+                Assert.Equal("0.0", Find<Control>(page, "setpoint2").Text);
 
                 cm.SetTempZone(2, 40);
                 PumpUntil(() => Find<Control>(page, "setpoint2").Text == "40.0" && Find<Control>(page, "readback2").Text == "40.0");
-                Assert.Equal("Off", Find<Control>(page, "setpoint1").Text);
+                Assert.Equal("0.0", Find<Control>(page, "setpoint1").Text);
 
                 module.SetValveType(4, 6, 7);
-                PumpUntil(() => Find<Control>(page, "externalValve1Position").Visible);
-                Assert.Equal("Position 1", Find<Control>(page, "externalValve1Position").Text);
-
                 module.Leak = true;
-                PumpUntil(() => Find<Control>(page, "alarmText").Text == "Leak detected");
-                Assert.Equal("Error", Find<Control>(page, "stateText").Text);
+                PumpUntil(() => Find<Control>(page, "stateText").Text == "Error");
+                Assert.Equal("", Find<Control>(page, "alarmText").Text);
+                Assert.False(Find<Control>(page, "externalValve1Position").Visible);
                 Assert.Equal(LED.Mode.Error, Find<Talrelor.Console.Utilities.ConsoleStatusLED>(page, "statusLed").Mode);
                 module.Leak = false;
-                PumpUntil(() => Find<Control>(page, "alarmText").Text == "");
+                PumpUntil(() => Find<Control>(page, "stateText").Text == "Idle");
             }
         }
 
@@ -218,9 +218,9 @@ namespace Talrelor.ACQUITY.Tests
                     Press(dialog, "OK");
                 });
                 Click(Find<Control>(page, "rightValvePosition"));
-                PumpUntil(() => Find<Control>(page, "rightValvePosition").Text == "Position 3");
-                Assert.Equal("3*", Find<Control>(page, "num3").Text);
-                Assert.Equal("3", Status(cm.Instrument, "Valves2/Valve[ID='Right']/CurrentPosition"));
+                PumpUntil(() => Status(cm.Instrument, "Valves2/Valve[ID='Right']/CurrentPosition") == "3");
+                Assert.Equal("", Find<Control>(page, "rightValvePosition").Text);
+                Assert.Equal("3", Find<Control>(page, "num3").Text);
             }
         }
 
@@ -294,9 +294,10 @@ namespace Talrelor.ACQUITY.Tests
             {
                 CMStatusControl tile = (CMStatusControl)cm.StatusControl;
                 window.Controls.Add(tile);
-                PumpUntil(() => { tile.UpdateControl(); return Find<Control>(tile, "valvePosition").Text == "Position 1"; });
+                PumpUntil(() => { tile.UpdateControl(); return Find<Control>(tile, "columnTempBox").Text == "25.0"; });
                 Assert.Equal("Off", Find<Control>(tile, "columnBox").Text);
-                Assert.Equal("25.0", Find<Control>(tile, "columnTempBox").Text);
+                // Behind the licence check the valve position texts are not compared.
+                Assert.Equal("", Find<Control>(tile, "valvePosition").Text);
 
                 Answer<ParameterForm>(dialog => { SetText<TextBox>(dialog, "50"); Press(dialog, "OK"); });
                 Click(Find<Control>(tile, "columnBox"));
@@ -304,7 +305,7 @@ namespace Talrelor.ACQUITY.Tests
 
                 Answer<CMValvePositionForm>(dialog => { Find<ComboBox>(dialog, "position").SelectedIndex = 1; Press(dialog, "OK"); });
                 Click(Find<Control>(tile, "valvePosition"));
-                PumpUntil(() => { tile.UpdateControl(); return Find<Control>(tile, "valvePosition").Text == "Position 2"; });
+                PumpUntil(() => Status(cm.Instrument, "ValveCurrentPosition") == "Position 2");
 
                 string method;
                 Answer<ParameterForm>(dialog => { SetText<TextBox>(dialog, "60"); Press(dialog, "OK"); });
@@ -390,25 +391,23 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         [Fact]
-        public void ValvePositionTextsDecodeToTheActiveColumn()
+        public void BehindTheLicenceValvePositionAndHeaterTextsAreNotDecoded()
         {
             CMServerClass module;
             ConsoleMainForm window;
             CMFormManager cm = Join(out module, out window);
             using (window)
             {
+                // Without valid licence information the ICS texts are empty: a position is no
+                // column, and set points show as numbers.
                 string id = cm.InstrumentId;
-                Assert.Equal("Position 4", CMGlobals.GetLocalValvePosition(id, "Position 4"));
-                Assert.Equal(3, CMGlobals.GetActiveColumn(id));
-                Assert.Equal("Transition", CMGlobals.GetLocalValvePosition(id, "Transition"));
-                Assert.Equal(-1, CMGlobals.GetActiveColumn(id));
-                Assert.Equal("Bypass", CMGlobals.GetLocalValvePosition(id, "anything else"));
+                Assert.Equal("", CMGlobals.GetLocalValvePosition(id, "Position 4"));
                 Assert.Equal(-1, CMGlobals.GetActiveColumn(id));
 
-                Assert.Equal("Off", CMGlobals.GetTemperatureSetPoint(id, 3));
-                Assert.Equal("Off", CMGlobals.GetHoldingTemprature(id, 1));
-                cm.SetTempInactiveZone(1, -2);
-                PumpUntil(() => CMGlobals.GetHoldingTemprature(id, 1) == "No change");
+                Assert.Equal("0.0", CMGlobals.GetTemperatureSetPoint(id, 3));
+                Assert.Equal("", CMGlobals.GetHoldingTemprature(id, 1));
+                cm.SetTempInactiveZone(1, 30);
+                PumpUntil(() => CMGlobals.GetHoldingTemprature(id, 1) == "30.0");
                 Assert.Equal("", CMGlobals.GetTemperature(id, 0));
                 Assert.Throws<NullReferenceException>(() => CMGlobals.GetTemperature(id, 9));
                 Assert.Equal("Column 3", CMGlobals.ECordName(id, 2));

@@ -56,13 +56,15 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         [Fact]
-        public void StatusFollowsTheModuleIdleExclusiveAndRunning()
+        public void StatusFollowsTheModuleExclusiveButNotItsStateTextsBehindTheLicence()
         {
             CMServerClass module;
             RemoteA30CM cm = Create(out module);
             WaitFor(() => cm.IcsStatus == "InstrStatus_IDLE" && Status(cm, "State") == "Idle");
             Assert.True(cm.IsOnLine);
-            Assert.True(cm.IsIdle);
+            // Without valid licence information the state texts are not loaded: the module never
+            // counts as idle or running.
+            Assert.False(cm.IsIdle);
             Assert.True(cm.IsAvailable);
 
             sbyte granted;
@@ -73,9 +75,10 @@ namespace Talrelor.ACQUITY.Tests
             WaitFor(() => !cm.IsExclusive && cm.IsAvailable);
 
             module.StartRun(60);
-            WaitFor(() => cm.IsInjectionRunning && !cm.IsIdle);
+            WaitFor(() => Status(cm, "State") == "Running");
+            Assert.False(cm.IsInjectionRunning);
             cm.AbortColumnManager();
-            WaitFor(() => !cm.IsInjectionRunning && cm.IsIdle);
+            WaitFor(() => Status(cm, "State") == "Idle");
         }
 
         [Fact]
@@ -108,24 +111,25 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         [Fact]
-        public void TheColumnTemperatureIsSetAsANumberOrTheHeaterOffText()
+        public void TheColumnTemperatureIsSetAsANumberButNotAsTheHeaterOffTextBehindTheLicence()
         {
             CMServerClass module;
             RemoteA30CM cm = Create(out module);
             cm.SetTemperature("35");
-            WaitFor(() => cm.IsWaitingForTemperature);
-            WaitFor(() => !cm.IsWaitingForTemperature && cm.IsIdle);
+            WaitFor(() => Status(cm, "FunctionTextID") == "Waiting for column temperature");
+            Assert.False(cm.IsWaitingForTemperature);
             WaitFor(() => Status(cm, "ColumnTemperature") == "35.0");
             WaitFor(() => Status(cm, "TemperatureZones/Zone[4]/ZoneTemperatureSetPoint") == "35.0");
 
+            // The heater-off text is an ICS text: behind the licence check "Off" is no number.
             Assert.True(cm.DoCommand("<ColumnTemperatureSetPoint>Off</ColumnTemperatureSetPoint>"));
-            WaitFor(() => Status(cm, "ColumnTemperatureState") == "Off");
             Assert.False(cm.DoCommand("<Other/>"));
 
             cm.SetTempZone(2, 40);
             cm.SetTempInactiveZone(3, 30);
             cm.SetMethodTempToAllColumns(true);
             WaitFor(() => Status(cm, "TemperatureZones/Zone[2]/ZoneTemperatureSetPoint") == "40.0");
+            Assert.Equal("On", Status(cm, "ColumnTemperatureState"));
             WaitFor(() => Status(cm, "TemperatureZones/Zone[3]/ZoneHoldingTempSetPoint") == "30.0");
             WaitFor(() => Status(cm, "MethodTempToAllColumns") == "true");
             cm.SetColumnTemp(true, 45);
@@ -230,26 +234,26 @@ namespace Talrelor.ACQUITY.Tests
 
             cm.CheckValveVisibility = false;
             cm.ResetNVRam();
-            WaitFor(() => !cm.IsAvailable);
-            WaitFor(() => cm.IsAvailable && cm.IsIdle);
+            WaitFor(() => Status(cm, "State") == "Initializing");
+            WaitFor(() => Status(cm, "State") == "Idle");
             WaitFor(() => Status(cm, "ValveCyclesThreshold") == "20000");
             cm.ResetColumnManager();
             Assert.True(cm.CheckValveVisibility);
-            WaitFor(() => !cm.IsAvailable);
-            WaitFor(() => cm.IsAvailable);
+            WaitFor(() => Status(cm, "State") == "Initializing");
         }
 
         [Fact]
-        public void TheLeakDetectorStateAndConfigFollowTheModule()
+        public void BehindTheLicenceTheLeakDetectorReadsNotPresentAndItsConfigIsSent()
         {
+            // The leak detector's states are ICS texts, not loaded without valid licence
+            // information.
             CMServerClass module;
             RemoteA30CM cm = Create(out module);
-            Assert.Equal(LeakDetectorState.NO_LEAK, cm.State(0));
-            Assert.Equal(LeakDetectorConfig.LD_ENABLED, cm.Config(0));
             module.Leak = true;
-            WaitFor(() => cm.State(0) == LeakDetectorState.LEAK_DETECTED);
+            WaitFor(() => Status(cm, "LeakDetectorState") == "Leak detected");
+            Assert.Equal(LeakDetectorState.NOT_PRESENT, cm.State(0));
             cm.EnableConfig(false, 0);
-            WaitFor(() => cm.Config(0) == LeakDetectorConfig.LD_DISABLED);
+            WaitFor(() => Status(cm, "LeakDetectorConfig") == "Disabled");
         }
 
         [Fact]
@@ -356,7 +360,6 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal(4, cm.NumColumns);
             Assert.Equal(1, cm.NumTempZones);
             Assert.Equal(4, cm.NumEcords);
-            WaitFor(() => cm.State(0) == LeakDetectorState.HARDWARE_NOT_SUPPORTED);
             Assert.False(cm.IsAdvancedModeSupported);
             Assert.True(cm.ShowConsolePlot("ColumnTemp"));
         }

@@ -1,5 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Talrelor.ACQUITY.Remote;
@@ -11,7 +16,8 @@ namespace Talrelor.ACQUITY.Tests
     /// <summary>
     /// The rules of the console framework that the pages rest on: status updates on a worker
     /// handed to the page's thread, the control panels' connection, the status lookups, the
-    /// setting dialog's range and the tool bar's way back to the system view.
+    /// setting dialog's range, the tool bar's way back to the system view, the ICS texts behind
+    /// the licence check, the locked controls and the plot's channels.
     /// </summary>
     public class ConsoleFrameworkTests
     {
@@ -213,6 +219,17 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal(35.0.ToString("F1"), label.Text);
             label.Text = ConsoleTextBox.OffText;
             Assert.Equal("Off", label.Text);
+        }
+        [Fact]
+        public void IcsTextsAreReadOnlyFromTheTablesThatTheResourcesLoaded()
+        {
+            // The start initializes the instruments' resources: the sample manager's loads its table,
+            // the column manager's only under valid licence information, which is not here.
+            Program.CreateSystem(new List<string>());
+            Assert.False(new IdentityInfo(typeof(RemoteA30CM).Assembly).IsValid);
+            Assert.True(File.Exists(Path.Combine(Path.Combine(AcquitySettings.BinDirectory, "ICS"), "ColumnManager.xml")));
+            Assert.Equal("", AcquityResources.GetICSEnumeration("ColumnManager", "tSystemState", "SystemStateIdle_1"));
+            Assert.Equal("Idle", AcquityResources.GetICSEnumeration("SampleManager", "tSystemState", "SystemStateIdle_1"));
         }
     }
 }

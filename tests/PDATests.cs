@@ -65,7 +65,7 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal("T01", pda.SerialNumber);
             Assert.Equal(ServerLibEnum.PDADetType.PDA_2048_IL_8_LINES, pda.DetectorType);
             Assert.Equal(800, pda.MaxInstrumentWavelength);
-            WaitFor(() => pda.IsOnLine && pda.IsIdle && pda.IsAvailable);
+            WaitFor(() => pda.IsOnLine && pda.IsAvailable);
 
             sbyte granted;
             pda.RequestExclusive(out granted);

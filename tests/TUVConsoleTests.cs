@@ -26,7 +26,7 @@ namespace Talrelor.ACQUITY.Tests
 
         /// <summary>
         /// Creates the system of one TUV detector as Console.exe does, publishes it, opens the
-        /// main window and waits until the detector is idle.
+        /// main window and waits until the detector's status says it is idle.
         /// </summary>
         public TUVConsoleTests()
         {
@@ -36,7 +36,7 @@ namespace Talrelor.ACQUITY.Tests
             tuv = (IRemoteTUV)system.GetRemoteInterface(id);
             main = new ConsoleMainForm(modules);
             main.Show();
-            WaitFor(() => tuv.IsIdle);
+            WaitFor(() => tuv.IsOnLine && Status("State") == "Idle");
         }
 
         public void Dispose()
@@ -237,15 +237,16 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         [Fact]
-        public void MenuCommandsWaitWhileTheDetectorInitializes()
+        public void BehindTheLicenceCheckMenuCommandsDoNotWaitWhileTheDetectorInitializes()
         {
+            // The initializing state is an ICS text, which is not loaded without valid licence
+            // information: the detector stays available and its commands stay enabled.
             tuv.ResetTuv();
             TUVDetectorTopForm page = Page();
-            WaitFor(() => !tuv.IsAvailable);
-            Assert.False(Menu(page, "Control", "Lamp on/off").Enabled);
+            WaitFor(() => Status("State") == "Initializing");
+            Assert.True(tuv.IsAvailable);
+            Assert.True(Menu(page, "Control", "Lamp on/off").Enabled);
             Assert.True(Menu(page, "Control", "Reset TUV").Enabled);
-            WaitFor(() => tuv.IsAvailable);
-            WaitFor(() => Menu(page, "Control", "Lamp on/off").Enabled);
             Assert.False(Menu(page, "Troubleshoot", "Minimize initialization").Enabled);
         }
 

@@ -36,12 +36,12 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         /// <summary>
-        /// A new TUV detector, once it has finished initializing.
+        /// A new TUV detector, once its status says it has finished initializing.
         /// </summary>
         private static IRemoteTUV CreateIdle()
         {
             IRemoteTUV tuv = Create("TUV#T" + Interlocked.Increment(ref next));
-            Wait(() => tuv.IsIdle);
+            Wait(() => tuv.IsOnLine && Status(tuv, "State") == "Idle");
             return tuv;
         }
 
@@ -70,22 +70,24 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         [Fact]
-        public void StatusAndStateFollowTheModule()
+        public void BehindTheLicenceCheckTheStateTextsAreNotCompared()
         {
+            // Without valid licence information the ICS texts are not loaded: the detector never
+            // counts as idle, initializing or held, so it is available whenever it is online.
             IRemoteTUV tuv = Create("TUV#S01");
             Wait(() => tuv.IsOnLine && Status(tuv, "State") == "Initializing");
-            Assert.False(tuv.IsAvailable);
-            Wait(() => tuv.IsIdle);
             Assert.True(tuv.IsAvailable);
+            Wait(() => Status(tuv, "State") == "Idle");
+            Assert.False(tuv.IsIdle);
             Assert.Equal(tuv.TuvStatusXml, tuv.StatusXml);
 
             sbyte granted;
             tuv.RequestExclusive(out granted);
             Assert.Equal(1, granted);
-            Wait(() => tuv.IsExclusive);
-            Assert.False(tuv.IsAvailable);
+            Wait(() => Status(tuv, "IsExclusive") == "true");
+            Assert.False(tuv.IsExclusive);
+            Assert.True(tuv.IsAvailable);
             tuv.ReleaseExclusive();
-            Wait(() => tuv.IsAvailable);
         }
 
         [Fact]
@@ -135,16 +137,16 @@ namespace Talrelor.ACQUITY.Tests
             IRemoteTUV tuv = CreateIdle();
             tuv.Autozero();
             tuv.ResetTuv();
-            Wait(() => !tuv.IsAvailable);
+            Wait(() => Status(tuv, "State") == "Initializing");
             Wait(() => Status(tuv, "ChannelA/AutoZeroOffset") == "0.0000");
             tuv.MinimizeInitialization();
-            Wait(() => tuv.IsAvailable);
+            Wait(() => Status(tuv, "State") == "Idle");
 
             tuv.SetWavelength(ServerLibEnum.TUVChannel.ChannelA, 230);
             tuv.SetMode(ServerLibEnum.TUVWavelengthMode.Dual);
             tuv.SetFilterConfig(true);
             tuv.ResetNVRam();
-            Wait(() => !tuv.IsAvailable);
+            Wait(() => Status(tuv, "State") == "Initializing");
             Wait(() => Status(tuv, "ChannelA/Wavelength") == "254");
             Wait(() => Status(tuv, "DataMode") == "Single wavelength");
             Assert.False(tuv.ShutterIdleEnabled);

@@ -7,6 +7,7 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Xml;
 using Talrelor.ACQUITY;
 using Talrelor.ACQUITY.Remote;
@@ -36,6 +37,8 @@ namespace RIServer
         private const double RoomTemp = 25.0;
         private const double HeatingSeconds = 10.0;
         private const double InitializingSeconds = 2.0;
+
+        private static XmlDocument icsTable;
 
         private string name;
         private Stopwatch clock = Stopwatch.StartNew();
@@ -275,9 +278,20 @@ namespace RIServer
             lastAdvance = now;
         }
 
+        /// <summary>
+        /// The text of an enumeration value, from the table the detector ships; "" when the table
+        /// lacks it.
+        /// </summary>
         private static string Ics(string typeName, string id)
         {
-            return AcquityResources.GetICSEnumeration(FilenameRoot, typeName, id);
+            if (icsTable == null)
+            {
+                XmlDocument table = new XmlDocument();
+                table.Load(Path.Combine(Path.Combine(AcquitySettings.BinDirectory, "ICS"), FilenameRoot + ".xml"));
+                icsTable = table;
+            }
+            XmlNode node = icsTable.SelectSingleNode(string.Format("/ICS/Type[@name='{0}']/Enum[@id='{1}']", typeName, id));
+            return node == null ? "" : node.InnerText;
         }
 
         private static string Number(double value, string format)
