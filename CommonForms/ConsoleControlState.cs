@@ -6,7 +6,8 @@ namespace Talrelor.ACQUITY
 {
     /// <summary>
     /// What the console's buttons, check boxes, radio buttons and drop-down lists share: their
-    /// styles, the offline and error marks (red text) and the tool tip of the control they serve.
+    /// styles, the offline and exclusive locks, the error mark (red text) and the tool tip of the
+    /// control they serve.
     /// </summary>
     internal class ConsoleControlState : IDisposable
     {
@@ -14,6 +15,7 @@ namespace Talrelor.ACQUITY
         private BackgroundStyleType backStyle = BackgroundStyleType.Default;
         private FontStyleType fontStyle = FontStyleType.Default;
         private bool offline;
+        private bool exclusive;
         private bool hasError;
         private Color normalColor;
         private string toolTipText;
@@ -45,7 +47,7 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// True disables the control; false enables it again.
+        /// True disables the control; false enables it again unless it is Exclusive.
         /// </summary>
         public bool Offline
         {
@@ -55,7 +57,23 @@ namespace Talrelor.ACQUITY
                 if (value == offline)
                     return;
                 offline = value;
-                control.Enabled = !value;
+                control.Enabled = !offline && !exclusive;
+            }
+        }
+
+        /// <summary>
+        /// True (the module is locked for this console) disables the control; false enables it
+        /// again unless it is Offline.
+        /// </summary>
+        public bool Exclusive
+        {
+            get { return exclusive; }
+            set
+            {
+                if (value == exclusive)
+                    return;
+                exclusive = value;
+                control.Enabled = !offline && !exclusive;
             }
         }
 

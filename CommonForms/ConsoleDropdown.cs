@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace Talrelor.ACQUITY
 {
     /// <summary>
-    /// A drop-down list of the console: styled, disabled while its module is offline, with a tool tip and an error mark
-    /// (red text).
+    /// A drop-down list of the console: styled, disabled while its module is offline or locked (Exclusive),
+    /// with a tool tip and an error mark (red text).
     /// </summary>
     public class ConsoleDropdown : ComboBox, ISupportInitialize, IConsoleControl
     {
@@ -93,9 +93,14 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// True while another client holds the module.
+        /// True while the module is locked for this console (another client holds it): the control
+        /// takes no clicks or edits until it is cleared.
         /// </summary>
-        public bool Exclusive { get; set; }
+        public bool Exclusive
+        {
+            get { return state.Exclusive; }
+            set { state.Exclusive = value; }
+        }
 
         /// <summary>
         /// True shows the text in red, marking a wrong entry.

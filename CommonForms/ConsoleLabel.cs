@@ -143,7 +143,8 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// True while another client holds the module.
+        /// True while the module is locked for this console (another client holds it): the label
+        /// raises no Click until it is cleared.
         /// </summary>
         public bool Exclusive { get; set; }
 
@@ -164,6 +165,12 @@ namespace Talrelor.ACQUITY
                 return text + units;
             string format = NumericFormat == NumericFormatEnum.CommaInteger ? "N" : "F";
             return number.ToString(format + decimalPlaces, AcquityResources.NumericFormat) + units;
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            if (!Exclusive)
+                base.OnClick(e);
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -27,6 +27,7 @@ namespace Talrelor.ACQUITY
         private BackgroundStyleType backStyle = BackgroundStyleType.Default;
         private FontStyleType fontStyle = FontStyleType.Default;
         private bool hasError;
+        private bool exclusive;
 
         /// <summary>
         /// A box for any number.
@@ -110,9 +111,20 @@ namespace Talrelor.ACQUITY
         public bool Offline { get; set; }
 
         /// <summary>
-        /// True while another client holds the module.
+        /// True while the module is locked for this console (another client holds it): the box
+        /// is read-only until it is cleared.
         /// </summary>
-        public bool Exclusive { get; set; }
+        public bool Exclusive
+        {
+            get { return exclusive; }
+            set
+            {
+                if (value == exclusive)
+                    return;
+                exclusive = value;
+                ReadOnly = value;
+            }
+        }
 
         /// <summary>
         /// True when the box is empty.

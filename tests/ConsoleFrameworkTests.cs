@@ -231,5 +231,38 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal("", AcquityResources.GetICSEnumeration("ColumnManager", "tSystemState", "SystemStateIdle_1"));
             Assert.Equal("Idle", AcquityResources.GetICSEnumeration("SampleManager", "tSystemState", "SystemStateIdle_1"));
         }
+
+        [Fact]
+        public void AConsoleControlMarkedExclusiveTakesNoClicksOrEditsUntilItIsCleared()
+        {
+            using (ConsoleLabel label = new ConsoleLabel())
+            using (ConsoleDropdown list = new ConsoleDropdown())
+            using (ConsoleTextBox box = new ConsoleTextBox())
+            {
+                int clicks = 0;
+                label.Click += delegate { clicks++; };
+                MethodInfo onClick = typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                label.Exclusive = true;
+                onClick.Invoke(label, new object[] { EventArgs.Empty });
+                Assert.Equal(0, clicks);
+                label.Exclusive = false;
+                onClick.Invoke(label, new object[] { EventArgs.Empty });
+                Assert.Equal(1, clicks);
+
+                // A list (as a button, check box or radio button) is enabled only while neither
+                // locked nor offline; a text box is read-only while locked.
+                list.Exclusive = true;
+                Assert.False(list.Enabled);
+                list.Offline = true;
+                list.Exclusive = false;
+                Assert.False(list.Enabled);
+                list.Offline = false;
+                Assert.True(list.Enabled);
+                box.Exclusive = true;
+                Assert.True(box.ReadOnly);
+                box.Exclusive = false;
+                Assert.False(box.ReadOnly);
+            }
+        }
     }
 }

@@ -79,6 +79,18 @@ namespace Talrelor.ACQUITY.Tests
             return schematic;
         }
 
+        /// <summary>
+        /// The interactive display once interactive control is taken: its controls are no longer
+        /// locked (Exclusive).
+        /// </summary>
+        private RISchematicForm InteractiveSchematic()
+        {
+            RISchematicForm schematic = Schematic();
+            Globals.s_IRemote.RemoteSystem.RequestInteractive();
+            WaitFor(() => !schematic.Exclusive);
+            return schematic;
+        }
+
         private static ConsoleLabel Label(Form form, string name)
         {
             return (ConsoleLabel)form.Controls.Find(name, true)[0];
@@ -244,7 +256,7 @@ namespace Talrelor.ACQUITY.Tests
         [Fact]
         public void ClickingTheRecycleValveSetsIt()
         {
-            RISchematicForm schematic = Schematic();
+            RISchematicForm schematic = InteractiveSchematic();
             int preselected = -1;
             Answer<RadioParameterForm>(dialog => { preselected = dialog.Setting; dialog.Setting = 1; dialog.DialogResult = DialogResult.OK; });
             Click(Label(schematic, "recycleValveState"));
@@ -262,7 +274,7 @@ namespace Talrelor.ACQUITY.Tests
         [Fact]
         public void ClickingThePurgeValveSetsIt()
         {
-            RISchematicForm schematic = Schematic();
+            RISchematicForm schematic = InteractiveSchematic();
             Answer<RadioParameterForm>(dialog => { dialog.Setting = 1; dialog.DialogResult = DialogResult.OK; });
             Click(Label(schematic, "purgeValveState"));
             Assert.Equal("Purge", Status()["PurgeValveState"].InnerText);
@@ -272,7 +284,7 @@ namespace Talrelor.ACQUITY.Tests
         [Fact]
         public void ClickingTheSetPointSetsTheFlowCellTemperatureWithinItsLimits()
         {
-            RISchematicForm schematic = Schematic();
+            RISchematicForm schematic = InteractiveSchematic();
             List<string> messages = new List<string>();
             Answer<ParameterForm>(dialog =>
             {

@@ -58,9 +58,10 @@ namespace Talrelor.ACQUITY.Tests
         }
 
         /// <summary>
-        /// Answers the next dialog that matches, once it is shown.
+        /// Answers the next dialog that matches, once it is shown; disposing the timer returned
+        /// stops the waiting.
         /// </summary>
-        private static void Answer(Func<Form, bool> match, Action<Form> answer)
+        private static System.Windows.Forms.Timer Answer(Func<Form, bool> match, Action<Form> answer)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += delegate
@@ -77,6 +78,7 @@ namespace Talrelor.ACQUITY.Tests
                 }
             };
             timer.Start();
+            return timer;
         }
 
         private static void AnswerMessageBox(DialogResult result)
@@ -182,6 +184,7 @@ namespace Talrelor.ACQUITY.Tests
 
             // Interactive control, then the valves as the user picks them.
             Globals.s_IRemote.RemoteSystem.RequestInteractive();
+            PumpUntil(() => !((SMDISchematicForm)schematic).Exclusive);
             Answer(form => form is RadioParameterForm, form => { ((RadioParameterForm)form).Setting = 1; form.DialogResult = DialogResult.OK; });
             Click(Find<Label>(schematic, "injectionValveState"));
             PumpUntil(() => Find<Label>(schematic, "injectionValveState").Text == "Inject");
@@ -201,10 +204,16 @@ namespace Talrelor.ACQUITY.Tests
             Click(Find<Label>(schematic, "columnTempSetPoint"));
             PumpUntil(() => Find<Label>(schematic, "columnTempSetPoint").Text == "Off");
 
-            // The Exclusive button gives interactive control back and resets the module.
+            // The Exclusive button gives interactive control back and resets the module; the
+            // valves are then locked (Exclusive) and take no clicks.
             AnswerMessageBox(DialogResult.OK);
             ((SMDISchematicForm)schematic).toolbar.Items[2].PerformClick();
             PumpUntil(() => !Globals.s_IRemote.RemoteSystem.IsInteractive);
+            PumpUntil(() => ((SMDISchematicForm)schematic).Exclusive);
+            bool asked = false;
+            using (Answer(form => form is RadioParameterForm, form => { asked = true; form.DialogResult = DialogResult.Cancel; }))
+                Click(Find<Label>(schematic, "injectionValveState"));
+            Assert.False(asked);
         }
 
         [Fact]
