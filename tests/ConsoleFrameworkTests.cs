@@ -264,5 +264,34 @@ namespace Talrelor.ACQUITY.Tests
                 Assert.False(box.ReadOnly);
             }
         }
+
+        [Fact]
+        public void ThePlotSamplesTheChannelsTheModulesNameAsTheirRulesShowThem()
+        {
+            InstrumentSystem system = Program.CreateSystem(new List<string> { "CM#PLOT1", "TUV#PLOT2" });
+            RemoteA30CM cm = (RemoteA30CM)system.GetRemoteInterface("CM#PLOT1");
+            IInstrumentBase tuv = system.GetRemoteInterface("TUV#PLOT2");
+            Assert.True(PumpUntil(() => !string.IsNullOrEmpty(cm.StatusXml) && !string.IsNullOrEmpty(tuv.StatusXml)));
+            Assert.Equal(new[] { "ColumnTemp", "ValvePosition" }, Channels(system, cm.Name));
+            Assert.Equal(new[] { "ChannelAAbsorbance" }, Channels(system, tuv.Name));
+
+            // In advanced mode the zones that the module has take the column's and valve's place.
+            cm.SetAdvancedMode(true);
+            Assert.Contains("<IsAdvancedModeEnabled>true<", cm.ColumnManagerConfig);
+            Assert.Equal(new[] { "ColumnTempZone1", "ColumnTempZone2", "ColumnTempZone3", "ColumnTempZone4" }, Channels(system, cm.Name));
+        }
+
+        /// <summary>
+        /// The channels that a new plot of the module samples.
+        /// </summary>
+        private static string[] Channels(IRemote system, string id)
+        {
+            using (StatusPlot plot = new StatusPlot())
+            {
+                plot.Initialize(system, new[] { id }, "", 1);
+                IEnumerable channels = (IEnumerable)typeof(StatusPlot).GetField("channels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plot);
+                return channels.Cast<object>().Select(channel => (string)channel.GetType().GetField("Name").GetValue(channel)).ToArray();
+            }
+        }
     }
 }

@@ -157,6 +157,13 @@ namespace AltusA10UVServerLib
                 Element(xml, "Switch2", Text("gBoolean", switches[1] ? "BooleanTrue_1C" : "BooleanFalse_1B"));
                 Channel(xml, "ChannelA", 0);
                 Channel(xml, "ChannelB", 1);
+                // The plot channels: the measured absorbances (B only in dual mode), each under its
+                // channel id with the path of its value in this status.
+                xml.Append("<PlotChannels>");
+                Element(xml, "ChannelAAbsorbance", "ChannelA/Absorbance");
+                if (dualMode)
+                    Element(xml, "ChannelBAbsorbance", "ChannelB/Absorbance");
+                xml.Append("</PlotChannels>");
                 xml.Append("<LedAlarm><Text></Text><ID>0</ID></LedAlarm></TuvStatus>");
                 statusDetail = xml.ToString();
             }

@@ -862,6 +862,15 @@ namespace AltusA30CMServerLib
             writer.WriteElementString("LeakDetectorState", LeakDetectorState);
             writer.WriteElementString("LeakDetectorConfig", IcsTexts.Text("tLeakDetectorConfig",
                 leakDetectorEnabled ? "LeakDetectorConfig_2" : "LeakDetectorConfig_1"));
+            // The plot channels: the measured values, each under its channel id with the path of
+            // its value in this status.
+            writer.WriteStartElement("PlotChannels");
+            writer.WriteElementString("ColumnTemp", "ColumnTemperature");
+            for (int zone = 1; zone <= NumZones; zone++)
+                writer.WriteElementString("ColumnTempZone" + Number(zone), "TemperatureZones/Zone[" + Number(zone) + "]/ZoneTemperature");
+            if (ValveFitted(1))
+                writer.WriteElementString("ValvePosition", "Valves2/Valve[1]/CurrentPosition");
+            writer.WriteEndElement();
             writer.WriteEndElement();
             return text.ToString();
         }

@@ -87,7 +87,8 @@ namespace AltusA30PDAServerLib
         }
 
         /// <summary>
-        /// The detector's state: not found until identified, then idle; and its status document.
+        /// The detector's state: not found until identified, then idle; and its status document,
+        /// whose plot channel is the shutter position.
         /// </summary>
         public void GetStatusDetail(out _InstrStatus status, out sbyte state, out string statusDetail)
         {
@@ -96,7 +97,8 @@ namespace AltusA30PDAServerLib
                 status = id == null ? _InstrStatus.InstrStatus_NOTFOUND : _InstrStatus.InstrStatus_IDLE;
                 state = 0;
                 statusDetail = string.Format(
-                    "<PDAStatus><State>Idle</State><IsExclusive>{0}</IsExclusive><LampOn>{1}</LampOn><ShutterPosition>{2}</ShutterPosition></PDAStatus>",
+                    "<PDAStatus><State>Idle</State><IsExclusive>{0}</IsExclusive><LampOn>{1}</LampOn><ShutterPosition>{2}</ShutterPosition>" +
+                    "<PlotChannels><ShutterPosition>ShutterPosition</ShutterPosition></PlotChannels></PDAStatus>",
                     isExclusive ? "true" : "false", LampOn ? "true" : "false", shutterPosition);
             }
         }

@@ -1167,6 +1167,10 @@ namespace AltusA30SMServerLib
                     xml.Insert(xml.Length - "</SampleManagerStatus>".Length, string.Format("<Switch Number=\"{0}\">{1}</Switch>", sw.Key, Text(sw.Value)));
                 foreach (KeyValuePair<int, int> axis in organizerAxes)
                     xml.Insert(xml.Length - "</SampleManagerStatus>".Length, string.Format("<SampleOrganizerAxis Number=\"{0}\">{1}</SampleOrganizerAxis>", axis.Key, axis.Value));
+                // The plot channels: the measured temperatures, each under its channel id with the
+                // path of its value in this status.
+                xml.Insert(xml.Length - "</SampleManagerStatus>".Length, Document("PlotChannels", "ColumnTemperature", "ColumnTemperature",
+                    "SampleTemperature", "SampleTemperature", "SampleOrganizerTemperature", "SampleOrganizerTemperature", "PreHeaterTemp", "ColumnPreheaterTemperatureDegC"));
                 statusDetail = xml.ToString();
             }
         }

@@ -153,6 +153,12 @@ namespace RIServer
                     Add(root, "P24VDC", Number(24.0, "F2"));
                     Add(root, "P15VDC", Number(15.0, "F2"));
                     Add(root, "N15VDC", Number(-15.0, "F2"));
+                    // The plot channels: the signal and the flow cell's temperature, each under its
+                    // channel id with the path of its value in this status.
+                    XmlElement channels = doc.CreateElement("PlotChannels");
+                    root.AppendChild(channels);
+                    Add(channels, "RIUSignal", "RIUSignal");
+                    Add(channels, "FlowCellTemp", "FlowCellTempCurrent");
                     return doc.OuterXml;
                 }
             }
