@@ -1,5 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Talrelor.ACQUITY.Remote;
@@ -11,7 +16,8 @@ namespace Talrelor.ACQUITY.Tests
     /// <summary>
     /// The rules of the console framework that the pages rest on: status updates on a worker
     /// handed to the page's thread, the control panels' connection, the status lookups, the
-    /// setting dialog's range and the tool bar's way back to the system view.
+    /// setting dialog's range, the tool bar's way back to the system view, the ICS texts behind
+    /// the licence check, the locked controls and the plot's channels.
     /// </summary>
     public class ConsoleFrameworkTests
     {
@@ -213,6 +219,79 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Equal(35.0.ToString("F1"), label.Text);
             label.Text = ConsoleTextBox.OffText;
             Assert.Equal("Off", label.Text);
+        }
+        [Fact]
+        public void IcsTextsAreReadOnlyFromTheTablesThatTheResourcesLoaded()
+        {
+            // The start initializes the instruments' resources: the sample manager's loads its table,
+            // the column manager's only under valid licence information, which is not here.
+            Program.CreateSystem(new List<string>());
+            Assert.False(new IdentityInfo(typeof(RemoteA30CM).Assembly).IsValid);
+            Assert.True(File.Exists(Path.Combine(Path.Combine(AcquitySettings.BinDirectory, "ICS"), "ColumnManager.xml")));
+            Assert.Equal("", AcquityResources.GetICSEnumeration("ColumnManager", "tSystemState", "SystemStateIdle_1"));
+            Assert.Equal("Idle", AcquityResources.GetICSEnumeration("SampleManager", "tSystemState", "SystemStateIdle_1"));
+        }
+
+        [Fact]
+        public void AConsoleControlMarkedExclusiveTakesNoClicksOrEditsUntilItIsCleared()
+        {
+            using (ConsoleLabel label = new ConsoleLabel())
+            using (ConsoleDropdown list = new ConsoleDropdown())
+            using (ConsoleTextBox box = new ConsoleTextBox())
+            {
+                int clicks = 0;
+                label.Click += delegate { clicks++; };
+                MethodInfo onClick = typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                label.Exclusive = true;
+                onClick.Invoke(label, new object[] { EventArgs.Empty });
+                Assert.Equal(0, clicks);
+                label.Exclusive = false;
+                onClick.Invoke(label, new object[] { EventArgs.Empty });
+                Assert.Equal(1, clicks);
+
+                // A list (as a button, check box or radio button) is enabled only while neither
+                // locked nor offline; a text box is read-only while locked.
+                list.Exclusive = true;
+                Assert.False(list.Enabled);
+                list.Offline = true;
+                list.Exclusive = false;
+                Assert.False(list.Enabled);
+                list.Offline = false;
+                Assert.True(list.Enabled);
+                box.Exclusive = true;
+                Assert.True(box.ReadOnly);
+                box.Exclusive = false;
+                Assert.False(box.ReadOnly);
+            }
+        }
+
+        [Fact]
+        public void ThePlotSamplesTheChannelsTheModulesNameAsTheirRulesShowThem()
+        {
+            InstrumentSystem system = Program.CreateSystem(new List<string> { "CM#PLOT1", "TUV#PLOT2" });
+            RemoteA30CM cm = (RemoteA30CM)system.GetRemoteInterface("CM#PLOT1");
+            IInstrumentBase tuv = system.GetRemoteInterface("TUV#PLOT2");
+            Assert.True(PumpUntil(() => !string.IsNullOrEmpty(cm.StatusXml) && !string.IsNullOrEmpty(tuv.StatusXml)));
+            Assert.Equal(new[] { "ColumnTemp", "ValvePosition" }, Channels(system, cm.Name));
+            Assert.Equal(new[] { "ChannelAAbsorbance" }, Channels(system, tuv.Name));
+
+            // In advanced mode the zones that the module has take the column's and valve's place.
+            cm.SetAdvancedMode(true);
+            Assert.Contains("<IsAdvancedModeEnabled>true<", cm.ColumnManagerConfig);
+            Assert.Equal(new[] { "ColumnTempZone1", "ColumnTempZone2", "ColumnTempZone3", "ColumnTempZone4" }, Channels(system, cm.Name));
+        }
+
+        /// <summary>
+        /// The channels that a new plot of the module samples.
+        /// </summary>
+        private static string[] Channels(IRemote system, string id)
+        {
+            using (StatusPlot plot = new StatusPlot())
+            {
+                plot.Initialize(system, new[] { id }, "", 1);
+                IEnumerable channels = (IEnumerable)typeof(StatusPlot).GetField("channels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plot);
+                return channels.Cast<object>().Select(channel => (string)channel.GetType().GetField("Name").GetValue(channel)).ToArray();
+            }
         }
     }
 }

@@ -80,6 +80,18 @@ namespace Talrelor.ACQUITY.Tests
             return schematic;
         }
 
+        /// <summary>
+        /// The interactive display once interactive control is taken: its controls are no longer
+        /// locked (Exclusive).
+        /// </summary>
+        private RISchematicForm InteractiveSchematic()
+        {
+            RISchematicForm schematic = Schematic();
+            Globals.s_IRemote.RemoteSystem.RequestInteractive();
+            WaitFor(() => !schematic.Exclusive);
+            return schematic;
+        }
+
         private static ConsoleLabel Label(Form form, string name)
         {
             return (ConsoleLabel)form.Controls.Find(name, true)[0];
@@ -245,7 +257,7 @@ namespace Talrelor.ACQUITY.Tests
         [Fact]
         public void ClickingTheRecycleValveSetsIt()
         {
-            RISchematicForm schematic = Schematic();
+            RISchematicForm schematic = InteractiveSchematic();
             int preselected = -1;
             Answer<RadioParameterForm>(dialog => { preselected = dialog.Setting; dialog.Setting = 1; dialog.DialogResult = DialogResult.OK; });
             Click(Label(schematic, "recycleValveState"));
@@ -263,7 +275,7 @@ namespace Talrelor.ACQUITY.Tests
         [Fact]
         public void ClickingThePurgeValveSetsIt()
         {
-            RISchematicForm schematic = Schematic();
+            RISchematicForm schematic = InteractiveSchematic();
             Answer<RadioParameterForm>(dialog => { dialog.Setting = 1; dialog.DialogResult = DialogResult.OK; });
             Click(Label(schematic, "purgeValveState"));
             Assert.Equal("Purge", Status()["PurgeValveState"].InnerText);
@@ -273,7 +285,7 @@ namespace Talrelor.ACQUITY.Tests
         [Fact]
         public void ClickingTheSetPointSetsTheFlowCellTemperatureWithinItsLimits()
         {
-            RISchematicForm schematic = Schematic();
+            RISchematicForm schematic = InteractiveSchematic();
             List<string> messages = new List<string>();
             Answer<ParameterForm>(dialog =>
             {
@@ -306,7 +318,7 @@ namespace Talrelor.ACQUITY.Tests
             try
             {
                 // The dialog opens on the set point as shown, and OK takes it.
-                RISchematicForm schematic = Schematic();
+                RISchematicForm schematic = InteractiveSchematic();
                 WaitFor(() => Label(schematic, "flowCellTempSetpoint").Text == "37,5 \u00b0C");
                 string shown = null, message = null;
                 Answer<ParameterForm>(dialog => { shown = dialog.Setting; message = Enter(dialog, dialog.Setting); });
