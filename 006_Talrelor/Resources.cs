@@ -10,11 +10,16 @@ namespace Talrelor.ACQUITY {
         private const string name = "PDA";
         private static System.Resources.ResourceManager rm = null;
         private static System.Reflection.Assembly assy = null;
+        private static IdentityInfo identityInfo = Identity.Info();
 
         public static void Initialize(System.Reflection.Assembly a) {
             if (Resources.rm == null) {
                 Resources.assy = a;
                 Resources.rm = Initialize(name, Resources.assy);
+                // The ICS texts, as the other instruments' resources add them: only under valid
+                // licence information.
+                if ((identityInfo != null) && identityInfo.IsValid)
+                    AddICSResources(identityInfo.InstrumentType, identityInfo.FilenameRoot, identityInfo.CoreResources, identityInfo.Resources);
             }
         }
 

@@ -219,6 +219,9 @@ namespace Talrelor.ACQUITY.Tests
             Answer(form => form is ParameterForm, form => { ((ParameterForm)form).Setting = "off"; form.DialogResult = DialogResult.OK; });
             Click(Find<Label>(schematic, "columnTempSetPoint"));
             PumpUntil(() => Find<Label>(schematic, "columnTempSetPoint").Text == "Off");
+            Answer(form => form is RadioParameterForm, form => { ((RadioParameterForm)form).Setting = 1; form.DialogResult = DialogResult.OK; });
+            Click(Find<PictureBox>(schematic, "chamberLight"));
+            PumpUntil(() => Status("ChamberLight") == "true");
 
             // The Exclusive button gives interactive control back and resets the module; the
             // valves are then locked (Exclusive) and take no clicks.
@@ -228,7 +231,10 @@ namespace Talrelor.ACQUITY.Tests
             PumpUntil(() => ((SMDISchematicForm)schematic).Exclusive);
             bool asked = false;
             using (Answer(form => form is RadioParameterForm, form => { asked = true; form.DialogResult = DialogResult.Cancel; }))
+            {
                 Click(Find<Label>(schematic, "injectionValveState"));
+                Click(Find<PictureBox>(schematic, "chamberLight"));
+            }
             Assert.False(asked);
         }
 

@@ -1735,6 +1735,8 @@ namespace Talrelor.ACQUITY
 
         private void chamberLight_Click(object sender, System.EventArgs e)
         {
+            if (Exclusive)
+                return;
             RadioParameterForm form = new RadioParameterForm(Identity.Info(), "HelpID_InteractiveDisplay");
             form.Text = Resources.GetString("SM_SampleChamberLight");
             form.Prompt = Resources.GetString("SM_SchematicForm_TurnLight");
