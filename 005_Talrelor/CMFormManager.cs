@@ -148,8 +148,7 @@ namespace Talrelor.ACQUITY
                 if (controlPanel == null)
                 {
                     controlPanel = new CMControlPanel(instrumentId);
-                    string[] args = Environment.GetCommandLineArgs();
-                    controlPanel.ConnectToServer(string.Join(" ", args, 1, args.Length - 1));
+                    controlPanel.ConnectToServer(Connection.ConsoleArguments(Environment.GetCommandLineArgs()));
                 }
                 return controlPanel;
             }

@@ -37,7 +37,10 @@ namespace Talrelor.ACQUITY
         /// <summary>
         /// The arguments the console was started with, handed to the control panel's connection.
         /// </summary>
-        public string ConsoleArguments { get; set; }
+        public string ConsoleArguments
+        {
+            get { return Connection.ConsoleArguments(Environment.GetCommandLineArgs()); }
+        }
 
         /// <summary>
         /// Takes the module's remote object from the published system and creates its startup

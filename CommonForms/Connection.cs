@@ -17,6 +17,18 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
+        /// The console arguments of a command line (the program first) as one string to hand on:
+        /// an argument that holds a blank is quoted, so a launched console reads it whole.
+        /// </summary>
+        public static string ConsoleArguments(string[] commandLine)
+        {
+            string[] args = new string[Math.Max(commandLine.Length - 1, 0)];
+            for (int i = 0; i < args.Length; i++)
+                args[i] = commandLine[i + 1].IndexOf(' ') >= 0 ? "\"" + commandLine[i + 1] + "\"" : commandLine[i + 1];
+            return string.Join(" ", args);
+        }
+
+        /// <summary>
         /// The remote system the console of these arguments shows: the one published in this
         /// process (Globals.s_IRemote). Throws when none is published.
         /// </summary>

@@ -41,6 +41,15 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
+        /// Applies the page's own lock state to its console controls when it is shown.
+        /// </summary>
+        protected override void OnLoad(System.EventArgs e)
+        {
+            ConsoleStyles.SetExclusive(this, exclusive);
+            base.OnLoad(e);
+        }
+
+        /// <summary>
         /// Adds the page's menu to the form and returns it; a page without a menu adds none and
         /// returns null.
         /// </summary>

@@ -341,6 +341,8 @@ namespace Talrelor.ACQUITY.Tests
             Answer<CMConfigPreheater>(dialog =>
             {
                 Activate(dialog, true);
+                // The dialog is not locked, so its lists take choices.
+                Assert.True(Find<ComboBox>(dialog, "dropdown3").Enabled);
                 // Behind the licence check the configurations' names are ICS texts, so empty.
                 Assert.Equal(new object[] { "", "" }, Find<ComboBox>(dialog, "dropdown3").Items.Cast<object>().ToArray());
                 Assert.Equal("", Find<ComboBox>(dialog, "dropdown2").Text);

@@ -340,9 +340,11 @@ namespace Talrelor.ACQUITY.Tests
                 Assert.Equal("CM Valve cycles", counter.Caption);
                 Assert.Equal("cycles", counter.Units);
 
-                Answer<SetMaintenanceLevelForm>(dialog => { dialog.Controls.OfType<NumericUpDown>().First().Value = 300; Press(dialog, "OK"); });
+                string title = null;
+                Answer<SetMaintenanceLevelForm>(dialog => { title = dialog.Title; dialog.Controls.OfType<NumericUpDown>().First().Value = 300; Press(dialog, "OK"); });
                 Click(counter.CounterControl.Controls.OfType<MaintenanceCounterControl>().First());
                 PumpUntil(() => Status(cm.Instrument, "ValveCyclesThreshold") == "300");
+                Assert.Equal("Valve cycles", title);
             }
         }
 

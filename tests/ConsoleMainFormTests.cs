@@ -121,6 +121,11 @@ namespace Talrelor.ACQUITY.Tests
                 Assert.Equal("Serial number: COL" + module + serial,
                     main.MdiChildren.OfType<ColumnDocumentForm>().Single(form => form.Visible).Controls.Find("serialNumber", true)[0].Text);
             }
+
+            // Each module of a kind has its role: the second CM's counter reads CM-2.
+            Choose(Node(null));
+            ICounterControl second = Globals.GetFormManager("CM#B" + serial).CounterControls[0];
+            PumpUntil(() => second.Caption == "CM-2 Valve cycles");
         }
 
         [Fact]

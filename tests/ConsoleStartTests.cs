@@ -45,6 +45,8 @@ namespace Talrelor.ACQUITY.Tests
                 Assert.Equal(new[] { "CM#A03" }, Program.ReadArguments(new[] { "TUV1=TUV#F10", file, "/service" }));
                 Assert.Equal(new[] { "TUV#F10", "CM#C04", "SM#S05" },
                     Program.ReadArguments(new[] { "TUV1=TUV#F10;CM1=CM#C04", "/service", "SM1=SM#S05" }));
+                // A control panel hands them on to the console it launches, a path with a blank quoted.
+                Assert.Equal("\"/tmp/my sys.txt\" CM1=CM#C04", Connection.ConsoleArguments(new[] { "Console.exe", "/tmp/my sys.txt", "CM1=CM#C04" }));
             }
             finally
             {

@@ -184,6 +184,8 @@ namespace Talrelor.ACQUITY.Tests
             PumpUntil(() => Page("SMDISchematicForm") != null);
 
             Assert.IsType<A30SMControlPanel>(ControlPanel());
+            // Its Console button launches a console on the arguments this one was started with.
+            Assert.Equal(Connection.ConsoleArguments(Environment.GetCommandLineArgs()), ControlPanel().Controls.OfType<CPConsoleButton>().Single().ConsoleArgs);
         }
 
         [Fact]
