@@ -132,8 +132,10 @@ namespace Talrelor.ACQUITY
 				ConsoleStyles.ChangeBackground(this, BackgroundStyleType.Light);
 				ConsoleStyles.ChangeFont(this, FontStyleType.ContextMenu);
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				TraceLog.WriteException(ex);
+				throw;
 			}
 		}
 
