@@ -613,7 +613,9 @@ namespace Talrelor.ACQUITY
 				if(comboBox[i].Visible)
 				{
 					// Items are added as boxed ints, so this cast needs an int item. A visible box
-					// with no selection makes SelectedItem null and the cast throws.
+					// with no selected item makes the map invalid.
+					if(!(comboBox[i].SelectedItem is int))
+						return null;
 					columnsMap[i] = (int) comboBox[i].SelectedItem;
 					numUsedPositions = numUsedPositions +1;
 					sum = sum + columnsMap[i];
