@@ -298,7 +298,7 @@ namespace Talrelor.ACQUITY
                     data = tmpdata;
                 }
                 // A null or empty archive marks the chip as not connected.
-                if (this.Data == null || this.Data.Length == 0) this.isECordConnected = false;
+                this.isECordConnected = !(this.Data == null || this.Data.Length == 0);
 
                 // Files and paths are written before UpdateCompleted fires, so handlers find them
                 // in place.
@@ -574,7 +574,7 @@ namespace Talrelor.ACQUITY
                     smartColumnUserComment = tmp_smartColumnUserComment;
                 }
                 // A null summary marks the chip as not connected.
-                if (this.SmartColumnSummaryData == null) this.isECordConnected = false;
+                this.isECordConnected = this.SmartColumnSummaryData != null;
 
                 // A null read sleeps 1.5 s on the reader thread and leaves the item due, so Update
                 // runs again. With attempts 0 to 4 retried, the sixth read completes even with
