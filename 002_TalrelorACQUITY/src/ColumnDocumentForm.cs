@@ -53,7 +53,7 @@ namespace Talrelor.ACQUITY
                 ConsoleStyles.ChangeBackground(topMenu, BackgroundStyleType.RftfChild);
                 ConsoleStyles.ChangeFont(topMenu, FontStyleType.SubWindowMenu);
             }
-            catch (Exception e) { }
+            catch (Exception e) { TraceLog.WriteException(e); }
         }
         /// <summary>
         /// Clean up any resources being used.

@@ -296,6 +296,7 @@ namespace Talrelor.ACQUITY
 						if (parameterForm.SettingValue == 0)
 							parameterForm.Setting = ConsoleTextBox.OffText;
 						iRemoteCM.SetTemperature(parameterForm.Setting);
+						retval = true;
 					}
 				}
 			}

@@ -108,7 +108,7 @@ namespace Talrelor.DALLENOR
 
 				CMGlobals.DrawInstrumentImage(InstrumentID, mainModule_pictureBox, topAux, bottomAux);
 			}
-			catch ( Exception ) {}
+			catch ( Exception e ) { TraceLog.WriteException( e ); }
 		}
 		#endregion
 

@@ -121,6 +121,7 @@ namespace Talrelor.DALLENOR
             }
             catch (Exception ex)
             {
+                TraceLog.WriteException(ex);
                 
             }
         }
@@ -2339,6 +2340,7 @@ namespace Talrelor.DALLENOR
                             form.Setting = Talrelor.Console.Utilities.ConsoleTextBox.OffText;
 
                         iRemoteCM.SetTemperature(form.Setting);
+                        isSuccess = true;
                     }
                 }
                 F1HelpFilter.SetDriverHelp(Identity.Info(), this, "HelpID_SummaryPage");
