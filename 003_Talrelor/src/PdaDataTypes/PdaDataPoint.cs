@@ -38,10 +38,12 @@ namespace PdaDataTypes {
 		}
 
 		/// <summary>
-		/// Compares both fields with exact float equality, so a NaN field never matches; both
-		/// operands must be non-null or this throws.
+		/// Compares both fields with exact float equality, so a NaN field never matches; a null
+		/// operand equals only null.
 		/// </summary>
 		public static bool operator== (PdaDataPoint point1, PdaDataPoint point2) {
+            if ((object)point1 == null || (object)point2 == null)
+                return (object)point1 == (object)point2;
             if (point1.mTime == point2.mTime 
                 && point1.mData == point2.mData) return true;
             else return false;
@@ -60,7 +62,7 @@ namespace PdaDataTypes {
 		}
 
 		public override int GetHashCode() {
-			return base.GetHashCode();
+			return (mTime == 0 ? 0f : mTime).GetHashCode() ^ (mData == 0 ? 0f : mData).GetHashCode();
 		}
 
 		/// <summary>

@@ -70,6 +70,9 @@ namespace PdaDataTypes
 		{
 			// Exact float comparison: 0 and -0 match, while a NaN field never matches, even
 			// against the same point.
+			if((object)point1 == null || (object)point2 == null)
+				return (object)point1 == (object)point2;
+
 			if((point1.mTime == point2.mTime) && (point1.mData == point2.mData))
 				return true;
 
@@ -112,7 +115,7 @@ namespace PdaDataTypes
 		/// <returns>Hash code for this object</returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return (mTime == 0 ? 0f : mTime).GetHashCode() ^ (mData == 0 ? 0f : mData).GetHashCode();
 		}
 
 		/// <summary>
