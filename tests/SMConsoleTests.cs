@@ -431,6 +431,10 @@ namespace Talrelor.ACQUITY.Tests
                 ComboBox syringe = Find<ComboBox>(dialog, "sampSyrSize");
                 Assert.Equal("uL_250", syringe.SelectedItem);
                 syringe.SelectedItem = "uL_500";
+                Find<TextBox>(dialog, "needleSize").Text = "";
+                Click(Find<Button>(dialog, "acceptButton"));
+                Assert.True(dialog.Visible);
+                Find<TextBox>(dialog, "needleSize").Text = "15";
                 Find<TextBox>(dialog, "loopSize").Text = "20";
                 AnswerMessageBox(DialogResult.Yes);
                 Click(Find<Button>(dialog, "acceptButton"));

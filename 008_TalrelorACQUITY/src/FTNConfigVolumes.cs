@@ -40,10 +40,17 @@ namespace Talrelor.ACQUITY
 		protected override void acceptButton_Click(object sender, EventArgs e) {
 			bool sampSyrSizeChanged = originalSyringeSizeIndex != sampSyrSize.SelectedIndex;
 			// Both sides are compared as strings, so the text is parsed and reformatted first; an
-			// entry like "50.0" then matches a stored "50". Text that is not a number throws here,
-			// before the prompt is shown.
-			bool loopSizeChanged = originalLoopSize != Convert.ToSingle(loopSize.Text, AcquityResources.NumericFormat).ToString();
-			bool needleSizeChanged = originalNeedleSize != Convert.ToSingle(needleSize.Text,AcquityResources.NumericFormat).ToString();
+			// entry like "50.0" then matches a stored "50". Text that is not a number keeps the
+			// dialog open, and the prompt is not shown.
+			bool loopSizeChanged;
+			bool needleSizeChanged;
+			try {
+				loopSizeChanged = originalLoopSize != Convert.ToSingle(loopSize.Text, AcquityResources.NumericFormat).ToString();
+				needleSizeChanged = originalNeedleSize != Convert.ToSingle(needleSize.Text,AcquityResources.NumericFormat).ToString();
+			}
+			catch(FormatException) {
+				return;
+			}
 
 
 			bool allSuccessful = true;
