@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 using Talrelor.ACQUITY.Remote;
 using Talrelor.ACQUITY;
 
@@ -263,14 +264,14 @@ namespace Talrelor.ACQUITY
         }
 
         /// <summary>
-        /// This parses with the current culture. Under a culture whose decimal separator is a
-        /// comma, "10.00" may parse to a different value or fail and give 0.
+        /// This parses with the invariant culture, so "10.00" reads the same under any machine
+        /// culture.
         /// </summary>
         private float FloatValue(string[] segments)
         {
             string floatValStr = StringValue(segments);
             float retval;
-            if (!Single.TryParse(floatValStr, out retval))
+            if (!Single.TryParse(floatValStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out retval))
                 retval = 0.0f;
             return retval;
         }
