@@ -1364,7 +1364,7 @@ namespace Talrelor.ACQUITY
                     statusDoc.LoadXml(statusXml);
                     // Stored in a field because the detail click handlers read raw values from the
                     // latest status; before the first status arrives it is null and those handlers
-                    // throw.
+                    // do nothing.
                     autosamplerRoot = statusDoc.DocumentElement;
 
                     sampleManagerTopForm.SetLeds(this, statusDoc, powerLed, statusLed);
