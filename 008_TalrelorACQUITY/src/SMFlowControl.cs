@@ -60,9 +60,9 @@ namespace Talrelor.ACQUITY
             string  Reply;
 
             
-            // Requires iRemoteSM to be set. The Remote setter calls this right after assigning it,
+            // Reads the status only when iRemoteSM is set. The Remote setter calls this right after assigning it,
             // so a remote that is not an IRemoteSM leaves it null here.
-            Reply=iRemoteSM.AutosamplerStatusXml;
+            Reply=iRemoteSM != null ? iRemoteSM.AutosamplerStatusXml : null;
 
             // A missing or empty status leaves both buttons as they were.
             if (Reply == null || Reply.Length == 0) return;
