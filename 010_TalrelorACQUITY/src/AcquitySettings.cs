@@ -134,8 +134,18 @@ namespace Talrelor.ACQUITY
 					data = (XmlElement)form.SelectSingleNode(propertyName);
 					if (data == null)
 					{
-						data = settingsDoc.CreateElement(propertyName);
-						form.AppendChild(data);
+						// tag [propertyName] might contain sub tags
+						data = form;
+						foreach (string tag in propertyName.Split('/'))
+						{
+							XmlElement element = (XmlElement)data.SelectSingleNode(tag);
+							if (element == null)
+							{
+								element = settingsDoc.CreateElement(tag);
+								data.AppendChild(element);
+							}
+							data = element;
+						}
 					}
 				}
 				else
