@@ -58,12 +58,12 @@ namespace Talrelor.ACQUITY
 
         /// <summary>
         /// Writes the temperature with temperaturePrecision decimals, e.g. 37.25 becomes 37.3 with
-        /// the current culture's decimal separator, while Set parses it with the invariant culture.
+        /// the invariant culture's decimal separator, matching how Set parses it.
         /// </summary>
         public override String ToString()
         {
             String xml = String.Format("<Startup>" +
-                String.Format("<{0}>{1:F" + temperaturePrecision.ToString() + "}</{0}>", temperatureName, temperature) +
+                String.Format(CultureInfo.InvariantCulture, "<{0}>{1:F" + temperaturePrecision.ToString() + "}</{0}>", temperatureName, temperature) +
                 String.Format("<{0}>{1}</{0}>", valvePositionName, valvePosition) +
                 "</Startup>");
             return xml;
