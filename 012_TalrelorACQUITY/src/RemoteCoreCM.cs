@@ -2066,18 +2066,26 @@ namespace Talrelor.ACQUITY
             get
             {
 
-                XmlDocument configDoc = new XmlDocument();
-                configDoc.LoadXml( ConfigurationXml );
-                XmlNode isPrimaryNode = configDoc.DocumentElement["IsPrimary"];
-                // An absent IsPrimary element means the module is not primary. Malformed
-                // configuration XML is not caught and throws to the caller.
-                if (isPrimaryNode != null)
+                try
                 {
-                    isPrimary = Convert.ToBoolean(isPrimaryNode.InnerText) ;
+                    XmlDocument configDoc = new XmlDocument();
+                    configDoc.LoadXml( ConfigurationXml );
+                    XmlNode isPrimaryNode = configDoc.DocumentElement["IsPrimary"];
+                    // An absent IsPrimary element means the module is not primary. Malformed
+                    // or empty configuration XML is logged and also reports not primary.
+                    if (isPrimaryNode != null)
+                    {
+                        isPrimary = Convert.ToBoolean(isPrimaryNode.InnerText) ;
+                    }
+                    else
+                    {
+                        isPrimary = false;
+                    }
                 }
-                else
+                catch (System.Exception ex)
                 {
                     isPrimary = false;
+                    TraceLog.Write(System.Diagnostics.TraceLevel.Error, "Exception :" + ex.Message , "RemoteCM.IsPrimary");
                 }
 
 
