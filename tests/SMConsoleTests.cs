@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -26,6 +27,7 @@ namespace Talrelor.ACQUITY.Tests
         private ConsoleMainForm main;
         private SMDIFormManager formManager;
         private RemoteFTN sm;
+        private CultureInfo machineCulture = Thread.CurrentThread.CurrentCulture;
 
         public SMConsoleTests()
         {
@@ -44,6 +46,8 @@ namespace Talrelor.ACQUITY.Tests
         {
             main.Dispose();
             Globals.s_IRemote = null;
+            Thread.CurrentThread.CurrentCulture = machineCulture;
+            CultureInfo.DefaultThreadCurrentCulture = null;
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
         }
@@ -297,8 +301,10 @@ namespace Talrelor.ACQUITY.Tests
             Assert.True(panel.ShowWashNeedle());
         }
 
-        [Fact]
-        public void TheStartupPrimesPromptsCharacterizesAndLogsTheSeal()
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("de-DE")]
+        public void TheStartupPrimesPromptsCharacterizesAndLogsTheSeal(string culture)
         {
             CoreSMFormManagerCompatibility startup = Startup();
             startup.Log = new MessageLog();
@@ -310,6 +316,8 @@ namespace Talrelor.ACQUITY.Tests
             startup.Set("Other", "true");
             Assert.Equal("false", startup.Get("Lamp"));
 
+            // Under a machine culture with a decimal comma the module still reads the setpoints.
+            Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo(culture);
             Assert.True(startup.RunStartup());
             Assert.False(startup.RunStartup());
             PumpUntil(() => startup.StartupState == StState.IsPrompting, 15000);

@@ -4,6 +4,7 @@ using INSTRUMENTIFCLib;
 using Talrelor.ACQUITY.Remote;
 using Talrelor.ACQUITY;
 using System.Xml;
+using System.Globalization;
 
 namespace Talrelor.ACQUITY
 {
@@ -409,11 +410,11 @@ namespace Talrelor.ACQUITY
                 // time then purge cycles.
                 if (smStartupSettings.parameters.washSolvent && smStartupSettings.parameters.purgeSolvent)
                 {
-                    cmd += string.Format("<WashTime>{0}</WashTime>", smStartupSettings.parameters.GetFloat(CompatSMStartupSettings.washTimeName));
+                    cmd += string.Format(CultureInfo.InvariantCulture, "<WashTime>{0}</WashTime>", smStartupSettings.parameters.GetFloat(CompatSMStartupSettings.washTimeName));
                     cmd += string.Format("<PurgeCycles>{0}</PurgeCycles>", smStartupSettings.parameters.GetInt(CompatSMStartupSettings.purgeCyclesName));
                 }
                 else if (smStartupSettings.parameters.washSolvent)
-                    cmd += string.Format("<WashTime>{0}</WashTime>", smStartupSettings.parameters.GetFloat(CompatSMStartupSettings.washTimeName));
+                    cmd += string.Format(CultureInfo.InvariantCulture, "<WashTime>{0}</WashTime>", smStartupSettings.parameters.GetFloat(CompatSMStartupSettings.washTimeName));
                 else if (smStartupSettings.parameters.purgeSolvent)
                     cmd += string.Format("<PurgeCycles>{0}</PurgeCycles>", smStartupSettings.parameters.GetInt(CompatSMStartupSettings.purgeCyclesName));
 
@@ -422,9 +423,9 @@ namespace Talrelor.ACQUITY
                 // The column temperature is sent only when the sample manager has a heater and the
                 // system has no column manager.
                 if (iRemSM.HasColumnHeater &&  !Globals.Remote.RemoteSystem.HasInstrument (CompanyBrand.ColMgr) )                
-                    cmd += string.Format("<ColumnTemperature>{0:F2}</ColumnTemperature>", smStartupSettings.parameters.GetFloat(CompatSMStartupSettings.columnTemperatureName));
+                    cmd += string.Format(CultureInfo.InvariantCulture, "<ColumnTemperature>{0:F2}</ColumnTemperature>", smStartupSettings.parameters.GetFloat(CompatSMStartupSettings.columnTemperatureName));
 
-                cmd += string.Format("<SampleTemperature>{0:F2}</SampleTemperature>", smStartupSettings.parameters.GetFloat(CompatSMStartupSettings.sampleTemperatureName));
+                cmd += string.Format(CultureInfo.InvariantCulture, "<SampleTemperature>{0:F2}</SampleTemperature>", smStartupSettings.parameters.GetFloat(CompatSMStartupSettings.sampleTemperatureName));
 
                 // The sample temperature is always appended, so the command is never empty here
                 // and this check always passes.

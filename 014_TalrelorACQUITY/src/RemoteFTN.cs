@@ -96,7 +96,7 @@ namespace Talrelor.ACQUITY
 
                 if (wash_solvent)
                 {
-                    xmlCmd += string.Format("<WashTime>{0}</WashTime>", wash_time);
+                    xmlCmd += string.Format(CultureInfo.InvariantCulture, "<WashTime>{0}</WashTime>", wash_time);
                 }
                 if (purge_solvent)
                 {
@@ -108,12 +108,12 @@ namespace Talrelor.ACQUITY
                     // the column heater role, so two modules never receive a column setpoint.
                     if (Globals.Remote.RemoteSystem.SimilarModules(SystemRole.ColumnHeater).Length == 0)
                     {
-                        xmlCmd += string.Format("<ColumnTemperature>{0:F2}</ColumnTemperature>", column_temperature);
+                        xmlCmd += string.Format(CultureInfo.InvariantCulture, "<ColumnTemperature>{0:F2}</ColumnTemperature>", column_temperature);
                     }
                 }
                 // SampleTemperature is always appended, so xmlCmd is never empty here and the
                 // length check below always passes.
-                xmlCmd += string.Format("<SampleTemperature>{0:F2}</SampleTemperature>", sample_temperature);
+                xmlCmd += string.Format(CultureInfo.InvariantCulture, "<SampleTemperature>{0:F2}</SampleTemperature>", sample_temperature);
 
                 if (xmlCmd.Length > 0)
                 {
