@@ -6,10 +6,9 @@ using System.Xml;
 namespace Talrelor.ACQUITY
 {
     /// <summary>
-    /// The console's settings (010's I145_AcquitySettings under the name its callers use): where
-    /// they are kept, and the persistent settings section.
+    /// The console's settings: where they are kept, and the persistent settings section.
     /// </summary>
-    public partial class AcquitySettings : I145_AcquitySettings
+    public partial class AcquitySettings
     {
         /// <summary>
         /// Console styles of a system.

@@ -43,7 +43,7 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public static bool GetBoolean(RegistryKey key, string name, bool defaultValue)
         {
-            return I150_SysStartupSettings2.GetBoolean(key, name, defaultValue);
+            return SysStartupSettings2.GetBoolean(key, name, defaultValue);
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public static float GetFloat(RegistryKey key, string name, float defaultValue)
         {
-            return I150_SysStartupSettings2.GetFloat(key, name, defaultValue);
+            return SysStartupSettings2.GetFloat(key, name, defaultValue);
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public static int GetInt(RegistryKey key, string name, int defaultValue)
         {
-            return I150_SysStartupSettings2.GetInt(key, name, defaultValue);
+            return SysStartupSettings2.GetInt(key, name, defaultValue);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public static void SetBoolean(RegistryKey key, string name, bool value)
         {
-            I150_SysStartupSettings2.SetBoolean(key, name, value);
+            SysStartupSettings2.SetBoolean(key, name, value);
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public static void SetFloat(RegistryKey key, string name, float value)
         {
-            I150_SysStartupSettings2.SetFloat(key, name, value);
+            SysStartupSettings2.SetFloat(key, name, value);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public static void SetInt(RegistryKey key, string name, int value)
         {
-            I150_SysStartupSettings2.SetInt(key, name, value);
+            SysStartupSettings2.SetInt(key, name, value);
         }
     }
 }

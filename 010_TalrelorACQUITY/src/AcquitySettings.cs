@@ -7,7 +7,7 @@ using Talrelor.Console.Utilities;
 
 namespace Talrelor.ACQUITY
 {
-	public class I145_AcquitySettings
+	public partial class AcquitySettings
 	{
 
 		/// <summary>
@@ -282,11 +282,11 @@ namespace Talrelor.ACQUITY
         }
     }
 
-	public class I145_AcquitySettingsLock : IDisposable
+	public class AcquitySettingsLock : IDisposable
 	{
 		private static System.Threading.Mutex m = null;
 
-		public I145_AcquitySettingsLock()
+		public AcquitySettingsLock()
 		{
 			// The mutex is named, so the lock spans processes; a lock object holds it from
 			// construction until Dispose.

@@ -9,7 +9,7 @@ namespace Talrelor.ACQUITY
     /// <summary>
     /// Base class for instrument settings classes
     /// </summary>
-    public abstract class I150_SysStartupSettings2
+    public abstract class SysStartupSettings2
     {
         /// <summary>
         /// isAMT selects the Automation section; otherwise isShutdown selects the Shutdown or
@@ -18,11 +18,11 @@ namespace Talrelor.ACQUITY
         private bool isAMT = false;
         private bool isShutdown =  false;
 
-        private I150_SysStartupSettings2()
+        private SysStartupSettings2()
         {
         }
 
-        public I150_SysStartupSettings2(bool _isAMT, bool _isShutdown)
+        public SysStartupSettings2(bool _isAMT, bool _isShutdown)
         {
             isAMT = _isAMT;
             isShutdown = _isShutdown;
@@ -342,7 +342,7 @@ namespace Talrelor.ACQUITY
 	/// <summary>
 	/// Base class for Column Manager settings classes.
 	/// </summary>
-    public abstract class CMStartupSettingsBase : I150_SysStartupSettings2
+    public abstract class CMStartupSettingsBase : SysStartupSettings2
     {
         private string configName;
         protected CMParameters parameters = null;

@@ -970,7 +970,7 @@ namespace Talrelor.ACQUITY
                     if (isInfra150 != null && (string)isInfra150 == "true")
                         return true;
 				}
-                Assembly asmb = I145_AcquitySettings.LoadWithPartialName("Talrelor.ACQUITY.CommonForms");
+                Assembly asmb = AcquitySettings.LoadWithPartialName("Talrelor.ACQUITY.CommonForms");
                 if (asmb == null)
                     return false;
                 AssemblyName an = new AssemblyName(asmb.FullName);
