@@ -202,8 +202,7 @@ namespace Talrelor.ACQUITY
                     {
                         // SettingValue of exactly 0 means the user chose Off (OffIsZero is set),
                         // so the heater is turned off; any other value turns it on.
-                        bool flowCellTempOn = (scanSettingsForm.SettingValue == 0.0f) ? 0 != 0 : 
-                            0 != 1;
+                        bool flowCellTempOn = scanSettingsForm.SettingValue != 0.0f;
                         // When the heater is off the temperature argument is -1 and
                         // SettingInvariant is not read; when on, the invariant-culture text is
                         // converted so a comma decimal separator in the UI culture cannot change
