@@ -894,19 +894,21 @@ namespace Talrelor.ACQUITY
                 if(valveSelectionChanged)
                 {
                     // Positions are parsed from the item text because the list index differs from
-                    // the value.
-                    int leftPosition = Convert.ToInt32(leftPosDropdown.SelectedItem.ToString());
-                    int rightPosition = Convert.ToInt32(rightPosDropdown.SelectedItem.ToString());
+                    // the value; a list with no selection (a valve the status did not report)
+                    // gives 0.
+                    int leftPosition = Convert.ToInt32(leftPosDropdown.SelectedItem);
+                    int rightPosition = Convert.ToInt32(rightPosDropdown.SelectedItem);
                 
-                    int ext1Position = Convert.ToInt32(ext1PosDropdown.SelectedItem.ToString());
-                    int ext2Position = Convert.ToInt32(ext2PosDropdown.SelectedItem.ToString());
-                    int ext3Position = Convert.ToInt32(ext3PosDropdown.SelectedItem.ToString());
+                    int ext1Position = Convert.ToInt32(ext1PosDropdown.SelectedItem);
+                    int ext2Position = Convert.ToInt32(ext2PosDropdown.SelectedItem);
+                    int ext3Position = Convert.ToInt32(ext3PosDropdown.SelectedItem);
 
-                    // Settings based on rest of the form
-                    if(leftPosIndex != leftPosition || leftPortsIndex != leftPortsDropdown.SelectedIndex)
+                    // Settings based on rest of the form; a left or right valve that was not
+                    // read and not chosen is not sent.
+                    if(leftPosDropdown.SelectedItem != null && (leftPosIndex != leftPosition || leftPortsIndex != leftPortsDropdown.SelectedIndex))
                         CMGlobals.Compat(InstrumentID).SetValveType(ServerLibEnum.ValveEnum.ValveLeft_1, leftPosition, leftPortsDropdown.SelectedIndex);
 
-                    if (rightPosIndex != rightPosition || rightPortsIndex != rightPortsDropdown.SelectedIndex)
+                    if (rightPosDropdown.SelectedItem != null && (rightPosIndex != rightPosition || rightPortsIndex != rightPortsDropdown.SelectedIndex))
                         CMGlobals.Compat(InstrumentID).SetValveType(ServerLibEnum.ValveEnum.ValveRight_2, rightPosition, rightPortsDropdown.SelectedIndex);
 
                     // External valves are sent with -1 ports, and only their position count is
@@ -1181,11 +1183,12 @@ namespace Talrelor.ACQUITY
             // Only selections made after GetStatusUpdate has finished count as edits.
             if(checkChanged)
             {
-                if(leftPosIndex != leftPosDropdown.SelectedIndex ||
-                    rightPosIndex != rightPosDropdown.SelectedIndex ||
-                    ext1PosIndex != ext1PosDropdown.SelectedIndex ||
-                    ext2PosIndex != ext2PosDropdown.SelectedIndex ||
-                    ext3PosIndex != ext3PosDropdown.SelectedIndex ||
+                // The position counts read are compared with the chosen items' counts.
+                if(leftPosIndex != Convert.ToInt32(leftPosDropdown.SelectedItem) ||
+                    rightPosIndex != Convert.ToInt32(rightPosDropdown.SelectedItem) ||
+                    ext1PosIndex != Convert.ToInt32(ext1PosDropdown.SelectedItem) ||
+                    ext2PosIndex != Convert.ToInt32(ext2PosDropdown.SelectedItem) ||
+                    ext3PosIndex != Convert.ToInt32(ext3PosDropdown.SelectedItem) ||
                     leftPortsIndex != leftPortsDropdown.SelectedIndex ||
                     rightPortsIndex != rightPortsDropdown.SelectedIndex)
                     valveSelectionChanged = true;

@@ -224,6 +224,9 @@ namespace Talrelor.ACQUITY.Tests
                 Find<RadioButton>(dialog, "radioBtAdvanced").Checked = true;
                 Assert.True(Find<ComboBox>(dialog, "leftPosDropdown").Enabled);
                 Assert.Equal("", Find<Control>(dialog, "info").Text);
+                // A valve chosen while the left and right valves were not read: only it is sent.
+                Find<CheckBox>(dialog, "externalValve3").Checked = true;
+                Find<ComboBox>(dialog, "ext3PosDropdown").Text = "6";
                 Press(dialog, "OK");
             });
             Configure("Mode and valves...");
@@ -232,6 +235,7 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Contains("<IsAdvancedModeEnabled>true<", Remote.ColumnManagerConfig);
             Assert.Equal("8", ValveStatus("Left", "NumPositions"));
             Assert.Equal("4", ValveStatus("External 1", "NumPositions"));
+            Assert.Equal("6", ValveStatus("External 3", "NumPositions"));
             // Stopped at the confirmation: the module is not reset.
             Assert.Equal("On", Status("LedState"));
         }
