@@ -221,8 +221,9 @@ namespace Talrelor.ACQUITY
 				    case "Power cycle count":
 					    countPowerCycles = IntValue(segments);
 					    break;
-				    // The keys include their two leading spaces and must match exactly. Both
-				    // move-count keys write the same field, so the later line in the text wins.
+				    // The keys include their two leading spaces and must match exactly. The
+				    // valve counters hold the lifetime move count; the count since power up is
+				    // not reported.
 				    case "  Move count":
 					    if (inLeftValve)
 						    leftValveCount = IntValue(segments);
@@ -230,10 +231,6 @@ namespace Talrelor.ACQUITY
 						    rightValveCount = IntValue(segments);
 					    break;
 				    case "  Move count since power up":
-					    if (inLeftValve)
-						    leftValveCount = IntValue(segments);
-					    else if (inRightValve)
-						    rightValveCount = IntValue(segments);
 					    break;
 				    case "Valve move count":
 					    valveCycleCount = IntValue(segments);

@@ -432,7 +432,7 @@ namespace Talrelor.ACQUITY.Tests
             using (window)
             {
                 string text = "Column Manager Serial #: A1\nVersion: 1.2 CS: AB\nTotal power on time: 125 min\nPower cycle count: 3\n" +
-                    "Left Valve:\n  Move count: 7\nRight Valve:\n  Move count: 9\nValve move count: 16\n";
+                    "Left Valve:\n  Move count: 7\n  Move count since power up: 2\nRight Valve:\n  Move count: 9\nValve move count: 16\n";
                 CoreCMDiagnosticData data = new CoreCMDiagnosticData(cm.InstrumentId);
                 Assert.True(data.Parse(text));
                 XmlDocument doc = new XmlDocument();
