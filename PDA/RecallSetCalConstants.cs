@@ -74,9 +74,6 @@ namespace Talrelor.ACQUITY
                 ConsoleStyles.ChangeBackground(this, BackgroundStyleType.Service);
 
                 iRemotePDA = iRemote;
-                // If this read throws, the catch below skips the rest of the setup, so tooltips
-                // and the service-mode control states are never applied.
-                RetrieveCalibrationConstants();
 
                 toolTip1.SetToolTip(ctrlLambda1, Resources.GetString("CalConst_ToolTipLambda1"));
                 toolTip1.SetToolTip(ctrlLambda512, Resources.GetString("CalConst_ToolTipLambda512"));
@@ -94,6 +91,10 @@ namespace Talrelor.ACQUITY
                 this.ctrlLambda512.ReadOnly = !serviceMode;
                 this.ctrlLambda1.Enabled = serviceMode;
                 this.ctrlLambda512.Enabled = serviceMode;
+
+                // Read once the controls are set for the mode, so a read that throws leaves them
+                // as the mode allows.
+                RetrieveCalibrationConstants();
             }
             catch (Exception) { /*do nothing*/ }
         }

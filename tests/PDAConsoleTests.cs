@@ -168,6 +168,11 @@ namespace Talrelor.ACQUITY.Tests
                     Click(page, "calibrationConstantsButton");
                     dialogs.Check("Calibration Constants");
                 }
+
+                // A detector whose constants cannot be read (no console joined) leaves them locked.
+                IRemotePDA unjoined = (IRemotePDA)Program.CreateSystem(new List<string> { "PDA#U09" }).GetRemoteInterface("PDA#U09");
+                using (RecallSetCalConstants unread = new RecallSetCalConstants(unjoined, false))
+                    Assert.False(Find<Button>(unread, "applyButton").Enabled);
             }
 
             float lambda1, lambda512;
