@@ -323,7 +323,7 @@ namespace Talrelor.ACQUITY
                     position += System.Runtime.InteropServices.Marshal.SizeOf(us);
 
                     // Wavelengths come only from explicit Z values; with zActualValuesFollow false
-                    // or zero samples, zValues is not assigned here.
+                    // or zero samples, zValues is not assigned here and the header is refused.
                     if ((zActualValuesFollow == true) && ( zNumberOfSamples > 0))
                     {
                         zValues = new float[zNumberOfSamples];
@@ -338,11 +338,13 @@ namespace Talrelor.ACQUITY
                     {
                         // not using Z for scaling
                         // should not get here
+                        parseError = true;
                     }
 
                     // Each spectrum clones this list, so its length sets the float count read per
                     // spectrum.
-                    wavelengthList = (float[])zValues.Clone();
+                    if (!parseError)
+                        wavelengthList = (float[])zValues.Clone();
 
                     // Whatever lies between the Z values and headerLength is kept as
                     // auxiliaryData; for example headerLength 120 with position 112 leaves 8

@@ -311,6 +311,13 @@ namespace Talrelor.ACQUITY.Tests
             Add(data, run, 0, run.Length);
             Assert.Equal(0, data.GetNumberOfSpectra());
 
+            // A header whose wavelengths (Z values) do not follow is refused too.
+            byte[] unscaled = Run(3, new[] { 250f }, new[] { new[] { 0.5f, 1f } });
+            unscaled[26] = 0;
+            StandardDataObject noWavelengths = new StandardDataObject();
+            Add(noWavelengths, unscaled, 0, unscaled.Length);
+            Assert.Equal(0, noWavelengths.GetNumberOfSpectra());
+
             data.CompleteRun();
             float[] trace = null;
             float wavelength = 0f;
