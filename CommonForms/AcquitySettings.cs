@@ -216,8 +216,9 @@ namespace Talrelor.ACQUITY
             foreach (Assembly asm in loaded)
             {
                 // Assemblies that are already loaded are matched by a case-insensitive prefix of
-                // the full name; the bin directory and the GAC are matched by exact file name.
-                if (asm.FullName.ToUpper().StartsWith(partialName.ToUpper()))
+                // the full name that ends at one of its parts (a comma or the end); the bin
+                // directory and the GAC are matched by exact file name.
+                if ((asm.FullName + ",").ToUpper().StartsWith(partialName.ToUpper() + ","))
                     return asm;
             }
 

@@ -140,6 +140,8 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Same(typeof(AcquitySettings).Assembly, AcquitySettings.LoadWithPartialName("talrelor.acquity.commonforms"));
             Assert.Equal("Console", AcquitySettings.LoadWithPartialName("Console").GetName().Name);
             Assert.Null(AcquitySettings.LoadWithPartialName("NoSuchAssembly"));
+            // A loaded assembly is matched by its whole name, not by a part of a longer one.
+            Assert.Null(AcquitySettings.LoadWithPartialName("Talrelor.ACQUITY.Common"));
         }
     }
 }
