@@ -65,8 +65,9 @@ namespace Talrelor.ACQUITY
 
         public override void Restore()
         {
-            // CreateSubKey opens the key, or creates it if it is missing.
-            using (RegistryKey rk = Registry.LocalMachine.CreateSubKey(riKeyName)) 
+            // The key is opened read-only where it is present, so a user who may not write the
+            // machine's settings can read them; CreateSubKey creates it if it is missing.
+            using (RegistryKey rk = Registry.LocalMachine.OpenSubKey(riKeyName) ?? Registry.LocalMachine.CreateSubKey(riKeyName)) 
             {
                 if (rk != null)
                 {

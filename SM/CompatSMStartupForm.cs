@@ -128,9 +128,10 @@ namespace Talrelor.ACQUITY
         /// </summary>
         public override void Restore()
         {
-            // CreateSubKey makes the key if it is absent, so a first run reads the fallbacks and
-            // no values are written.
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(smKeyName))
+            // The key is opened read-only where it is present, so a user who may not write the
+            // machine's settings can read them; CreateSubKey makes it if it is absent, and a
+            // first run reads the fallbacks, which the getters write to it.
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(smKeyName) ?? Registry.LocalMachine.CreateSubKey(smKeyName))
             {
                 if (key != null)
                 {
