@@ -1233,10 +1233,13 @@ namespace Talrelor.ACQUITY
             // role names, or the interfaces no longer valididate instrument
             // types, the UI will makeup names/
             IInstrumentBase2 iIBInt2 = iRemoteCM as IInstrumentBase2;
+            // A remote without role names has none to set.
+            if (iIBInt2 == null)
+                return;
             // When the remote has no role name, one is made up: the base name alone, or "name
             // [serial]" when more than one instrument of this type is present. Otherwise the
             // caption takes the existing role name.
-            if (iIBInt2 == null || String.IsNullOrEmpty(iIBInt2.RoleName))
+            if (String.IsNullOrEmpty(iIBInt2.RoleName))
             {
                 string baseName = Resources.GetString("ColumnManagerName");
                 if (instrumentTypeCount > 1)
