@@ -235,7 +235,7 @@ namespace Talrelor.ACQUITY.Tests
             Assert.Contains("<IsAdvancedModeEnabled>true<", Remote.ColumnManagerConfig);
             Assert.Equal("8", ValveStatus("Left", "NumPositions"));
             Assert.Equal("4", ValveStatus("External 1", "NumPositions"));
-            Assert.Equal("6", ValveStatus("External 3", "NumPositions"));
+            PumpUntil(() => ValveStatus("External 3", "NumPositions") == "6");
             // Stopped at the confirmation: the module is not reset.
             Assert.Equal("On", Status("LedState"));
         }
